@@ -1,0 +1,10 @@
+/*
+ * Selects how a share dialog opens: in a web view or by app switching.
+ */
+namespace NativeDialogModes {
+
+	public enum eModes {
+		WEBVIEW_DIALOG_MODE = 0,
+		FAST_APP_SWITCH_SHARE_DIALOG = 1
+	}
+}

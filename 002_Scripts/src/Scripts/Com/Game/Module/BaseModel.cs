@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Scripts.Com.Game.Module
+{
+	public class BaseModel {
+
+		public BaseModel()
+		{
+
+		}
+
+	}
+	
+}

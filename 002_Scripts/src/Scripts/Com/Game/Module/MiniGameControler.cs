@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityLoader.Com.Loader;
+
+namespace Scripts.Com.Game.Module
+{
+    public class MiniGameControler<Template1, Template2> : BaseControler<Template1>, IMiniGameControler
+        where Template1 : BaseView, IMiniGameView<Template2>
+        where Template2 : MiniGame
+    {
+        public IMiniGameView iMiniGameView
+        {
+            get
+            {
+                return (IMiniGameView)baseView;
+            }
+            set
+            {
+                baseView = (Template1)value;
+            }
+        }
+        public virtual string URL { get { return string.Empty; } }
+        public void Reset()
+        {
+            if (baseView != null)//当存在BaseView时，通过重新初始化重置
+            {
+                baseView.ReInitialize();
+            }
+        }
+        public void DestroyView()
+        {
+            GameObject.Destroy(baseView.gameObject);
+            ResMgr.instance.UnloadObject(URL);
+        }
+        public void CloseCallBack(object ob)
+        {
+            GameObject tempObj = new GameObject("ReturnButton");
+            baseView.CloseButtonOnClick(tempObj);
+            GameObject.Destroy(tempObj);
+        }
+        public IMiniGameView<Template2> GetMiniGameView()
+        {
+            return (IMiniGameView<Template2>)baseView;
+        }
+        public MiniGame GetCurrentMiniGame()
+        {
+            return (MiniGame)baseView.curentSelect;
+        }
+    }
+}

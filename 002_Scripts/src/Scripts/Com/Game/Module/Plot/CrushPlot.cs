@@ -1,0 +1,7 @@
+/*
+ * Declares a parameterless callback for the end of plot playback.
+ */
+namespace Scripts.Com.Game.Module.Plot
+{
+	public delegate void PlotPlayEnd();
+}

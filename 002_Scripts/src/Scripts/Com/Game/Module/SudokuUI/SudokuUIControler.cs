@@ -1,0 +1,19 @@
+using UnityEngine;
+using Scripts.Com.Game.Module.TurnOverUI;
+
+namespace Scripts.Com.Game.Module.SudokuUI
+{
+    public class SudokuUIControler : MiniGameControler<SudokuUIView, SudokuGame>
+    {
+        private const string URL = "UIPrefabs/SudokuUI/SudokuUIPanel";
+
+        public SudokuUIControler()
+        {
+        }
+
+        protected override void LoadView()
+        {
+            LoadUrl(URL);
+        }
+    }
+}

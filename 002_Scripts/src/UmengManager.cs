@@ -1,0 +1,32 @@
+/*
+ * Keeps one object alive across scene loads to report analytics sessions: a session start on wake,
+ * then each pause callback alternately reports pause and resume by flipping a flag, and quit
+ * reports process end.
+ */
+using UnityEngine;
+
+public class UmengManager : MonoBehaviour
+{
+    bool isPause = true;
+    void Awake()
+    {
+        DontDestroyOnLoad(transform.gameObject);
+        Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
+    }
+    void OnApplicationPause()
+    {
+        if (isPause)
+        {
+            Umeng.Analytics.onPause();
+        }
+        else
+        {
+            Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
+        }
+        isPause = !isPause;
+    }
+    void OnApplicationQuit()
+    {
+        Umeng.Analytics.onKillProcess();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityBase.Com.Base.Display;
+namespace UnityBase.Com.Base.Display.Character
+{
+	public class PlayerDisplay : BaseDisplay
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityBase.Com.Base.Display.Item;
+
+namespace UnityBase.Com.Base.Display.Controler
+{
+    public class PlayerControler : BaseDisplayControler
+    {
+    }
+}
