@@ -52,8 +52,10 @@ namespace TripleDesStreams
             CryptoStream DecryptStream = new CryptoStream(Input,
                 new TripleDESCryptoServiceProvider().CreateDecryptor(key, IV), CryptoStreamMode.Read);
             byte[] msArray = new byte[Input.Length];
-            DecryptStream.Read(msArray, 0, msArray.Length);
-            return new System.IO.MemoryStream(msArray);
+            int total = 0, read;
+            while (total < msArray.Length && (read = DecryptStream.Read(msArray, total, msArray.Length - total)) > 0)
+                total += read;
+            return new System.IO.MemoryStream(msArray, 0, total);
         }
 
 

@@ -5,25 +5,38 @@
 using System;
 using System.Collections.Generic;
 
-namespace App.Records
+namespace RecordIndex
 {
     [Serializable]
     class RecordEntry
     {
-        public KeyModels.RsaKeyBundle Keys;
+        public KeyModels.RsaKeyBundle KeyBundle;
         public string Name;
     }
 }
-namespace App.Batches
+namespace RecordModels
 {
     [Serializable]
     class RecordData {
-        public List<App.Records.RecordEntry> Records;
+        public List<RecordIndex.RecordEntry> Entries;
         /// <summary>
-        /// Starts Records as an empty list so entries can be added right away.
+        /// Starts Entries as an empty list so entries can be added right away.
         /// </summary>
         public RecordData() {
-            Records = new List<App.Records.RecordEntry>();
+            Entries = new List<RecordIndex.RecordEntry>();
         }
+    }
+}
+namespace KeyModels
+{
+    /// <summary>
+    /// RSA key pair and the 3DES key encrypted with its public part.
+    /// </summary>
+    [Serializable]
+    class RsaKeyBundle
+    {
+        public string EncryptedKey;
+        public string PublicKey;
+        public string PrivateKey;
     }
 }
