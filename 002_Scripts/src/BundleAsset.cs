@@ -1,7 +1,6 @@
 /*
  * Declares a callback that takes one untyped object argument and returns nothing.
  */
-using JsonFx.Json;
 using UnityEngine;
 
 public delegate void PriorityCallBack(object calllbackob);

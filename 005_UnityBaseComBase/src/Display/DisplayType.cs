@@ -30,6 +30,7 @@ namespace UnityBase.Com.Base.Display {
         /// <summary>
         /// 特效
         /// </summary>
-        Effect
+        Effect,
+        ME = Me, Mons = Monster, MONSTER = Monster, PROP = Prop, NPC = Npc, Gdye = Effect, effect = Effect
     }
 }

@@ -18,6 +18,7 @@ namespace UnityBase.Com.Base.Display {
         /// <summary>
         /// 立刻播放
         /// </summary>
-        RightNow
+        RightNow,
+        CHANGE = RightNow, LAYER = RightNow
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
+using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
-using Scripts.Com.Game.Controlers;
-using Scripts.Com.Game.Events;
 using Scripts.Com.Game.Module.Battle;
 using Scripts.Com.Game.Module.Events.Vo;
 using Scripts.Com.Game.Module.HUD;
@@ -123,7 +122,7 @@ namespace Scripts.Com.Game
 		/// 初始化地图数据
 		/// </summary>
 		/// <param name="curCardVo">当前关VO</param>
-		public void Init(Com.Game.StaticVo.StaticCardVo curCardVo)
+		public void Init(global::Com.Game.StaticVo.StaticCardVo curCardVo)
 		{
 			Clear ();
 			if (MeVo.instance.isNight) { //夜晚初始化怪物信息

@@ -9,6 +9,7 @@ namespace Scripts.Com.Game.IO
         Moved,
         DoubleClick,
         OnClick,
-        Ended
+        Ended,
+        Default
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Scripts.Com.Game.Module.Fight;
 
 namespace Scripts.Com.Game.IO
 {

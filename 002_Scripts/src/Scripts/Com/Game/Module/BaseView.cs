@@ -1,4 +1,3 @@
-using Velmetix.EffectMotion;
 using UnityEngine;
 
 
@@ -26,6 +25,7 @@ namespace Scripts.Com.Game.Module
 
         public enum MyAnimationState
         {
+            None,
             OnShowAnimation,
             OnHideAnimation,
             Showed,

@@ -1,11 +1,8 @@
 using UnityEngine;
-using Com.Game.Vo.Manager;
-using Com.Game.Data.vo.Reader;
 using System;
 using Scripts.Com.Game.Module.CommanUI;
 using Scripts.Com.Game.Module.ResultUI;
 using Scripts.Com.Game.Module.MainUI;
-using Scripts.Com.Game.Data;
 using Com.Game.StaticVo.Manager;
 namespace Scripts.Com.Game.Module
 {

@@ -2,7 +2,6 @@
  * Contract for feature panel controllers: an enable flag, opening, closing, UI refresh, and access
  * to the panel's BaseView component.
  */
-using Scripts.Com.Game.Module.ModuleData;
 using UnityEngine;
 namespace Scripts.Com.Game.Module
 {

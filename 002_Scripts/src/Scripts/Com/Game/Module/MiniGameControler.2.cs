@@ -6,11 +6,7 @@
  * carries ViewData, or through a failure call.
  */
 using System.Collections.Generic;
-using Ionic.Zip;
-using Ionic.Zlib;
 using UnityEngine;
-using Scripts.Com.Game.Constant;
-using Scripts.Com.Game.Util;
 using Scripts.Com.Game.Module.TurnOverUI;
 using Scripts.Com.Game.IO;
 
@@ -70,11 +66,6 @@ namespace Scripts.Com.Game.Module
         }   
         void ReStart();
         void AddReStartButton();
-    }
-    public interface IBuyBaseControler
-    {
-        void OpenInGame(int type);
-        void CloseInGame();
     }
        
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Scripts.Com.Game.Vo;
 using SaveDataTools;
 using Scripts.Com.Game.IO;
-using Scripts.Com.Game.Confing;
 using Scripts.Com.Game.IO.DataSave;
 using UnityLoader.Com.Loader;
 using System.Collections;

@@ -10,7 +10,6 @@ using UnityBase.Com.Base;
 using UnityBase.Com.Base.Display.Item;
 using UnityBase.Com.Base.Display.Character;
 using Scripts.Com.Game.Utils;
-using Scripts.Com.Game.Module.Map;
 using Scripts.Com.Game.Module.ResultUI;
 
 

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Scripts.Com.Game.Events;
-using Scripts.Com.Game.Events.CommonEvent;
 
 namespace Scripts.Com.Game.Module.CommanUI
 {

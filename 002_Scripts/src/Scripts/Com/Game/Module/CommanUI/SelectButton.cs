@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityLoader.Com.Loader;
 using Scripts.Com.Game.Utils;
-using Scripts.Com.Game.Vo.staticData;
-using Scripts.Com.Game.Vo.stateVo;
 
 namespace Scripts.Com.Game.Module.CommanUI
 {

@@ -1,13 +1,10 @@
 using UnityEngine;
-using Scripts.Com.Game.Module.GameMainUI;
 using Scripts.Com.Game.Consts;
-using Scripts.Com.Game.Module.HomeUI;
 using Scripts.Com.Game.Vo;
 using Scripts.Com.Game.IO.DataSave;
 using SaveDataTools;
 using Scripts.Com.Game.Module.CommanUI;
 using Scripts.Com.Game.Module.GoldUI;
-using Scripts.Com.Game.Manager;
 using Scripts.Com.Game.Module.GameCenter;
 namespace Scripts.Com.Game.Module.DiamondUI
 {

@@ -12,9 +12,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Com.Game.StaticVo.Manager;
-using UnityBase.Com.Load;
 using UnityLoader.Com.Loader;
-using UnityBase.Com.Log;
 using UnityBase.Com.Base.Display;
 using Scripts.Com.Game.Module.Events.Vo;
 using Scripts.Com.Game.Vo;
@@ -134,7 +132,7 @@ namespace Scripts.Com.Game.Module.Events
                 {
                     for (int i = 0; i < gameVo.listEvents.Count; i++)
                     {
-                        if (gameVo.listEvents[i].type == EventHapendType.Click)
+                        if (gameVo.listEvents[i].type == EventHapendType.NormalClick)
                         {
                             // Same limit rule as the item path: 0 is unlimited, otherwise curTimes
                             // counts up to excuteTimes.

@@ -3,9 +3,7 @@ using UnityEngine;
 using Scripts.Com.Game.IO.DataSave;
 using UnityLoader.Com.Loader;
 using Scripts.Com.Game.Vo;
-using Scripts.Com.Game.Control;
 using Scripts.Com.Game.Module.MainUI;
-using Scripts.Com.Data;
 using Scripts.Com.Game.Module.CommanUI;
 
 

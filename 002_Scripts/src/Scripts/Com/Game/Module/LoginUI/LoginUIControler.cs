@@ -1,5 +1,4 @@
 using Scripts.Com.Game.IO.DataSave;
-using Scripts.Com.Game.IO.Translate;
 using Scripts.Com.Game.Module.LoginUI.View;
 
 namespace Scripts.Com.Game.Module.LoginUI

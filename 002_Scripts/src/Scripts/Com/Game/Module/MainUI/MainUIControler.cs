@@ -1,5 +1,4 @@
 using UnityEngine;
-using common.data;
 using UnityLoader.Com.Loader;
 using System.Collections.Generic;
 using Scripts.Com.Game.Module.PropUI;

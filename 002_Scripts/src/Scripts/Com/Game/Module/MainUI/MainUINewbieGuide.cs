@@ -1,6 +1,5 @@
 using Scripts.Com.Game.Module.NewbieUI;
 using UnityEngine;
-using common.data;
 
 namespace Scripts.Com.Game.Module.MainUI
 {

@@ -1,4 +1,3 @@
-using common.data;
 using System.Collections.Generic;
 
 namespace Scripts.Com.Game.Module.MainUI

@@ -1,5 +1,4 @@
 using UnityEngine;
-using common.data;
 using System.Collections;
 using Scripts.Com.Game.Module.PropUI;
 using UnityLoader.Com.Loader;
@@ -7,11 +6,9 @@ using System.Collections.Generic;
 using Scripts.Com.Game.Module.SelectLevelUI;
 using Scripts.Com.Game.IO.DataSave;
 using Scripts.Com.Game.Vo;
-using Scripts.Com.Game.Module.Execution.ClickGameUI;
 using Scripts.Com.Game.Consts;
 using Scripts.Com.Game.Module.NewbieUI;
 using Scripts.Com.Game.Module.SystemDialogUI;
-using Scripts.Com.Game.Module.HelpUI;
 using UIComman;
 
 namespace Scripts.Com.Game.Module.MainUI

@@ -1,4 +1,3 @@
-using common.data;
 using Com.Game.StaticVo;
 using System;
 

@@ -1,4 +1,3 @@
-using common.data;
 using UnityEngine;
 using UnityLoader.Com.Loader;
 

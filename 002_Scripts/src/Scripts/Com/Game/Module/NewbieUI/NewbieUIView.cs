@@ -32,7 +32,7 @@ namespace Scripts.Com.Game.Module.NewbieUI
             tipsItem = new TipsItem(this.transform.FindChild("AnchorCenter/Offset/TipsItem"));
             UIEventListener.Get(tipsItem.ConfirmButton).onClick += OnClick;
             UIEventListener.Get(tipsItem.Background).onClick += OnClick;
-            prefabs = Loader.ResMgr.instance.LocalLoad("UIPrefabs/Target") as GameObject;
+            prefabs = ResMgr.instance.LocalLoad("UIPrefabs/Target") as GameObject;
             tipsItem.SetActive(false);
             newbieItem.SetActive(false);
             newbieItemNoScale.SetActive(false);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Scripts.Com.Game.Sound;
 using Scripts.Com.Game.Consts;
 using Scripts.Com.Game.Module.SelectChapterUI;
 using Scripts.Com.Game.Module.CommanUI;

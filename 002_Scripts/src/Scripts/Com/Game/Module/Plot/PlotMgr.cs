@@ -15,7 +15,7 @@ namespace Scripts.Com.Game.Module.Plot
 	using global::Com.Game.StaticVo.Manager;
 	using Com.Game.Utils;
 	using Com.Game.Vo;
-	using UIComman;
+	using global::UIComman;
 	using UnityBase.Com.Base.Display;
 	using UnityEngine;
 

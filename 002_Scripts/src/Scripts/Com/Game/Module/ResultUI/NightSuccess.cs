@@ -1,13 +1,6 @@
-using Com.Game.Data;
-using Com.Game.Interface;
-using Com.Game.Manager;
-using Com.Game.Module.SelectLevelUI;
-using Com.Game.UI;
 using Scripts.Com.Game.Module;
 using UnityEngine;
-using Com.Alledor.JsonFx.Json;
 using Scripts.Com.Game.Vo;
-using ComHy.Core.Data;
 
 namespace Scripts.Com.Game.Module.ResultUI
 {

@@ -1,20 +1,12 @@
 using UnityEngine;
-using Com.Game.Vo;
 using UnityLoader.Com.Loader;
-using Com.Game.Vo.Guide;
 using Com.Game.StaticVo.Manager;
 using Scripts.Com.Game.Vo;
 using Scripts.Com.Game.IO;
 using Scripts.Com.Game.IO.DataSave;
 using Scripts.Com.Game.Module.SelectLevelUI;
-using Com.Game.Manager;
 using Scripts.Com.Game.Module.CommanUI;
-using Scripts.Com.Game.Utils.NGUI;
-using Scripts.Com.Game.Module.TurnOverCardUI;
-using Com.He.Kits;
 using Scripts.Com.Game.Module;
-using Com.Game.Interface;
-using MyCompany.Common;
 using Scripts.Com.Game.Module.GameCenter;
 using SaveDataTools;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Scripts.Com.Game.Audio;
 using Scripts.Com.Game.Module.SelectLevelUI;
 using UnityLoader.Com.Loader;
-using Com.Game.Data;
-using Scripts.Com.Game.Broadcast;
 
 namespace Scripts.Com.Game.Module.SelectChapterUI
 {

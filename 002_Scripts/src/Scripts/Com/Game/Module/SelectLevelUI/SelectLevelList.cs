@@ -4,11 +4,7 @@ using UnityLoader.Com.Loader;
 using UIComman;
 using Com.Game.StaticVo;
 using System.Collections.Generic;
-using Com.Game.DataProxy;
 using Scripts.Com.Game.Vo;
-using UnityLoader.Com.Library.ApplicationFlash;
-using Scripts.Com.Game.Card;
-using Scripts.Com.Game.Manager;
 using Scripts.Com.Game.Module.GameCenter;
 using Scripts.Com.Game.IO.DataSave;
 using Scripts.Com.Game.Module.SelectChapterUI;
@@ -278,7 +274,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
         public void InitLevelItem()
         {
             myDragPanel.ResetDragPanel();
-            UIComman.UIComman.Clear(parent.transform, true);
+            UIComman.Clear(parent.transform, true);
             count = levelDataArray.Length;
             levelItemArray = new LevelItem[colNum];
             for (int i = colNum*selectPage; i < colNum * (selectPage+1); i++)

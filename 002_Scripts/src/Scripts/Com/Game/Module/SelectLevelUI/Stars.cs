@@ -1,6 +1,4 @@
 using UnityEngine;
-using Com.Game.DataProxy;
-using Scripts.Com.Game.Card;
 using UIComman;
 using Scripts.Com.Game.Consts;
 using Scripts.Com.Game.Vo;
@@ -9,7 +7,6 @@ using Scripts.Com.Game.Module.MainUI;
 using Scripts.Com.Game.Module.SystemDialogUI;
 using Com.Game.StaticVo;
 using Scripts.Com.Game.Module.SelectChapterUI;
-using Scripts.Com.Game.Module.GuideUI;
 namespace Scripts.Com.Game.Module.SelectLevelUI
 {
     public class Stars : UIParent

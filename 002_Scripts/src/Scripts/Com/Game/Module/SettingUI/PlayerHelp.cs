@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Scripts.Com.Game.Manager;
 using UnityLoader.Com.Loader;
 using UIComman;
 

@@ -17,7 +17,7 @@ namespace Scripts.Com.Game.Module.SettingUI
             : base(parent)
         {
             this.count = count;
-            UIComman.UIComman.Clear(parent, true);
+            UIComman.Clear(parent, true);
             Vector3 beginPosition = -((count - 1) / 2f) * distance;
             pointList = new List<Point>();
             GameObject pointGameObject;

@@ -23,7 +23,7 @@ namespace Scripts.Com.Game.Module.Target
 
            for (int i = 0; i < arry.Length; i++)
            {
-               if (arry[i].state!=TargetState.NoCompele)
+               if (arry[i].state!=TaskState.NoCompele)
                {
                    continue;
                }
