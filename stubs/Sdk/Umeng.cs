@@ -1,0 +1,24 @@
+// Stand-in for the Umeng analytics SDK: it keeps each reported event, in order, where a test can read it,
+// instead of sending it to Umeng's servers.
+using System.Collections.Generic;
+
+namespace Umeng
+{
+    public static class Analytics
+    {
+        public static string AppKey = "";
+        public static string ChannelId = "";
+
+        /// <summary>The events reported so far, one line each: the call's name and arguments.</summary>
+        public static readonly List<string> events = new List<string>();
+
+        private static void Report(string name, params object[] args)
+        {
+            lock (events) events.Add(name + "(" + string.Join(", ", args) + ")");
+        }
+
+        public static void onResume(string appKey, string channelId) { Report("onResume", appKey, channelId); }
+        public static void onPause() { Report("onPause"); }
+        public static void onKillProcess() { Report("onKillProcess"); }
+    }
+}
