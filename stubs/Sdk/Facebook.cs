@@ -34,9 +34,23 @@ public static class FB
         if (callback != null) Later.Post(() => callback(new FBResult("{\"is_logged_in\":false}", SignedOut)));
     }
 
+    public static void AppRequest(string message, Facebook.FacebookDelegate callback)
+    {
+        if (callback != null) Later.Post(() => callback(new FBResult("", SignedOut)));
+    }
+
     public static void API(string query, Facebook.HttpMethod method, Facebook.FacebookDelegate callback, Dictionary<string, string> formData = null)
     {
         if (callback != null) Later.Post(() => callback(new FBResult("", SignedOut)));
+    }
+}
+
+public static class FBUtil
+{
+    /// <summary>The Graph path of a user's picture of the given size.</summary>
+    public static string GetPictureURL(string facebookID, int width, int height)
+    {
+        return "/" + facebookID + "/picture?type=square&width=" + width + "&height=" + height;
     }
 }
 

@@ -20,5 +20,11 @@ namespace Umeng
         public static void onResume(string appKey, string channelId) { Report("onResume", appKey, channelId); }
         public static void onPause() { Report("onPause"); }
         public static void onKillProcess() { Report("onKillProcess"); }
+        public static void StartLevel(string level) { Report("StartLevel", level); }
+        public static void FinishLevel(string level) { Report("FinishLevel", level); }
+        public static void FailLevel(string level) { Report("FailLevel", level); }
+        public static void Buy(string item, int amount, double price) { Report("Buy", item, amount, price); }
+        public static void Pay(double cash, int source, double coin) { Report("Pay", cash, source, coin); }
+        public static void Pay(double cash, int source, string item, int amount, double price) { Report("Pay", cash, source, item, amount, price); }
     }
 }
