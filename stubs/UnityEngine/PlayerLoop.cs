@@ -20,7 +20,8 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
-        internal static List<GameObject> Objects() { return objects.Where(o => !o.destroyed).ToList(); }
+        /// <summary>The scene's live objects, for the host.</summary>
+        public static List<GameObject> Objects() { return objects.Where(o => !o.destroyed).ToList(); }
 
         /// <summary>Runs one frame of FrameTime seconds of game time.</summary>
         public static void RunFrame()
