@@ -1,4 +1,5 @@
 using UnityEngine;
+using SaveDataTools;
 using UnityLoader.Com.Loader;
 using System.Collections.Generic;
 using Scripts.Com.Game.Module.PropUI;

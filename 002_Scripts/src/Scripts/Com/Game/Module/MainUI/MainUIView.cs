@@ -1,4 +1,5 @@
 using UnityEngine;
+using SaveDataTools;
 using System.Collections;
 using Scripts.Com.Game.Module.PropUI;
 using UnityLoader.Com.Loader;
