@@ -1,6 +1,7 @@
 // Stand-in for Unity's Resources folder and assets: Resources.Load reads Resources/<path>.* next to the program
 // (.prefab: a GameObject template in the plain-text prefab format; .txt/.xml/.json/.bytes: a TextAsset;
 // .png: a Texture2D; .wav/.ogg/.mp3: an AudioClip), and Instantiate clones templates and scene objects.
+// In a prefab, a Unity-object field takes a Resources path, or "./a/b" for the object at a/b in the same prefab.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -162,7 +163,7 @@ namespace UnityEngine
                 foreach (Match m in fieldPattern.Matches(args))
                 {
                     string field = m.Groups[1].Value, value = m.Groups[2].Value.Trim();
-                    fieldSetters.Add(() => SetMember(c, field, value, file));
+                    fieldSetters.Add(() => SetMember(c, field, value, go.transform.root.gameObject, file));
                 }
             }
         }
@@ -194,20 +195,20 @@ namespace UnityEngine
             return types[name] = found[0];
         }
 
-        private static void SetMember(Component c, string member, string value, string file)
+        private static void SetMember(Component c, string member, string value, GameObject root, string file)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo f = t.GetField(member, flags | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(c, Convert(value, f.FieldType, file)); return; }
+                if (f != null) { f.SetValue(c, Convert(value, f.FieldType, root, file)); return; }
                 PropertyInfo p = t.GetProperty(member, flags | BindingFlags.DeclaredOnly);
-                if (p != null && p.CanWrite) { p.SetValue(c, Convert(value, p.PropertyType, file)); return; }
+                if (p != null && p.CanWrite) { p.SetValue(c, Convert(value, p.PropertyType, root, file)); return; }
             }
             throw new FormatException(file + ": " + c.GetType().Name + " has no member " + member);
         }
 
-        private static object Convert(string value, Type type, string file)
+        private static object Convert(string value, Type type, GameObject root, string file)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
             if (type == typeof(string)) return value;
@@ -218,6 +219,12 @@ namespace UnityEngine
             if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
             if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
             if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+            if (typeof(Object).IsAssignableFrom(type) && value.StartsWith("./"))
+            {
+                Transform inPrefab = root.transform.Find(value.Substring(2));
+                if (inPrefab == null) throw new FormatException(file + ": no object " + value + " in the prefab");
+                return type == typeof(GameObject) ? (object)inPrefab.gameObject : inPrefab.GetComponent(type);
+            }
             if (typeof(Object).IsAssignableFrom(type))
             {
                 Object asset = Resources.Load(value);
