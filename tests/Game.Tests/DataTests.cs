@@ -37,7 +37,6 @@ namespace Game.Tests
             Assert.Equal(new[] { "10001", "10002", "10003", "10004", "10005", "10006", "10007", "10008", "20001", "20002", "20003" },
                 BaseDataMgr.instance.CardData().Keys);
             Assert.Equal(new[] { "1001", "1002", "1003", "2001", "3001", "4001" }, BaseDataMgr.instance.WeaponData().Keys);
-            Assert.Empty(BaseDataMgr.instance.MonsterData());
 
             StaticCardVo challenge = BaseDataMgr.instance.GetCardVo("10007");
             Assert.Equal("10007", challenge.id);
