@@ -26,6 +26,8 @@ namespace UnityEngine
         /// <summary>Runs one frame of FrameTime seconds of game time.</summary>
         public static void RunFrame()
         {
+            // what the host's input destroyed between frames goes with the frame that input belonged to
+            DestroyDue();
             Time.BeginFrame(FrameTime);
             Input.BeginFrame();
             List<MonoBehaviour> live = Live();

@@ -59,9 +59,9 @@ namespace Scripts.Com.Game.Module.Events
             // Decides whether the selected item is consumed; it turns false when a fired event can
             // still fire again with the item.
             bool isNeedClose = true;
-            // Matches only vo types whose direct base class is GameDisplayVo; other displays
-            // return false without triggering anything.
-            if (vo.GetType().BaseType == typeof(GameDisplayVo))
+            // Matches GameDisplayVo and the vo types built on it (monsters, props, NPCs, effects);
+            // other displays return false without triggering anything.
+            if (vo is GameDisplayVo)
             {
                 GameDisplayVo gameVo = vo as GameDisplayVo;
                 // Item path, taken only while the inventory has a selected item.
