@@ -269,6 +269,7 @@ namespace UnityEngine
                 copy.Attach(go);
                 go.components.Add(copy);
                 map[c] = copy;
+                if (c is Behaviour b && !b.enabled) ((Behaviour)copy).enabled = false;
             }
             foreach (Transform child in source.transform) CopyTree(child.gameObject, go.transform, map);
             return go;

@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal(0, completed);
         }
 
-        /// <summary>The shipped top-bar and chapter-list assets, played as BaseView and the two views play them.</summary>
+        /// <summary>The shipped panel assets, played as BaseView and the views play them.</summary>
         [Theory]
         [InlineData("CommanUIFirst", false, 0f, 0f)]
         [InlineData("CommanUIShow", true, 0f, 0f)]
@@ -104,6 +104,12 @@ namespace Game.Tests
         [InlineData("SelectChapterShow", true, 0f, 0f)]
         [InlineData("SelectChapterHide", false, -1000f, 0f)]
         [InlineData("SelectChapterHideImmediately", false, -1000f, 0f)]
+        [InlineData("SelectLevelShow", true, 0f, 0f)]
+        [InlineData("SelectLevelHide", false, 1000f, 0f)]
+        [InlineData("SelectLevelHideImmediately", false, 1000f, 0f)]
+        [InlineData("SystemDialogShow", false, 0f, 0f)]
+        [InlineData("SettingShow", false, 0f, 0f)]
+        [InlineData("SettingHide", false, 0f, -700f)]
         public void ShippedPanelAnimationsEndOnOrOffScreenWithinHalfASecond(string name, bool reversedAtHalfSpeed, float x, float y)
         {
             TextAsset asset = Resources.Load("zh_CN/Animations/" + name) as TextAsset;
@@ -178,6 +184,29 @@ namespace Game.Tests
             Assert.Equal(2, fired);
             Object.DestroyImmediate(go);
         }
+        [Fact]
+        public void ATranslatedViewSlidesInGrowingAndSlidesOutShrinking()
+        {
+            GameObject go = new GameObject("Translated");
+            BaseView view = go.AddComponent<BaseView>();
+            view.translateSpeed = 10f;
+            view.Initialize();
+            view.Show();
+            for (int i = 0; i < 4; i++) PlayerLoop.RunFrame();
+            AssertExactly(Vector3.zero, go.transform.localPosition);
+            AssertExactly(Vector3.one, go.transform.localScale);
+            Assert.Equal(BaseView.MyAnimationState.Showed, view.currentAnimationState);
+
+            view.Hide();
+            for (int i = 0; i < 4; i++) PlayerLoop.RunFrame();
+            AssertExactly(new Vector3(1.5f * Screen.width, 0, 0), go.transform.localPosition);
+            // the position tween ends first and deactivates the panel, leaving the scale tween on its way down
+            Assert.InRange(go.transform.localScale.x, 0.001f, 0.5f);
+            Assert.False(go.activeSelf);
+            Assert.Equal(BaseView.MyAnimationState.Hided, view.currentAnimationState);
+            Object.DestroyImmediate(go);
+        }
+
         [Fact]
         public void AnAnchorAskedOnceSitsAtItsScreenCornerAndStopsFollowing()
         {

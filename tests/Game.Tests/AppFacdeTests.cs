@@ -1,6 +1,6 @@
 using Scripts.Com.Game;
 using Scripts.Com.Game.Module;
-using Scripts.Com.Game.Module.HonourUI;
+using Scripts.Com.Game.Module.SettingUI;
 using Scripts.Com.Game.Module.LoadingUI;
 using Xunit;
 
@@ -17,8 +17,8 @@ namespace Game.Tests
             Assert.False(byType.enabled);
             Assert.Null(byType.baseView);
 
-            IBaseControler byName = AppFacde.instance.GetControler("HonourUIControler");
-            Assert.Same(byName, AppFacde.instance.GetControler<HonourUIControler>());
+            IBaseControler byName = AppFacde.instance.GetControler("SettingUIControler");
+            Assert.Same(byName, AppFacde.instance.GetControler<SettingUIControler>());
             Assert.Null(AppFacde.instance.GetControler("NoSuchControler"));
         }
     }

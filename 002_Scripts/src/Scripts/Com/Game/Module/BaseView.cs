@@ -213,7 +213,7 @@ namespace Scripts.Com.Game.Module
                     panelTween.method = MyTweenBase.Method.EaseOut;
                     panelTween.form = primeLocalPosition;
                     panelTween.to = tweenPositionOut;
-                    MyTweenPosition.Begin(gameObject, translateSpeed, Vector3.one);
+                    MyTweenScale.Begin(gameObject, translateSpeed, Vector3.one);
                     panelTweenScale.form = Vector3.one;
                     panelTweenScale.to = Vector3.one * 0.001f;
                     panelTweenScale.method = MyTweenBase.Method.EaseOut;

@@ -253,8 +253,7 @@ namespace Scripts.Com.Game.Module.CommanUI
         }
         /// <summary>
         /// Records the panel that was opened elsewhere. When that panel is not chapter selection,
-        /// it swaps the Facebook button for the return button; the reverse swap happens only in the
-        /// ReturnButton click case.
+        /// it swaps the Facebook button for the return button, and back when it is.
         /// </summary>
         public void OnSetOpenPanel(IBaseControler baseControler)
         {
@@ -266,6 +265,11 @@ namespace Scripts.Com.Game.Module.CommanUI
             {
                 FaceBook.SetActive(false);
                 ReturnButton.SetActive(true);
+            }
+            else
+            {
+                FaceBook.SetActive(true);
+                ReturnButton.SetActive(false);
             }
         }
 

@@ -321,6 +321,7 @@ namespace Scripts.Com.Game.Module.ResultUI
         {
             AppFacde.instance.GetControler<CommanUI.CommanUIControler>().OpenView();
             AppFacde.instance.GetControler<SelectChapterUI.SelectChapterUIControler>().OpenView();
+            AppFacde.instance.GetControler<CommanUI.CommanUIControler>().OnSetOpenPanel(AppFacde.instance.GetControler<SelectChapterUI.SelectChapterUIControler>());
             AppFacde.instance.GetControler<SelectChapterUI.SelectChapterUIControler>().baseView.selectChapterList.parent.GetComponent<UIPanel>().Refresh();
         }
 

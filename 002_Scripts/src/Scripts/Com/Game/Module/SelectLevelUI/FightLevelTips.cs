@@ -53,7 +53,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
             if (firstChapterLevelArray[0].firstPassAnimation)
             {
                 AppFacde.instance.GetControler<Com.Game.Module.SystemDialogUI.SystemDialogUIControler>().OpenHelpDialog(0, Consts.UIConst.tipsTitle, Consts.UIConst.FightLevelOpenTips);
-                UIEventListener.Get(AppFacde.instance.GetControler<Com.Game.Module.SystemDialogUI.SystemDialogUIControler>().baseView.textDialog.ConfirmButton).onClick += ConfirmButtonOnClick;
+                UIEventListener.Get(AppFacde.instance.GetControler<Com.Game.Module.SystemDialogUI.SystemDialogUIControler>().baseView.helpDialog.ConfirmButton).onClick += ConfirmButtonOnClick;
             }
             else
             {
@@ -63,7 +63,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
         private void ConfirmButtonOnClick(GameObject go)
         {
             PlayAndSave();
-            UIEventListener.Get(AppFacde.instance.GetControler<Com.Game.Module.SystemDialogUI.SystemDialogUIControler>().baseView.textDialog.ConfirmButton).onClick -= ConfirmButtonOnClick;
+            UIEventListener.Get(AppFacde.instance.GetControler<Com.Game.Module.SystemDialogUI.SystemDialogUIControler>().baseView.helpDialog.ConfirmButton).onClick -= ConfirmButtonOnClick;
         }
         private void PlayAndSave()
         {

@@ -47,7 +47,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
             set
             {
                 selectPage = value / colNum;
-                AppFacde.instance.GetControler<SelectLevelUIControler>().selectIndex = value;
+                AppFacde.instance.GetControler<SelectLevelUIControler>().selectIndex = Array.IndexOf(AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelUIData.levelDataArray, levelDataArray[value]);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
             {
                 if (levelDataArray.Length > 0)
                 {
-                    return levelDataArray[selectIndex].staticCardVo;
+                    return AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelData.staticCardVo;
                 }
                 else 
                 {
@@ -88,11 +88,11 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
         { 
             get
             {
-                return AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelUIData.selectIndex;
+                return AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelUIData.moveIndex;
             }
             set
             {
-                AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelUIData.selectIndex = value;
+                AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelUIData.moveIndex = value;
             }
         }
         private int selectPage

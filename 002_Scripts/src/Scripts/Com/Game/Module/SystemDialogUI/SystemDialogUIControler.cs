@@ -21,8 +21,8 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
 
         public void CloseCallBack(object ob)
         {
-            CloseView();
             UIParent current=GetActive();
+            CloseView();
             if (current != null)
             {
                 System.Reflection.MethodInfo m = current.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
@@ -68,7 +68,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
         public void OpenHelpDialog(int type, string title, string text)
         {
             OpenView();
-            baseView.textDialog.OpenWithText( type, title, text);
+            baseView.helpDialog.OpenWithText( type, title, text);
         }
 
         public void OpenEquipTipsDialog(int type, int num, EquipData equipData, int index)

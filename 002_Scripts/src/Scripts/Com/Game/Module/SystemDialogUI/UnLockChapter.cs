@@ -95,7 +95,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
 
         private void OnClick(GameObject go)
         {
-            if (go.name == "Background")
+            if (go.name == "Background" || go.name == "CancleButton")
             {
                 AppFacde.instance.GetControler<SystemDialogUIControler>().CloseView();
             }
