@@ -1,5 +1,5 @@
 // Stand-in for the Umeng analytics SDK: it keeps each reported event, in order, where a test can read it,
-// instead of sending it to Umeng's servers.
+// and writes it to the log, instead of sending it to Umeng's servers.
 using System.Collections.Generic;
 
 namespace Umeng
@@ -14,7 +14,9 @@ namespace Umeng
 
         private static void Report(string name, params object[] args)
         {
-            lock (events) events.Add(name + "(" + string.Join(", ", args) + ")");
+            string line = name + "(" + string.Join(", ", args) + ")";
+            lock (events) events.Add(line);
+            UnityEngine.Debug.Log("Umeng " + line);
         }
 
         public static void onResume(string appKey, string channelId) { Report("onResume", appKey, channelId); }

@@ -219,7 +219,7 @@ namespace UnityBase.Com.Base.Display
                     stopTime += Time.fixedDeltaTime;
                     if (stopTime >= 3)
                     {
-                        if (_display.map.pathfindingType == PathfindingType.NavMesh)
+                        if (_display.map.pathfindingType == PathfindingType.NavMesh && nav != null)
                         {
                             nav.Stop();
                         }
@@ -696,7 +696,7 @@ namespace UnityBase.Com.Base.Display
                     bs[i].enabled = value;
                 }
             }
-            col.enabled = value;
+            if (col != null) col.enabled = value;
         }
 
         #region 属性

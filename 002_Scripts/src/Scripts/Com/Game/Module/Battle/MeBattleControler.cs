@@ -311,6 +311,7 @@ namespace Scripts.Com.Game.Module.Battle {
         {
             if (!isNormal)
             {
+                curClickDisplay = null;
                 return;
             }
             Vector3 dirr = curClickDisplay.pos - myDisplay.pos;

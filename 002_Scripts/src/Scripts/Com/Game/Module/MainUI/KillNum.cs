@@ -42,8 +42,8 @@ namespace Scripts.Com.Game.Module.MainUI
 		{
 			CurrentNum.text = currentNum.ToString ();
 			if (currentNum > AppFacde.instance.GetControler<SelectLevelUIControler> ().selectLevelData.killCount) {
-				GameData.Save<ChapterDataHandle> ();
 				AppFacde.instance.GetControler<SelectLevelUIControler> ().selectLevelData.killCount = currentNum;
+				GameData.Save<ChapterDataHandle> ();
 			}
            int max =  Mathf.Max(AppFacde.instance.GetControler<SelectLevelUIControler> ().selectLevelData.killCount, currentNum);
 			MaxNum.text =max.ToString();

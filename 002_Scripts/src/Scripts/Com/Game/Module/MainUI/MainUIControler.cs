@@ -39,12 +39,12 @@ namespace Scripts.Com.Game.Module.MainUI
             get { return mainUIProxy.selectIndex; }
             set
             {
+                int oldIndex = mainUIProxy.selectIndex;
+                mainUIProxy.selectIndex = value;
                 if (baseView != null)
                 {
-                    baseView.propList.RefleshSelect(mainUIProxy.selectIndex, value);
+                    baseView.propList.RefleshSelect(oldIndex, value);
                 }
-
-                mainUIProxy.selectIndex = value;
             }
         }
 

@@ -370,6 +370,10 @@ namespace Scripts.Com.Game.Module.MainUI
                 AppMap.instance.me.changeLeftWeapon(null, Vector3.zero, Vector3.zero, Vector3.zero);
                 AppMap.instance.me.changeRightWeapon(null, Vector3.zero, Vector3.zero, Vector3.zero);
             }
+            else if (index < selectIndex)
+            {
+                selectIndex--;
+            }
             propDataList.RemoveAt(index);
             PropItem tmpPropList = propItemList[index];
             propItemList.RemoveAt(index);
@@ -410,7 +414,7 @@ namespace Scripts.Com.Game.Module.MainUI
         /// </summary>
         public void UnLoadAllLoadedTexture()
         {
-            for (int tmpListLength = loadedTextureList.Count, i = 0; i < tmpListLength; tmpListLength--, i++)
+            for (int tmpListLength = loadedTextureList.Count, i = 0; i < tmpListLength; i++)
             {
                 UIComman.Clear(parent.transform, true);
                 ResMgr.instance.UnloadObject("Textures/PropIcon/" + loadedTextureList[0]);
