@@ -1,3 +1,4 @@
+using System.Collections;
 using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
 using Scripts.Com.Game.IO;
@@ -61,8 +62,17 @@ namespace Scripts.Com.Game
             MapDataMgr.instance.Init(card);
             MapDataMgr.instance.StartAdd();
             GuideMgr.instance.Start(card.id);
-            if (!StringUtils.isEmpty(card.openPlot)) PlotMgr.instance.Start(card.openPlot);
+            if (!StringUtils.isEmpty(card.openPlot)) TimeMgr.instance.StartCoroutine(OpenPlot(card));
             SoundsMgr.instance.MusicPlay(card.music);
+        }
+
+        /// <summary>
+        /// 开场剧情在场景中的对象都创建好之后开始，剧情的对话要显示在它们身上
+        /// </summary>
+        private IEnumerator OpenPlot(StaticCardVo card)
+        {
+            while (MapDataMgr.instance.displayVoList.Count > 0) yield return null;
+            if (MeVo.instance.curCardVo == card && me != null) PlotMgr.instance.Start(card.openPlot);
         }
 
         private static Vector3 ParseVector(string value)
