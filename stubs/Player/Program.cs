@@ -80,7 +80,7 @@ internal static class Program
     }
 
     /// <summary>The objects the scene held: the game camera, and the NGUI root whose camera holds every panel.</summary>
-    private static void BuildScene()
+    internal static void BuildScene()
     {
         GameObject driver = new GameObject("Driver");
         GameObject mainCamera = Child(driver, "MainCamera");
@@ -104,7 +104,7 @@ internal static class Program
         mask.AddComponent<BoxCollider>();
     }
 
-    private static void AddSceneComponents()
+    internal static void AddSceneComponents()
     {
         foreach (var (path, typeName) in SceneComponents)
         {
