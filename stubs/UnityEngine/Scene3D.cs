@@ -335,7 +335,8 @@ namespace UnityEngine
             Vector3 dir = target - transform.position;
             dir.y = 0;
             dir = dir.normalized;
-            float step = Math.Min(speed * Time.deltaTime, left - stoppingDistance);
+            // stops just inside the stopping distance, so that the arrival test holds
+            float step = Math.Min(speed * Time.deltaTime, left - Math.Max(0f, stoppingDistance - 0.01f));
             transform.position += dir * step;
             Quaternion look = Quaternion.LookRotation(dir);
             float angle = Quaternion.Angle(transform.rotation, look);

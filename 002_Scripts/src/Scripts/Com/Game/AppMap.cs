@@ -61,7 +61,7 @@ namespace Scripts.Com.Game
             CameraMgr.instance.SetAngle(ParseVector(cameraInit[1]));
             MapDataMgr.instance.Init(card);
             MapDataMgr.instance.StartAdd();
-            GuideMgr.instance.Start(card.id);
+            if (!MeVo.instance.isNight) GuideMgr.instance.Start(card.id);
             if (!StringUtils.isEmpty(card.openPlot)) TimeMgr.instance.StartCoroutine(OpenPlot(card));
             SoundsMgr.instance.MusicPlay(card.music);
         }
