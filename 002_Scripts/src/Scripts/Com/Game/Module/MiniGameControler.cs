@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityLoader.Com.Loader;
+using Scripts.Com.Game.Module.TurnOverUI;
 
 namespace Scripts.Com.Game.Module
 {
@@ -19,6 +20,22 @@ namespace Scripts.Com.Game.Module
             }
         }
         public virtual string URL { get { return string.Empty; } }
+        /// <summary>
+        /// 打开小游戏界面：首次加载时初始化并登记返回键，viewData须在Show之前设置
+        /// </summary>
+        public void OpenView(ViewData viewData)
+        {
+            if (baseView == null)
+            {
+                LoadView();
+                baseView.Initialize();
+                baseView.controler = this;
+                PriorityCalculater.instance.AddPriorityData(3, CloseCallBack, this);
+            }
+            baseView.viewData = viewData;
+            baseView.Show();
+            enabled = true;
+        }
         public void Reset()
         {
             if (baseView != null)//当存在BaseView时，通过重新初始化重置

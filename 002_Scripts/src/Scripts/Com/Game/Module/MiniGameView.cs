@@ -168,6 +168,63 @@ namespace Scripts.Com.Game.Module
             }
         }
 
+        /// <summary>
+        /// 按界面数据取出（没有则创建）小游戏实例，设为当前选择并初始化
+        /// </summary>
+        public void AddViewData(Transform parent, ViewData viewData)
+        {
+            if (_curentSelect != null)
+            {
+                _curentSelect.enabled = false;
+            }
+            Template game;
+            bool isNew = !_miniGameDic.TryGetValue(viewData.staticViewVo.id, out game);
+            if (isNew)
+            {
+                game = (Template)System.Activator.CreateInstance(typeof(Template), parent, viewData);
+                game.onSuccess = OnSuccess;
+                _miniGameDic.Add(viewData.staticViewVo.id, game);
+            }
+            _curentSelect = game;
+            game.enabled = true;
+            if (isNew)
+            {
+                game.Initialize();
+            }
+            else
+            {
+                game.ReInitialize();
+            }
+            if (game.gameState == 1)
+            {
+                AddSuccessLabel(true);
+            }
+        }
+
+        /// <summary>
+        /// 关闭按钮：停用当前小游戏并关闭界面
+        /// </summary>
+        public void CloseButtonOnClick(GameObject go)
+        {
+            if (!enableClose)
+            {
+                return;
+            }
+            _curentSelect.enabled = false;
+            controler.CloseView();
+        }
+
+        /// <summary>
+        /// 重新开始：丢弃当前小游戏并重新创建
+        /// </summary>
+        public void ReStart()
+        {
+            _curentSelect.Dispose();
+            _miniGameDic.Remove(viewData.staticViewVo.id);
+            DestroyLabel();
+            AddViewData(miniGameParent, viewData);
+        }
+
         #region SuccessEvent
 
         protected virtual void OnSuccess(ViewData viewData)
@@ -190,7 +247,7 @@ namespace Scripts.Com.Game.Module
             UIEventListener.Get(tempButton).onClick += ((go) =>
             {
                 Debug.Log("ddd");
-                ReInitialize();
+                ReStart();
             });
         }
       

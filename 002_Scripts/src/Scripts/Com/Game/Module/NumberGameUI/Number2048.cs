@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityLoader.Com.Extension;
 using Scripts.Com.Game.Module.PluzzleUI;
 
 namespace Scripts.Com.Game.Module.NumberGameUI

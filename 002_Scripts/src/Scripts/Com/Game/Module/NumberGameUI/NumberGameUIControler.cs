@@ -2,7 +2,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
 {
     public class NumberGameUIControler : MiniGameControler<NumberGameUIView,NumberGame>
     {
-        private const string URL = "UIPrefabs/NumberGameUI/NumberGameUIPanel";
+        public override string URL { get { return "UIPrefabs/NumberGameUI/NumberGameUIPanel"; } }
         protected override void LoadView()
         {
             LoadUrl(URL);

@@ -27,7 +27,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
 
         public void Update()
         {
-            numberGame.Update();
+            curentSelect.Update();
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityLoader.Com.Extension;
 using Scripts.Com.Game.Module.PluzzleUI;
 using UnityLoader.Com.Loader;
 
@@ -16,7 +15,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public NumberGame(Transform parent, TurnOverUI.ViewData viewData)
             : base(parent, viewData)
         {
-            prefabs = Loader.ResMgr.instance.LocalLoad("UIPrefabs/NumberGameUI/NumberGameItem") as GameObject;
+            prefabs = ResMgr.instance.LocalLoad("UIPrefabs/NumberGameUI/NumberGameItem") as GameObject;
             UIComman.Clear(parent, true);
             DragCollider = parent.parent.FindChild("DragCollider").gameObject;
             UIEventListener.Get(DragCollider).onDrag += DragColiderOnDrag;
@@ -25,6 +24,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
 
         public void OnEndGameEvent(bool isSuccess)
         {
+            if (isSuccess && gameState == 1) return;
             if (isSuccess)
             {
                 gameState = 1;
@@ -147,6 +147,13 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public override void RelaseResource()
         {
             UIComman.Clear(parent.transform, true);
+        }
+
+        public override void Dispose()
+        {
+            UIEventListener.Get(DragCollider).onDrag -= DragColiderOnDrag;
+            UIEventListener.Get(DragCollider).onPress -= DragColiderOnPress;
+            base.Dispose();
         }
 
         public void UpdateUI()

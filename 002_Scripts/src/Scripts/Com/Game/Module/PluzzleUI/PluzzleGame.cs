@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Com.Game.Utils;
 
 namespace Scripts.Com.Game.Module.PluzzleUI
 {

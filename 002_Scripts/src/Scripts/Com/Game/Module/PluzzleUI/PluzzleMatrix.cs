@@ -1,4 +1,3 @@
-using Com.Game.Utils;
 using UnityEngine;
 using System.Xml.Serialization;
 

@@ -1,12 +1,5 @@
-using Com.Game.Module.MiniGame;
-using MapEditor;
 using Scripts.Com.Game.Vo;
 using UnityEngine;
-using Com.Game.Manager;
-using Com.Game.Utils;
-using Com.Game.Module.ResultUI;
-using MyCompany.Common;
-using Com.Game.Interface;
 using Scripts.Com.Game.Module;
 
 namespace Scripts.Com.Game.Module.PluzzleUI
@@ -17,7 +10,7 @@ namespace Scripts.Com.Game.Module.PluzzleUI
     public class PluzzleUIControler : MiniGameControler<PuzzleUIView,PluzzleGame>
 	{
 
-        const string URL = "UIPrefabs/PluzzleUI/PluzzleUIPanel";
+        public override string URL { get { return "UIPrefabs/PluzzleUI/PluzzleUIPanel"; } }
 
 
         protected override void LoadView()

@@ -1,14 +1,9 @@
-using Com.Game.Interface;
-using Com.Game.Manager;
-using Com.Game.Module.ResultUI;
-using Com.Game.Module.SelectLevelUI;
 using Scripts.Com.Game.Module;
 using UnityEngine;
 using Scripts.Com.Game.Vo;
 using UnityLoader.Com.Loader;
 using SaveDataTools;
 using Scripts.Com.Game.IO.DataSave;
-using Com.Game.Vo;
 
 namespace Scripts.Com.Game.Module.PluzzleUI
 {

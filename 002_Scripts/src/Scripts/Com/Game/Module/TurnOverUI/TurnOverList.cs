@@ -181,6 +181,8 @@ namespace Scripts.Com.Game.Module.TurnOverUI
                      go.name = i + "|" + j;
                      go.transform.localPosition = new Vector3(startPoint.x + distance.x * j, -distance.y * i + startPoint.y, 0);
                      turnOverItem = new TurnOverItem(go.transform);
+                     turnOverItem.sprite.atlas = currentAtlas;
+                     turnOverItem.spriteAsk.atlas = currentAtlas;
 
 
                      matrixArray[i, j] = new TurnOverData(matrixArray[i, j].type, turnOverItem);

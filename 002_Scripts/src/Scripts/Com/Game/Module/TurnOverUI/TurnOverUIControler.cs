@@ -3,7 +3,7 @@ namespace Scripts.Com.Game.Module.TurnOverUI
     public class TurnOverUIControler : MiniGameControler<TurnOverUIView,TurnOverList>
     {
 
-        private const string URL = "UIPrefabs/TurnOverUI/TurnOverUIPanel";
+        public override string URL { get { return "UIPrefabs/TurnOverUI/TurnOverUIPanel"; } }
 
         protected override void LoadView()
         {
