@@ -104,5 +104,22 @@ namespace Game.Tests
             Assert.Single(shows[1], l => l.EndsWith("CurHp \"100/100\""));
             Assert.DoesNotContain("Exception", run.Log);
         }
+    
+        [Fact]
+        public void TheHelpButtonBuysTheLevelsTipsWithGoldAndShowsThem()
+        {
+            string dialogs = UI + "SystemDialogUIPanel/AnchorCenter/Offset/";
+            string data = SaveFolder.With(SaveFolder.Passed(1), SaveFolder.Me(0, 30, 5, TimeSpan.Zero));
+            PlayerRun run = PlayerRun.Run(data, Enter(1).Concat(new[] { "wait 1.5",
+                "click " + UI + "MainUIPanel/AnchorBottomRight/Offset/HelpButton", "wait 1", "show " + dialogs + "UnLockDialog",
+                "click " + dialogs + "UnLockDialog/ConfirmButton", "wait 1", "show " + dialogs + "HelpDialog" }).ToArray());
+            var shows = run.Each();
+
+            Assert.Contains("UnLockDialog/DiamondLabel \"20\"", shows[0]);
+            Assert.Contains("UnLockDialog/DiamondSprite [ResultSmallGold]", shows[0]);
+            Assert.Contains("HelpDialog/DescribeLabel \"书架上的书按颜色排列，密码藏在其中。\"", shows[1]);
+            Assert.Equal(10, SaveFolder.Read<MeData>(data).gold);
+            Assert.True(SaveFolder.Read<ChapterMessageData>(data).chapterDataArray[0].levelDataArray[1].hasGetTips);
+        }
     }
 }

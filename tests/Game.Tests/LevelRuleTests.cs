@@ -1,0 +1,107 @@
+using System;
+using System.Linq;
+using Com.Game.StaticVo.Manager;
+using Scripts.Com.Game;
+using Scripts.Com.Game.Module.Events.Vo;
+using Scripts.Com.Game.Module.ResultUI;
+using Scripts.Com.Game.Vo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The level rules underneath the level jobs, on the game booted in this process.</summary>
+    [Collection("game")]
+    public class LevelRuleTests
+    {
+        public LevelRuleTests()
+        {
+            InProcessGame.Boot();
+        }
+
+        [Fact]
+        public void LayoutRowsBecomeDisplaysWithTheirClickAndPropEvents()
+        {
+            MeVo.instance.isNight = false;
+            MapDataMgr.instance.Init(BaseDataMgr.instance.GetCardVo("10002"));
+            try
+            {
+                PropVo shelf = (PropVo)MapDataMgr.instance.getVo("L203");
+                EventVo onProp = shelf.listEvents.Single();
+                Assert.Equal(EventHapendType.PropClick, onProp.type);
+                Assert.Equal(new[] { "5006" }, onProp.arrNeedProps);
+                Assert.Equal("E202", onProp.eventIds);
+                Assert.Equal(1, onProp.excuteTimes);
+                Assert.Equal(new Vector3(-3, 0, 7), shelf.pos);
+
+                EventVo onClick = MapDataMgr.instance.getVo("L205").listEvents.Single();
+                Assert.Equal(EventHapendType.NormalClick, onClick.type);
+                Assert.Equal(0, onClick.excuteTimes);
+                Assert.False(MapDataMgr.instance.getVo("L204").isActive);
+                MonsterVo guard = (MonsterVo)MapDataMgr.instance.getVo("L206");
+                Assert.Equal(100, guard.curHp);
+                Assert.False(guard.isBattle);
+            }
+            finally
+            {
+                MapDataMgr.instance.Clear();
+            }
+        }
+
+        [Fact]
+        public void ANightKeepsSpawningUpToFifteenMonstersAlive()
+        {
+            AppMap.instance.EnterCard("10001", true);
+            try
+            {
+                int most = 0;
+                for (int frame = 0; frame < 25 * 30; frame++)
+                {
+                    PlayerLoop.RunFrame();
+                    most = Math.Max(most, AppMap.instance.monsterList.Count);
+                    if (frame == 2 * 30) Assert.Equal(10, AppMap.instance.monsterList.Count);
+                }
+                Assert.Equal(15, most);
+                Assert.Equal(15, AppMap.instance.monsterList.Count);
+            }
+            finally
+            {
+                AppMap.instance.ExitCard();
+                PlayerLoop.RunFrame();
+            }
+        }
+
+        [Fact]
+        public void APaidReviveBringsMeBackUntouchableForThreeSeconds()
+        {
+            const string billing = "mobi.shoumeng.tkwttgedou.MobilePayUtils";
+            AppMap.instance.EnterCard("10007", false);
+            Action<string, object[]> unpaid = AndroidJavaClass.classes[billing];
+            try
+            {
+                InProcessGame.Frames(30);
+                AppMap.instance.me.pos = AppMap.instance.getDisplay("L703").pos + new Vector3(0, 0, -1);
+                InProcessGame.Frames(5 * 30);
+                Assert.True(MeVo.instance.isDeath);
+                Assert.True(AppFacde.instance.GetControler<ResultUIControler>().enabled);
+
+                AndroidJavaClass.classes[billing] = (method, args) =>
+                {
+                    if (method == "CallPayMethod") AndroidJavaClass.UnitySendMessage("MainCamera", "OnPaySuccess", (string)args[0]);
+                    else unpaid(method, args);
+                };
+                InProcessGame.Click("ResultUIPanel/AnchorCenterRD/Offset/ReviveDialog/ConfirmButton");
+                Assert.False(MeVo.instance.isDeath);
+                Assert.True(MeVo.instance.isUnAttack);
+                InProcessGame.Frames(3 * 30);
+                Assert.False(MeVo.instance.isUnAttack);
+            }
+            finally
+            {
+                AndroidJavaClass.classes[billing] = unpaid;
+                AppMap.instance.ExitCard();
+                PlayerLoop.RunFrame();
+            }
+        }
+    }
+}
