@@ -454,9 +454,9 @@ namespace Scripts.Com.Game.Module.Battle {
         /// 攻击播放完成
         /// </summary>
         private void AttackPlayEnd(BaseDisplay display,bool value) {
-            MainUI.PropData p = GetMainC().mainUIProxy.propDataList[GetMainC().mainUIProxy.selectIndex];
-            int nextUseTms = p.baseAttribute.useTimes - p.curentUseTimes;
-            if(myVo.isNight && nextUseTms <= 1) {
+            int selectIndex = GetMainC().mainUIProxy.selectIndex;
+            MainUI.PropData p = selectIndex == -1 ? null : GetMainC().mainUIProxy.propDataList[selectIndex];
+            if(myVo.isNight && p != null && p.baseAttribute.useTimes != 0 && p.baseAttribute.useTimes - p.curentUseTimes <= 1) {
                 myVo.isDeath = true;
                 AppFacde.instance.GetControler<ResultUI.ResultUIControler>().OpenResultUI(false, false, false);
             }
