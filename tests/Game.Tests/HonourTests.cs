@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using SaveDataTools;
 using Scripts.Com.Game;
@@ -8,6 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("save")]
     public class HonourTests
     {
         private const string Badge = "CommanUIPanel/AnchorTopRight/Offset/Buttons/Honour/Animation/";
@@ -18,7 +20,7 @@ namespace Game.Tests
         public void AClaimableHonourComesFirstAndClaimingItPaysAtOnceFliesTheIconAndMovesItLastSaved()
         {
             // honour 2 "通关3次" pays 5 diamonds
-            string data = PlayerRun.SeededDataDir("honours=2");
+            string data = SaveFolder.With(SaveFolder.Claimable("2"));
             PlayerRun run = PlayerRun.Run(data, "wait 1", "show UI Root/Camera/CommanUIPanel",
                 "click UI Root/Camera/CommanUIPanel/AnchorTopRight/Offset/Buttons/Honour", "wait 1", "show UI Root/Camera/HonourUIPanel",
                 "click UI Root/Camera/" + Item + "0/CompleteButton", "show UI Root/Camera/HonourUIPanel", "wait 1", "show UI Root/Camera/CommanUIPanel");

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using BinarySaveTools;
@@ -10,6 +11,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("save")]
     public class PackTests
     {
         private const string Equip = "click UI Root/Camera/CommanUIPanel/AnchorTopRight/Offset/Buttons/Equip";
@@ -21,7 +23,7 @@ namespace Game.Tests
         public void WeaponsAreLevelledUpBoughtAfterConfirmingEquippedAndUnlockedByPiecesAndStaySaved()
         {
             // 0 stick (owned, level up 50 gold), 1 hammer (10 diamonds), 2 bow (200 gold), 3 fire sword (pieces p1-p3)
-            string data = PlayerRun.SeededDataDir("money=10", "gold=60", "pieces=p1,p2,p3");
+            string data = SaveFolder.With(SaveFolder.Me(10, 60, 5, TimeSpan.Zero), SaveFolder.Pieces("p1", "p2", "p3"));
             PlayerRun run = PlayerRun.Run(data, "wait 1", Equip, "wait 1",
                 "click " + Item + "0/Button",
                 "click " + Item + "1/Button", "show UI Root/Camera/SystemDialogUIPanel", "click " + Dialog + "EquipTipsDialog/ConfirmButton",

@@ -31,22 +31,6 @@ namespace Game.Tests
         }
 
         /// <summary>A new save folder holding what SaveSeed writes for the values, e.g. "money=20".</summary>
-        internal static string SeededDataDir(params string[] values)
-        {
-            string dir = NewDataDir();
-            ProcessStartInfo start = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardError = true };
-            start.ArgumentList.Add(typeof(SaveSeed).Assembly.Location);
-            start.ArgumentList.Add(dir);
-            foreach (string v in values) start.ArgumentList.Add(v);
-            using (Process p = Process.Start(start))
-            {
-                string log = p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0) throw new InvalidOperationException("SaveSeed failed: " + log);
-            }
-            return dir;
-        }
-
         internal static PlayerRun Run(string dataDir, params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")

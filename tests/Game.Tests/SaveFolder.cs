@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Scripts.Com.Game.Module.HonourUI;
 using System.Xml;
 using BinarySaveTools;
 using SaveDataTools;
@@ -50,6 +52,28 @@ namespace Game.Tests
         {
             HonourDataHandle handle = new HonourDataHandle();
             handle.Initialize();
+            return handle.baseMessageData;
+        }
+
+        /// <summary>The honours of a new game with these ones reached and waiting to be claimed, first, as the game sorts them.</summary>
+        internal static HonourDataMessage Claimable(params string[] ids)
+        {
+            HonourDataMessage honours = NewHonours();
+            foreach (HonourData honour in honours.honourDataArray.Where(h => ids.Contains(h.baseAttributeID)))
+            {
+                honour.completeTimes = honour.requireTimes;
+                honour.state = TaskState.PASS;
+            }
+            honours.honourDataArray = honours.honourDataArray.OrderByDescending(h => h.state == TaskState.PASS).ToArray();
+            return honours;
+        }
+
+        /// <summary>The weapons of a new game with these pieces collected.</summary>
+        internal static EquipMessageData Pieces(params string[] pieces)
+        {
+            EquipDataHandle handle = new EquipDataHandle();
+            handle.Initialize();
+            handle.baseMessageData.pieceIdList.AddRange(pieces);
             return handle.baseMessageData;
         }
 

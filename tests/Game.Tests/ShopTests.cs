@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("save")]
     public class ShopTests
     {
         private const string TopBar = "UI Root/Camera/CommanUIPanel/AnchorTopLeft/Offset/Buttons/";
@@ -18,7 +19,7 @@ namespace Game.Tests
         [Fact]
         public void DiamondsAreOnlyBoughtThroughBillingWhichIsUnpaidAndBuyPowerAndGoldUntilTheyRunOut()
         {
-            string data = PlayerRun.SeededDataDir("money=15");
+            string data = SaveFolder.With(SaveFolder.Me(15, 0, 5, TimeSpan.Zero));
             PlayerRun run = PlayerRun.Run(data, "wait 1",
                 "click " + TopBar + "Diamond/Button", "wait 1", "show UI Root/Camera/DiamondUIPanel",
                 "click UI Root/Camera/DiamondUIPanel/AnchorCenter/Offset/BuyList/1/Button", "wait 0.5",
