@@ -121,5 +121,26 @@ namespace Game.Tests
             Assert.Equal(10, SaveFolder.Read<MeData>(data).gold);
             Assert.True(SaveFolder.Read<ChapterMessageData>(data).chapterDataArray[0].levelDataArray[1].hasGetTips);
         }
+    
+        [Fact]
+        public void WithTooLittleGoldForTheTipsTheGoldShopOpensInTheLevelAndBuyingReturnsToTheTips()
+        {
+            string dialogs = UI + "SystemDialogUIPanel/AnchorCenter/Offset/";
+            string data = SaveFolder.With(SaveFolder.Passed(1), SaveFolder.Me(5, 0, 5, TimeSpan.Zero));
+            PlayerRun run = PlayerRun.Run(data, Enter(1).Concat(new[] { "wait 1.5",
+                "click " + UI + "MainUIPanel/AnchorBottomRight/Offset/HelpButton", "wait 1",
+                "click " + dialogs + "UnLockDialog/ConfirmButton", "wait 1", "show " + dialogs + "ErrorBuyDialog",
+                "click " + dialogs + "ErrorBuyDialog/ConfirmButton", "wait 1",
+                "click " + UI + "GoldUIPanel/AnchorCenter/Offset/BuyList/1/Button", "wait 1", "show " + dialogs + "UnLockDialog",
+                "click " + dialogs + "UnLockDialog/ConfirmButton", "wait 1", "show " + dialogs + "HelpDialog" }).ToArray());
+            var shows = run.Each();
+
+            Assert.Contains("ErrorBuyDialog/DescribeLabel \"金币不足！\"", shows[0]);
+            Assert.Contains("UnLockDialog/DiamondLabel \"20\"", shows[1]);
+            Assert.Contains("HelpDialog/DescribeLabel \"书架上的书按颜色排列，密码藏在其中。\"", shows[2]);
+            MeData me = SaveFolder.Read<MeData>(data);
+            Assert.Equal(0, me.money);
+            Assert.Equal(35, me.gold);
+        }
     }
 }
