@@ -1,8 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using Com.Game.StaticVo.Manager;
 using Scripts.Com.Game;
 using Scripts.Com.Game.Module.Events.Vo;
+using Scripts.Com.Game.Module.MainUI;
 using Scripts.Com.Game.Module.ResultUI;
 using Scripts.Com.Game.Vo;
 using UnityEngine;
@@ -67,6 +70,7 @@ namespace Game.Tests
             finally
             {
                 AppMap.instance.ExitCard();
+                AppFacde.instance.GetControler<MainUIControler>().ClearData();
                 PlayerLoop.RunFrame();
             }
         }
@@ -100,7 +104,43 @@ namespace Game.Tests
             {
                 AndroidJavaClass.classes[billing] = unpaid;
                 AppMap.instance.ExitCard();
+                AppFacde.instance.GetControler<MainUIControler>().ClearData();
                 PlayerLoop.RunFrame();
+            }
+        }
+    
+        [Fact]
+        public void ALongPressOnAPropInTheBarOpensItsDetailPopup()
+        {
+            Scripts.Com.Game.Module.SelectLevelUI.SelectLevelUIControler.currentSelectedChapter = 1;
+            AppMap.instance.EnterCard("10001", false);
+            MainUIControler main = AppFacde.instance.GetControler<MainUIControler>();
+            main.OpenView();
+            try
+            {
+                InProcessGame.Frames(30);
+                main.AddProp("5004");
+                InProcessGame.Click("PropUIPanel/AnchorCenter/Offset/ColseButton");
+                Assert.Null(GameObject.Find("UI Root/Camera/PropUIPanel"));
+
+                GameObject rod = InProcessGame.Find("MainUIPanel/AnchorBottomLeft/Offset/PropList/0");
+                UICamera.Press(rod);
+                Stopwatch held = Stopwatch.StartNew();
+                while (held.Elapsed.TotalSeconds < 0.6)
+                {
+                    Thread.Sleep(10);
+                    PlayerLoop.RunFrame();
+                }
+                UICamera.Release(rod, false);
+                InProcessGame.Frames(30);
+                Assert.Equal("一根长竹竿，可以和铁钩合在一起。", InProcessGame.Text("PropUIPanel/AnchorCenter/Offset/DescribeLabel"));
+            }
+            finally
+            {
+                AppMap.instance.ExitCard();
+                main.CloseView();
+                main.ClearData();
+                InProcessGame.Frames(30);
             }
         }
     }
