@@ -63,14 +63,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Prefabs.Clone(original); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = Prefabs.Clone(original);
-            Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original); }
     }
 
@@ -123,8 +115,6 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -151,8 +141,6 @@ namespace UnityEngine
         }
 
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
-
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
@@ -203,11 +191,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return PlayerLoop.Objects().FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);
-        }
     }
 
     public class Component : Object
@@ -241,10 +224,8 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public bool CompareTag(string t) { return owner.tag == t; }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
@@ -265,8 +246,6 @@ namespace UnityEngine
                     Messages.Send(this, value ? "OnEnable" : "OnDisable", null);
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -274,14 +253,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
 
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            IEnumerator routine = Messages.Call(this, methodName, value) as IEnumerator;
-            return routine == null ? null : Coroutine.Start(this, routine, methodName);
-        }
 
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.methodName == methodName); }
 
@@ -297,9 +268,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { Invocation.Cancel(this, methodName); }
 
-        public bool IsInvoking(string methodName) { return Invocation.Pending(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>An object outside any scene; CreateInstance runs its Awake and OnEnable as Unity does.</summary>

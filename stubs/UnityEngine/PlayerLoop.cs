@@ -231,11 +231,6 @@ namespace UnityEngine
             all.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
 
-        internal static bool Pending(MonoBehaviour owner, string method)
-        {
-            return all.Any(i => i.owner == (object)owner && i.method == method);
-        }
-
         internal static void RunDue()
         {
             foreach (Invocation i in all.ToArray())
@@ -260,8 +255,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>A running coroutine: a stack of iterators and what the top one waits for.</summary>
     public sealed class Coroutine : YieldInstruction

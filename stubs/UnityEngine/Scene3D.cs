@@ -164,12 +164,6 @@ namespace UnityEngine
         protected override Vector3 LocalSize { get { return new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2); } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        protected override Vector3 LocalSize { get { return Vector3.one * radius * 2; } }
-    }
-
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
@@ -363,13 +357,6 @@ namespace UnityEngine
 
         public void Stop() { startedAt = -1f; }
 
-        public void PlayOneShot(AudioClip oneShot) { }
-
         public bool isPlaying { get { return clip != null && startedAt >= 0 && (loop || Time.time - startedAt < clip.length); } }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float fixedTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return (float)watch.Elapsed.TotalSeconds; } }
-        private static readonly System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
 
         internal static void BeginFrame(float frameTime)
         {
@@ -65,16 +63,11 @@ namespace UnityEngine
         /// <summary>The game runs as the Android player, never as an editor.</summary>
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-        public static bool isEditor { get { return false; } }
-
         /// <summary>No scene is written: the load finishes at once with nothing to load.</summary>
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
-            loadedLevelName = levelName;
             return new AsyncOperation(true);
         }
-
-        public static string loadedLevelName { get; private set; } = "";
 
         public static void Quit() { PlayerLoop.quitRequested = true; }
     }
@@ -103,7 +96,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
     }
@@ -165,7 +157,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static Vector3 acceleration { get { return new Vector3(0, 0, -1); } }
         public static Touch[] touches { get { return (Touch[])currentTouches.Clone(); } }
-        public static int touchCount { get { return currentTouches.Length; } }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
