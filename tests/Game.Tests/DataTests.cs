@@ -43,7 +43,7 @@ namespace Game.Tests
             Assert.Equal(1, challenge.card);
             Assert.Equal(1, challenge.type);
             Assert.Equal("2|100;3|2", challenge.hideOpenConditions);
-            Assert.Equal("", challenge.closePlot);
+            Assert.Equal("", BaseDataMgr.instance.GetCardVo("20001").closePlot);
             Assert.Equal(1.5f, BaseDataMgr.instance.GetWeaponVo("1001").attackRadius);
             Assert.Equal("1002", BaseDataMgr.instance.GetWeaponVo("1001").upWeaponId);
             Assert.Equal("BID00000114|2", BaseDataMgr.instance.GetGobalVo("8").value);
