@@ -311,7 +311,6 @@ namespace Scripts.Com.Game.Module.Battle {
         {
             if (!isNormal)
             {
-                curClickDisplay = null;
                 return;
             }
             Vector3 dirr = curClickDisplay.pos - myDisplay.pos;
