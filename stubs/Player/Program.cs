@@ -97,6 +97,9 @@ internal static class Program
         Camera camera = uiCamera.AddComponent<Camera>();
         camera.orthographic = true;
         camera.orthographicSize = 1f;
+        // NGUI's 2D UI camera sees from 10 units before the UI plane to 10 behind it.
+        camera.nearClipPlane = -10f;
+        camera.farClipPlane = 10f;
         uiCamera.AddComponent<UICamera>();
         GameObject mask = Child(uiCamera, "Mask");
         mask.SetActive(false);

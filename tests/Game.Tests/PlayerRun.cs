@@ -47,7 +47,8 @@ namespace Game.Tests
             return dir;
         }
 
-        internal static PlayerRun Run(string dataDir, params string[] commands)
+        /// <summary>The Player started on the save folder, its game log going into the builder.</summary>
+        internal static Process Start(string dataDir, StringBuilder log)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
             {
@@ -56,16 +57,23 @@ namespace Game.Tests
                 RedirectStandardError = true,
                 StandardOutputEncoding = Encoding.UTF8,
                 StandardErrorEncoding = Encoding.UTF8,
+                StandardInputEncoding = new UTF8Encoding(false),
                 UseShellExecute = false,
             };
             start.ArgumentList.Add(PlayerDll);
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(dataDir);
-            using (Process p = Process.Start(start))
+            Process p = Process.Start(start);
+            p.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+            p.BeginErrorReadLine();
+            return p;
+        }
+
+        internal static PlayerRun Run(string dataDir, params string[] commands)
+        {
+            StringBuilder log = new StringBuilder();
+            using (Process p = Start(dataDir, log))
             {
-                StringBuilder log = new StringBuilder();
-                p.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
-                p.BeginErrorReadLine();
                 System.Threading.Tasks.Task<string> output = p.StandardOutput.ReadToEndAsync();
                 using (StreamWriter input = new StreamWriter(p.StandardInput.BaseStream, new UTF8Encoding(false)))
                 {

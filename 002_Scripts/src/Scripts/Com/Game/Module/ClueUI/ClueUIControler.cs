@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityBase.Com.Base.Display;
 using Scripts.Com.Game.Utils;
 using UnityLoader.Com.Loader;
-using UnityBase.Assets.Scripts.Com.Game.Vo;
-using Scripts.Com.Game.Module.Dialog;
 using Scripts.Com.Game.Module.TurnOverUI;
 using Scripts.Com.Game.Vo;
 
@@ -11,7 +9,7 @@ namespace Scripts.Com.Game.Module.ClueUI
 {
     public class ClueUIControler : MiniGameControler<ClueUIView, ClueUIGame>
     {
-        private const string URL = "UIPrefabs/ClueUI/ClueUIPanel";
+        public override string URL { get { return "UIPrefabs/ClueUI/ClueUIPanel"; } }
 
         public ClueUIControler()
         {

@@ -1,11 +1,7 @@
 using UnityEngine;
 using Scripts.Com.Game.Vo;
-using Scripts.Com.Game.Vo.stateVo;
 using UnityLoader.Com.Loader;
 using Scripts.Com.Game.Utils;
-using Scripts.Com.Game.Module.State;
-using Scripts.Com.Game.Module.Dialog;
-using UnityBase.Assets.Scripts.Com.Game.Vo;
 using Scripts.Com.Game.Module.TurnOverUI;
 
 namespace Scripts.Com.Game.Module.ClueUI

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Scripts.Com.Game.Events;
-using Scripts.Com.Game.Events.CommonEvent;
 using Scripts.Com.Game.Module.TurnOverUI;
 using Scripts.Com.Game.Vo;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Scripts.Com.Data;
 using Scripts.Com.Game.Module.SelectLevelUI;
 using Scripts.Com.Game.Module.TurnOverUI;
 

@@ -2,7 +2,7 @@ namespace Scripts.Com.Game.Module.InputPWUI
 {
     public class InputPWUIControler : MiniGameControler<InputPWUIView,InputPWMiniGame>
     {
-        private const string URL = "UIPrefabs/InputPWUI/InputPWUIPanel";
+        public override string URL { get { return "UIPrefabs/InputPWUI/InputPWUIPanel"; } }
 
         protected override void LoadView()
         {

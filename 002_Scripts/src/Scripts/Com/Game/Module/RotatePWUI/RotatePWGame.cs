@@ -55,11 +55,19 @@ namespace Scripts.Com.Game.Module.RotatePWUI
             {
                 go = NGUITools.AddChild(this.parent, layerPrefabs);
                layerItem = new LayerItem(rotatePWGameData.rotatePWLayerList[i], prefabs, go.transform);
+               layerItem.rotatePWGame = this;
             }
         }
 
-        public void OnClick()
+        /// <summary>
+        /// 点击层时读出的未遮挡数字等于密码即成功
+        /// </summary>
+        public void OnClick(string outNum)
         {
+            if (gameState != 1 && outNum == viewData.staticViewVo.num)
+            {
+                OnSuccess(viewData);
+            }
         }
 
 
@@ -85,6 +93,7 @@ namespace Scripts.Com.Game.Module.RotatePWUI
         public RotatePWItem[,] rotatePWItemArray;
         GameObject prefabs;
         TimerEvent timerEvent;
+        public RotatePWGame rotatePWGame;
         public LayerItem(RotatePWLayer rotatePWLayer, GameObject prefabs, Transform parent)
             : base(parent)
         {
@@ -137,7 +146,7 @@ namespace Scripts.Com.Game.Module.RotatePWUI
         public void OnClick(GameObject go)
         {
             timerEvent=TimeMgr.instance.InvokeFunction(10, 50, 50, Rotate);
-            Debug.Log(GetOutNum());
+            rotatePWGame.OnClick(GetOutNum());
         }
 
         void Rotate()
@@ -209,6 +218,7 @@ namespace Scripts.Com.Game.Module.RotatePWUI
         public void Update(RotatePWGrid rotatePWGrid)
         {
             mySprite.enabled = rotatePWGrid.spriteName != "-1";
+            mySprite.spriteName = rotatePWGrid.spriteName;
             Label.enabled = rotatePWGrid.num != -1;
             Label.text = rotatePWGrid.num.ToString();
             Label.transform.localPosition = new Vector3(Label.transform.localPosition.x + rotatePWGrid.numOffset.x,

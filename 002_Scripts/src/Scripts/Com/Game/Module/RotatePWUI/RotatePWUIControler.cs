@@ -1,14 +1,12 @@
 using Scripts.Com.Game;
-using Scripts.Com.Game.Def.CommanEvent.EventMode;
 using Scripts.Com.Game.Module.TurnOverUI;
-using Scripts.Com.Game.StaticVo;
 using UnityEngine;
 
 namespace Scripts.Com.Game.Module.RotatePWUI
 {
     public class RotatePWUIControler : MiniGameControler<RotatePWUIView, RotatePWGame>
     {
-        private const string URL = "UIPrefabs/RotatePWUI/RotatePWUIPanel";
+        public override string URL { get { return "UIPrefabs/RotatePWUI/RotatePWUIPanel"; } }
         public RotatePWUIControler()
             : base()
         {

@@ -5,7 +5,7 @@ namespace Scripts.Com.Game.Module.SudokuUI
 {
     public class SudokuUIControler : MiniGameControler<SudokuUIView, SudokuGame>
     {
-        private const string URL = "UIPrefabs/SudokuUI/SudokuUIPanel";
+        public override string URL { get { return "UIPrefabs/SudokuUI/SudokuUIPanel"; } }
 
         public SudokuUIControler()
         {
