@@ -160,26 +160,17 @@ namespace Game.Tests
             tween.tweenComplete = t => { fired++; Assert.Same(tween, t); };
 
             Assert.Equal(Vector3.one, tween.to);
-            for (int i = 0; i < 14; i++)
-            {
-                PlayerLoop.RunFrame();
-            }
+            InProcessGame.Frames(14);
             Assert.Equal(0, fired);
             Assert.True(go.transform.localScale.x < 1f);
-            for (int i = 0; i < 10; i++)
-            {
-                PlayerLoop.RunFrame();
-            }
+            InProcessGame.Frames(10);
             AssertExactly(Vector3.one, go.transform.localScale);
             Assert.Equal(1, fired);
             Assert.False(tween.enabled);
 
             tween.to = Vector3.one * 0.001f;
             Assert.Same(tween, MyTweenScale.Begin(go, 10f, Vector3.one));
-            for (int i = 0; i < 4; i++)
-            {
-                PlayerLoop.RunFrame();
-            }
+            InProcessGame.Frames(4);
             AssertExactly(Vector3.one * 0.001f, go.transform.localScale);
             Assert.Equal(2, fired);
             Object.DestroyImmediate(go);
@@ -192,13 +183,13 @@ namespace Game.Tests
             view.translateSpeed = 10f;
             view.Initialize();
             view.Show();
-            for (int i = 0; i < 4; i++) PlayerLoop.RunFrame();
+            InProcessGame.Frames(4);
             AssertExactly(Vector3.zero, go.transform.localPosition);
             AssertExactly(Vector3.one, go.transform.localScale);
             Assert.Equal(BaseView.MyAnimationState.Showed, view.currentAnimationState);
 
             view.Hide();
-            for (int i = 0; i < 4; i++) PlayerLoop.RunFrame();
+            InProcessGame.Frames(4);
             AssertExactly(new Vector3(1.5f * Screen.width, 0, 0), go.transform.localPosition);
             // the position tween ends first and deactivates the panel, leaving the scale tween on its way down
             Assert.InRange(go.transform.localScale.x, 0.001f, 0.5f);
