@@ -75,12 +75,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RotatingCodeFromTheStudySucceedsOnceTheTurnedLayerLeavesTheCodeUncovered()
+        public void RotatingCodeFromTheStudySucceedsWhenTheTurnThatLeavesTheCodeUncoveredEnds()
         {
             string game = Open("Prop_L305", "RotatePWUIPanel");
             string numbers = "click " + game + "RotatePWGame/LayerItem(Clone)/1|1";
-            Assert.DoesNotContain(Success, Show(game, numbers, "wait 0.7"));
-            Assert.Contains(Success, Show(game, numbers));
+            Assert.DoesNotContain(Success, Show(game, numbers));
+            Assert.True(Until(game + "SuccessPrefab(Clone)"));
             Closes(game);
         }
 
@@ -116,10 +116,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CardPairsFromTheStudyAreReadOffTheBoardAndPairedToSuccess()
+        public void CardPairsFromTheStudyAreReadOffTheBoardAndPairedToSuccessAfterAReopen()
         {
             string game = Open("Prop_L301", "TurnOverUIPanel");
             List<string> board = Show(game);
+            Func<string, string> face = card => board.First(l => l.StartsWith("Offset/TurnOverList/" + card + "/Sprite [")).Split(' ')[1];
+            string other = board.Where(l => l.Contains("/Sprite [")).Select(l => l.Split('/')[2]).First(card => face(card) != face("0|0"));
+            // two cards that differ leave the second one open when the game is closed
+            player.Send("click " + game + "TurnOverList/0|0", "click " + game + "TurnOverList/" + other, "wait 1", "click " + game + "CloseButton");
+            Closes(game);
+            game = Open("Prop_L301", "TurnOverUIPanel");
+            board = Show(game);
             for (int pair = 0; pair < 6; pair++)
             {
                 // face down: SpriteAsk shows its back; the face under it is Sprite [btn_<type>]
@@ -133,12 +140,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PicturePuzzleFromTheStudySlidesToSuccessAndTurnsToSuccess()
+        public void PicturePuzzleFromTheStudyTakesEscapeOnItsTipsFirstSlidesToSuccessAndTurnsToSuccess()
         {
             string tips = LevelTests.UI + "MiniGameTipsUIPanel/AnchorCenter/Offset/";
             string game = Open("Prop_L302", "PluzzleUIPanel");
             Assert.Contains("Offset/Label \"拖动滑块完成拼图！\"", Show(tips));
-            player.Send("click " + tips + "Background", "drag " + game + "PluzzleGame/2|1 0 30", "drag " + game + "PluzzleGame/2|2 -30 0");
+            player.Send("key Escape");
+            Assert.True(Until(tips, false));
+            // a drag off the board's edge moves nothing and leaves nothing for the next drag
+            player.Send("drag " + game + "PluzzleGame/0|0 -40 0", "drag " + game + "PluzzleGame/2|1 0 30", "drag " + game + "PluzzleGame/2|2 -30 0");
             Assert.True(Until(game + "SuccessPrefab(Clone)"));
             Closes(game);
 

@@ -7,6 +7,7 @@ using BinarySaveTools;
 using ObjectSerialization;
 using SaveDataTools;
 using Scripts.Com.Game.IO.DataSave;
+using Scripts.Com.Game.Vo;
 using Xunit;
 
 namespace Game.Tests
@@ -52,6 +53,8 @@ namespace Game.Tests
         public void OnlyAChangedVersionRewritesTheSaves()
         {
             GameData.Load("1.0", "update", game);
+            MeVo.instance.money = 88;
+            GameData.Save<MeVoDataHandle>();
             string path = GameData.GetDataHandle<SettingDataHandle>().dataPath;
             DateTime old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             File.SetLastWriteTimeUtc(path, old);
@@ -59,8 +62,12 @@ namespace Game.Tests
             GameData.Load("1.0", "update", game);
             Assert.Equal(old, File.GetLastWriteTimeUtc(path));
 
+            MeVo.instance.money = 0;
             GameData.Load("1.1", "update", game);
             Assert.NotEqual(old, File.GetLastWriteTimeUtc(path));
+            MeVo.instance.money = 0;
+            GameData.Load("1.1", "update", game);
+            Assert.Equal(88, MeVo.instance.money);
         }
 
         [Fact]

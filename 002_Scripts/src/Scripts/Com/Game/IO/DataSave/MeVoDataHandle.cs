@@ -38,7 +38,13 @@ namespace Scripts.Com.Game.IO.DataSave
             MeVo.instance.power = baseMessageData.power;
         }
 
-
+        public override void UpdateData()
+        {
+            MeVo.instance.money = baseMessageData.money;
+            MeVo.instance.gold = baseMessageData.gold;
+            MeVo.instance.power = baseMessageData.power;
+            base.UpdateData();
+        }
 
         public override bool Save()
         {

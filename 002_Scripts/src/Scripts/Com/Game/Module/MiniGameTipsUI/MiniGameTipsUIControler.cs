@@ -6,7 +6,7 @@ using Scripts.Com.Game.Module.TurnOverUI;
 namespace Scripts.Com.Game.Module.MiniGameTipsUI
 {
     /// <summary>
-    /// 小游戏玩法提示：文字取自UIConst中以控制器名加类型（或控制器名）命名的数组，没有文字则不显示
+    /// 小游戏玩法提示：文字取自UIConst中以控制器名加类型（或控制器名）命名的数组，没有文字则不显示；返回键先关闭提示
     /// </summary>
     public class MiniGameTipsUIControler : BaseControler<MiniGameTipsUIView>
     {
@@ -15,6 +15,12 @@ namespace Scripts.Com.Game.Module.MiniGameTipsUI
         protected override void LoadView()
         {
             LoadUrl(URL);
+            PriorityCalculater.instance.AddPriorityData(4, CloseCallBack, this);
+        }
+
+        private void CloseCallBack(object ob)
+        {
+            CloseView();
         }
 
         public void OpenView(ViewData viewData)

@@ -201,6 +201,8 @@ namespace Scripts.Com.Game.Module.PluzzleUI
 
             if (!enabled || gameState == 1)
                 return;
+            if (state)
+                dragDelta = Vector2.zero;
             if (!state)
             {
                 CallBack();

@@ -60,7 +60,7 @@ namespace Scripts.Com.Game.Module.RotatePWUI
         }
 
         /// <summary>
-        /// 点击层时读出的未遮挡数字等于密码即成功
+        /// 层转完一格时读出的未遮挡数字等于密码即成功
         /// </summary>
         public void OnClick(string outNum)
         {
@@ -146,12 +146,16 @@ namespace Scripts.Com.Game.Module.RotatePWUI
         public void OnClick(GameObject go)
         {
             timerEvent=TimeMgr.instance.InvokeFunction(10, 50, 50, Rotate);
-            rotatePWGame.OnClick(GetOutNum());
         }
 
+        /// <summary>
+        /// 每次转9度，转满一格（90度）后读出未遮挡数字
+        /// </summary>
         void Rotate()
         {
             this.parent.transform.Rotate(new Vector3(0, 0, 9));
+            if ((int)(this.parent.transform.localEulerAngles.z + 0.5f) % 90 == 0)
+                rotatePWGame.OnClick(GetOutNum());
         }
 
         List<Scripts.Com.Game.Module.PluzzleUI.IntVector> intVectorList;

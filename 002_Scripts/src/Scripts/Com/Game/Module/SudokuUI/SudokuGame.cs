@@ -35,7 +35,7 @@ namespace Scripts.Com.Game.Module.SudokuUI
 
         public override void Initialize()
         {
-            gameState = GameState.Normal;
+            gameState = 0;
             mapArray = MatrixMap.LoadMatrixMap("zh_CN/Datas/MiniGameMap/SudokuMap")[viewData.mapIndex].intArray;
             numArray = (int[,])mapArray.Clone();
             CreateItems();

@@ -40,7 +40,7 @@ namespace Scripts.Com.Game.Module.SudokuUI
 
         public void UpdateTips()
         {
-            if (currentMiniGame.gameState != GameState.Normal)
+            if (currentMiniGame.gameState == GameState.Normal)
             {
                 Tips.Label.enabled = true;
                 Tips.Point.spriteName = "PointLight";

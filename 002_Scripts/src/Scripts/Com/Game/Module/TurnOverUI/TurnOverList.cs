@@ -168,6 +168,8 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
          public override void ReInitialize()
          {
+             currentOpened = null;
+
              UIComman.Clear(parent.transform, true);
 
              GameObject go;
