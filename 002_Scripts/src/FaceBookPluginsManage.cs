@@ -1,7 +1,8 @@
 /*
  * The game's own wrapper of the Facebook SDK: login, feed and screenshot sharing, and the invite-to-unlock
  * scheme. The invite lists are the ones ChapterDataHandle saves; inviteableFriendList holds the friends the
- * player can still invite, as the SDK reports them.
+ * player can still invite, as the SDK reports them after login. Login also writes the player's own score and
+ * reads each invited friend's score (FBFriendsData), which records the friends who accepted.
  */
 using System;
 using System.Collections;
@@ -43,9 +44,36 @@ public class FaceBookPluginsManage
         FB.Login("email,publish_actions", result =>
         {
             isLogIn = FB.IsLoggedIn;
-            if (isLogIn) onLogIn();
+            if (isLogIn)
+            {
+                FB.API("/me/friends", Facebook.HttpMethod.GET, GetFriendsCallBack);
+                new FBFriendsData { id = "me" }.SetScore();
+                onLogIn();
+            }
             else Debug.Log("FB login failed: " + result.Error);
         });
+    }
+
+    /// <summary>
+    /// 记下可邀请的好友，再读取每个已邀请好友的分数
+    /// </summary>
+    private void GetFriendsCallBack(FBResult result)
+    {
+        if (result.Error != null)
+        {
+            Debug.Log("FB friends failed: " + result.Error);
+            return;
+        }
+        Dictionary<string, object> reply = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
+        inviteableFriendList.Clear();
+        foreach (object friend in (List<object>)reply["data"])
+        {
+            inviteableFriendList.Add(((Dictionary<string, object>)friend)["id"].ToString());
+        }
+        foreach (string id in invitefriendsIDList)
+        {
+            new FBFriendsData { id = id }.GetScore();
+        }
     }
 
     public void CallFBFeed()

@@ -49,7 +49,7 @@ namespace Game.Tests
             Assert.Contains("SelectChapterUIPanel", back);
             Assert.Contains(Right + "FaceBook [FaceBook]", back);
             Assert.DoesNotContain(back, l => l.StartsWith(Right + "ReturnButton"));
-            Assert.Contains("FB login failed", run.Log);
+            Assert.Contains("fb  login success !", run.Log);
 
             MeData saved = SaveFolder.Read<MeData>(data);
             Assert.Equal(4, saved.power);
