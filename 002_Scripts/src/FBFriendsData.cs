@@ -142,8 +142,6 @@ public class FBFriendsData
         }
         else
         {
-            // Adds the id without the duplicate check used above.
-            FaceBookPluginsManage.instace.invitedSuccessFBIdList.Add(id);
             Debug.Log("score !=: " + score);
         }
 

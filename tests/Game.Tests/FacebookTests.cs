@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TooFewFriendsWhoPlayedSpendNothingAndTheInviteGoesOutAgain()
+        public void TooFewFriendsWhoPlayedSpendNothingAndAFriendWhoPlaysLaterStillCounts()
         {
             ChapterMessageData chapters = SaveFolder.NewChapters();
             chapters.invitefriendsIDList.AddRange(new[] { "f1", "f2", "f3" });
@@ -65,6 +65,10 @@ namespace Game.Tests
             Assert.False(saved.chapterDataArray[1].isOpen);
             Assert.Equal(new[] { "f1", "f2" }, saved.remainUseableFBIdList);
             Assert.Equal(new[] { "f3", "f1", "f2" }, saved.invitefriendsIDList);
+
+            File.WriteAllText(Path.Combine(data, "facebook_friends.txt"), "f1 9999 Ann\nf2 9999 Bo\nf3 9999 Cy\n");
+            SignInAndInviteForChapterTwo(data);
+            Assert.True(SaveFolder.Read<ChapterMessageData>(data).chapterDataArray[1].isOpen);
         }
     }
 }
