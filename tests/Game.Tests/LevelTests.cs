@@ -90,6 +90,63 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachLevelAfterTheStudyIsFinishedAndTheResultsLeadToTheNext()
+        {
+            string data = SaveFolder.With(SaveFolder.Passed(3), SaveFolder.Me(0, 0, 5, TimeSpan.Zero));
+            string next = "click " + Results + "NextLevelButton";
+            PlayerRun run = PlayerRun.Run(data, Enter(3).Concat(new[] {
+                "tap Prop_L401", "wait 7", "show " + Results + "Stars", next, "wait 3",
+                "tap Prop_L501", "wait 7", next, "wait 3",
+                "tap Prop_L601", "wait 7", "show " + Results + "Stars" }).ToArray());
+            var shows = run.Each();
+
+            Assert.Contains("Stars/StarItem0/Star [Star]", shows[0]);
+            Assert.Contains("Stars/StarItem0/Star [Star]", shows[1]);
+            Assert.All(SaveFolder.Read<ChapterMessageData>(data).chapterDataArray[0].levelDataArray.Take(6), l => Assert.True(l.isPass));
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+
+        [Fact]
+        public void TheHiddenLevelAndChapterTwosLevelsAreFinishedOneAfterTheOther()
+        {
+            ChapterMessageData chapters = SaveFolder.Passed(7);
+            chapters.chapterDataArray[1].isOpen = true;
+            string data = SaveFolder.With(chapters, SaveFolder.Me(0, 0, 5, TimeSpan.Zero));
+            string next = "click " + Results + "NextLevelButton";
+            PlayerRun run = PlayerRun.Run(data, "wait 1", "click " + ChapterTests.Chapters + "DragCollider", "wait 1",
+                "drag " + LevelListTests.Book + "Background -100 0", "wait 0.5",
+                "click " + LevelListTests.Book + "SelectLevelList/7/Background", "wait 2",
+                "tap Prop_L801", "wait 7", next, "wait 3",
+                "tap Prop_L211", "wait 7", next, "wait 3",
+                "tap Prop_L221", "wait 7", next, "wait 3",
+                "tap Prop_L231", "wait 7", "show " + Results + "Stars");
+
+            Assert.Contains(run.Shown(), l => l.EndsWith("Stars/StarItem0/Star [Star]"));
+            var saved = SaveFolder.Read<ChapterMessageData>(data).chapterDataArray;
+            Assert.True(saved[0].levelDataArray[7].isPass);
+            Assert.All(saved[1].levelDataArray, l => Assert.True(l.isPass));
+            Assert.DoesNotContain("Exception", run.Log);
+        }
+
+        [Fact]
+        public void TheStudyIsWonWithThreeStarsAndPaysItsPieceOnce()
+        {
+            string data = SaveFolder.With(SaveFolder.Passed(2), SaveFolder.Me(0, 0, 5, TimeSpan.Zero));
+            string wheels = UI + "InputPWUIPanel/AnchorCenter/Offset/ClickPassWordList/";
+            string[] play = new[] { "tap Prop_L307", "wait 4" }
+                .Concat(new[] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 2, 2 }.Select(w => "click " + wheels + w))
+                .Concat(new[] { "wait 3", "tap Prop_L311", "wait 4", "tap Prop_L310", "wait 7", "show " + Results + "Stars" }).ToArray();
+            PlayerRun run = PlayerRun.Run(data, Enter(2).Concat(play).Concat(new[] { "click " + Results + "RestartButton", "wait 3" }).Concat(play).ToArray());
+            var shows = run.Each();
+
+            foreach (var shown in shows) Assert.Equal(3, shown.Count(l => l.EndsWith("/Star [Star]")));
+            Assert.Equal(new[] { "p3" }, SaveFolder.Read<EquipMessageData>(data).pieceIdList);
+            PlayerRun pack = PlayerRun.Run(data, "wait 1", "click " + UI + "CommanUIPanel/AnchorTopRight/Offset/Buttons/Equip", "wait 1",
+                "show " + UI + "PackUIPanel/AnchorCenter/Offset/MyDragPanel/EquipList/3/PieceCollect");
+            Assert.Single(pack.Shown(), l => l.EndsWith(" [Piece]"));
+        }
+
+        [Fact]
         public void LeavingALevelGoesBackToTheLevelListAndTheLevelCanBeEnteredAgain()
         {
             PlayerRun run = PlayerRun.Run(PlayerRun.NewDataDir(), Enter(0).Concat(new[] {

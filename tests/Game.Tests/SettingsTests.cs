@@ -1,4 +1,8 @@
+using System.Linq;
+using Scripts.Com.Game;
 using Scripts.Com.Game.IO.DataSave;
+using Scripts.Com.Game.Module.SettingUI;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -57,6 +61,30 @@ namespace Game.Tests
             SettingDataMessage saved = SaveFolder.Read<SettingDataMessage>(data);
             Assert.True(saved.music);
             Assert.False(saved.sound);
+        }
+    }
+
+    /// <summary>The music switch acts on the music source that a level's music plays on, in the game booted in this process.</summary>
+    [Collection("game")]
+    public class MusicSwitchTests
+    {
+        [Fact]
+        public void TheMusicSwitchStopsAndStartsTheLevelMusic()
+        {
+            InProcessGame.Boot();
+            SoundsMgr.instance.MusicPlay("Level");
+            AudioSource music = SoundsMgr.instance.GetComponents<AudioSource>().First(source => source.loop);
+            Assert.True(music.isPlaying);
+
+            InProcessGame.Click("CommanUIPanel/AnchorTopRight/Offset/Buttons/Setting");
+            InProcessGame.Click("SettingUIPanel/AnchorCenter/Offset/Music");
+            Assert.False(music.isPlaying);
+            InProcessGame.Click("SettingUIPanel/AnchorCenter/Offset/Music");
+            Assert.True(music.isPlaying);
+
+            AppFacde.instance.GetControler<SettingUIControler>().CloseView();
+            SoundsMgr.instance.MusicPlay(null);
+            InProcessGame.Frames(30);
         }
     }
 }

@@ -16,6 +16,7 @@ namespace Scripts.Com.Game
         private AudioSource musicSource;
         private AudioSource soundSource;
         private bool soundOn = true;
+        private bool musicOn = true;
 
         void Awake()
         {
@@ -60,13 +61,17 @@ namespace Scripts.Com.Game
         public void MusicPlay(string name)
         {
             musicSource.clip = ResMgr.instance.LocalLoad(UrlUtils.SoundUrl("Music", name)) as AudioClip;
-            if (musicSource.clip == null) musicSource.Stop();
-            else musicSource.Play();
+            SetMusic(musicOn);
         }
 
+        /// <summary>
+        /// 音乐开关：关闭时停止背景音乐，打开时重新播放
+        /// </summary>
         public void SetMusic(bool on)
         {
-            musicSource.mute = !on;
+            musicOn = on;
+            if (musicSource.clip == null || !musicOn) musicSource.Stop();
+            else musicSource.Play();
         }
 
         public void SetSound(bool on)
