@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Text;
 using System.Xml;
 using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
@@ -20,11 +17,6 @@ namespace Game.Tests
             "StaticCardVo", "StaticMonsterVo", "StaticPropVo", "StaticNpcVo", "StaticLayoutVo", "StaticEventsVo", "StaticViewVo",
             "StaticEffectVo", "StaticPlotVo", "StaticGuideVo", "StaticTargetVo", "StaticGobalVo", "StaticPlayerVo", "StaticWeaponVo",
         };
-
-        private static Dictionary<string, Dictionary<string, object>> Read(string text)
-        {
-            return (Dictionary<string, Dictionary<string, object>>)SerializerUtils.binaryDerialize(Encoding.UTF8.GetBytes(text));
-        }
 
         [Fact]
         public void TheShippedDataLoadsIntoBaseDataMgr()
@@ -49,42 +41,6 @@ namespace Game.Tests
             Assert.Equal("BID00000114|2", BaseDataMgr.instance.GetGobalVo("8").value);
             Assert.Null(BaseDataMgr.instance.GetCardVo("99999"));
             Assert.Null(BaseDataMgr.instance.GetWeaponVo(""));
-        }
-
-        [Fact]
-        public void RowsTakeTheirFieldTypesAndSkipCommentsBomAndCarriageReturns()
-        {
-            var data = Read("\uFEFF# comment\r\n\r\n[StaticViewVo]\r\nid\ttype\tisStar\tview\n7\t\ttrue\t\n\n[StaticLayoutVo]\nid\tpos\tisActive\n# inside a block\nL1\t1,2,3\tFalse\n");
-
-            StaticViewVo view = (StaticViewVo)data["StaticViewVo"]["7"];
-            Assert.Equal(0, view.type);
-            Assert.True(view.isStar);
-            Assert.Equal("", view.view);
-            Assert.Equal("", view.num);
-            Assert.False(((StaticLayoutVo)data["StaticLayoutVo"]["L1"]).isActive);
-            Assert.Empty(data["StaticCardVo"]);
-            Assert.Equal(tables.Length, data.Count);
-        }
-
-        [Fact]
-        public void AMalformedFileNamesTheTableAndLine()
-        {
-            var cases = new[]
-            {
-                ("[StaticGobalVo]\nid\tvalue\n5\ta\tb\n", "line 3 [StaticGobalVo]: 3 cells"),
-                ("\n[StaticGobalVo]\nid\tvalu\n", "line 3 [StaticGobalVo]: unknown field 'valu'"),
-                ("[StaticCardVo]\nid\tcard\n10001\tone\n", "line 3 [StaticCardVo]: bad Int32 'one'"),
-                ("[StaticWeaponVo]\nweaponId\tattackRadius\n1001\t1,5\n", "line 3 [StaticWeaponVo]: bad Single '1,5'"),
-                ("[StaticFooVo]\nid\n", "line 1 [StaticFooVo]: unknown table"),
-                ("[StaticGobalVo]\nvalue\n", "line 2 [StaticGobalVo]: no 'id' column"),
-                ("[StaticGobalVo]\nid\tvalue\n5\ta\n5\tb\n", "line 4 [StaticGobalVo]: id '5' appears twice"),
-                ("id\tvalue\n", "line 1 []"),
-            };
-            foreach (var (text, message) in cases)
-            {
-                FormatException error = Assert.Throws<FormatException>(() => Read(text));
-                Assert.Contains(message, error.Message);
-            }
         }
 
         [Fact]

@@ -78,7 +78,6 @@ namespace BinaryReading
         {
             int count = ReadInt32();
             if (count < 0) return null;
-            if (count > BaseStream.Length - BaseStream.Position) throw new Exception("数组长度无效");
 
             IList list = type.IsArray ? Array.CreateInstance(elementType, count) : (IList)Activator.CreateInstance(type);
             bool primitive = IsPrimitiveType(elementType.FullName);

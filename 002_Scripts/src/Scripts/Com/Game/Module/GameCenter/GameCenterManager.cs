@@ -7,26 +7,23 @@ namespace Scripts.Com.Game.Module.GameCenter
     {
         public static GameCenterManager instance = new GameCenterManager();
 
-        private bool initialized;
-
         public void Initialize()
         {
-            initialized = true;
         }
 
         public void StartLevel(string level)
         {
-            if (initialized) Umeng.Analytics.StartLevel(level);
+            Umeng.Analytics.StartLevel(level);
         }
 
         public void FinishLevel(string level)
         {
-            if (initialized) Umeng.Analytics.FinishLevel(level);
+            Umeng.Analytics.FinishLevel(level);
         }
 
         public void FailLevel(string level)
         {
-            if (initialized) Umeng.Analytics.FailLevel(level);
+            Umeng.Analytics.FailLevel(level);
         }
 
         /// <summary>
@@ -34,7 +31,7 @@ namespace Scripts.Com.Game.Module.GameCenter
         /// </summary>
         public void Buy(string item, int amount, int price)
         {
-            if (initialized) Umeng.Analytics.Buy(item, amount, price);
+            Umeng.Analytics.Buy(item, amount, price);
         }
 
         /// <summary>
@@ -42,7 +39,7 @@ namespace Scripts.Com.Game.Module.GameCenter
         /// </summary>
         public void Pay(double cash, int source, int coin)
         {
-            if (initialized) Umeng.Analytics.Pay(cash, source, coin);
+            Umeng.Analytics.Pay(cash, source, coin);
         }
 
         /// <summary>
@@ -50,7 +47,7 @@ namespace Scripts.Com.Game.Module.GameCenter
         /// </summary>
         public void Pay(double cash, int source, string item, int amount, int price)
         {
-            if (initialized) Umeng.Analytics.Pay(cash, source, item, amount, price);
+            Umeng.Analytics.Pay(cash, source, item, amount, price);
         }
     }
 }
