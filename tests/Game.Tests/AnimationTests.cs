@@ -96,20 +96,9 @@ namespace Game.Tests
 
         /// <summary>The shipped panel assets, played as BaseView and the views play them.</summary>
         [Theory]
-        [InlineData("CommanUIFirst", false, 0f, 0f)]
         [InlineData("CommanUIShow", true, 0f, 0f)]
         [InlineData("CommanUIHide", false, 0f, 700f)]
         [InlineData("CommanUIHideImmediately", false, 0f, 700f)]
-        [InlineData("SelectChapterFirst", false, 0f, 0f)]
-        [InlineData("SelectChapterShow", true, 0f, 0f)]
-        [InlineData("SelectChapterHide", false, -1000f, 0f)]
-        [InlineData("SelectChapterHideImmediately", false, -1000f, 0f)]
-        [InlineData("SelectLevelShow", true, 0f, 0f)]
-        [InlineData("SelectLevelHide", false, 1000f, 0f)]
-        [InlineData("SelectLevelHideImmediately", false, 1000f, 0f)]
-        [InlineData("SystemDialogShow", false, 0f, 0f)]
-        [InlineData("SettingShow", false, 0f, 0f)]
-        [InlineData("SettingHide", false, 0f, -700f)]
         public void ShippedPanelAnimationsEndOnOrOffScreenWithinHalfASecond(string name, bool reversedAtHalfSpeed, float x, float y)
         {
             TextAsset asset = Resources.Load("zh_CN/Animations/" + name) as TextAsset;

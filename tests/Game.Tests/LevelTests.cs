@@ -89,6 +89,24 @@ namespace Game.Tests
             Assert.Equal(3, me.power);
         }
 
+        /// <summary>Chapter 1 cut to the tutorial and chapter 2 shut: the next-level button leaves the level (ResultUIView.ExitGame).</summary>
+        [Fact]
+        public void WithNoLevelLeftToGoOnToTheResultsLeaveForTheChapterListWithTheTopBarsFacebookButton()
+        {
+            ChapterMessageData chapters = SaveFolder.NewChapters();
+            chapters.chapterDataArray[0].levelDataArray = chapters.chapterDataArray[0].levelDataArray.Take(1).ToArray();
+            PlayerRun run = PlayerRun.Run(SaveFolder.With(chapters, SaveFolder.Me(0, 0, 5, TimeSpan.Zero)), Enter(0).Concat(new[] {
+                "click " + UI + "NewbieUIPanel/AnchorCenter/Offset/TipsItem/ConfirmButton", "wait 0.5",
+                "tap Prop_L102", "wait 4", ClosePopup, "wait 0.5", "click " + Bar + "0", "wait 0.5",
+                "tap Prop_L104", "wait 7", "click " + Results + "NextLevelButton", "wait 3", "show" }).ToArray());
+            var shown = run.Each()[0];
+
+            Assert.Contains(shown, l => l.StartsWith("SelectChapterUIPanel"));
+            Assert.DoesNotContain(shown, l => l.StartsWith("MainUIPanel") || l.StartsWith("ResultUIPanel"));
+            Assert.Contains("CommanUIPanel/AnchorTopRight/Offset/Buttons/FaceBook [FaceBook]", shown);
+            Assert.DoesNotContain(shown, l => l.StartsWith("CommanUIPanel/AnchorTopRight/Offset/Buttons/ReturnButton"));
+        }
+
         [Fact]
         public void LeavingALevelGoesBackToTheLevelListAndTheLevelCanBeEnteredAgain()
         {
