@@ -31,6 +31,33 @@ namespace UnityBase.Com.Base.Display {
         /// 特效
         /// </summary>
         Effect,
-        ME = Me, Mons = Monster, MONSTER = Monster, PROP = Prop, NPC = Npc, Gdye = Effect, effect = Effect
+        /// <summary>
+        /// Me的别名
+        /// </summary>
+        ME = Me,
+        /// <summary>
+        /// Monster的别名
+        /// </summary>
+        Mons = Monster,
+        /// <summary>
+        /// Monster的别名
+        /// </summary>
+        MONSTER = Monster,
+        /// <summary>
+        /// Prop的别名
+        /// </summary>
+        PROP = Prop,
+        /// <summary>
+        /// Npc的别名
+        /// </summary>
+        NPC = Npc,
+        /// <summary>
+        /// Effect的别名
+        /// </summary>
+        Gdye = Effect,
+        /// <summary>
+        /// Effect的别名
+        /// </summary>
+        effect = Effect
     }
 }

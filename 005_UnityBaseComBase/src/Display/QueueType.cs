@@ -19,6 +19,13 @@ namespace UnityBase.Com.Base.Display {
         /// 立刻播放
         /// </summary>
         RightNow,
-        CHANGE = RightNow, LAYER = RightNow
+        /// <summary>
+        /// RightNow的别名
+        /// </summary>
+        CHANGE = RightNow,
+        /// <summary>
+        /// RightNow的别名
+        /// </summary>
+        LAYER = RightNow
     }
 }
