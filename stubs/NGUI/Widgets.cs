@@ -6,8 +6,8 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int depth;
-    public int width = 100;
-    public int height = 100;
+    public int width;
+    public int height;
 
     public Vector2 localSize { get { return new Vector2(width, height); } }
 
@@ -59,7 +59,7 @@ public class BetterList<T>
 
 public class UIPanel : MonoBehaviour
 {
-    public int startingRenderQueue = 3000;
+    public int startingRenderQueue;
     public BetterList<UIDrawCall> drawCalls = new BetterList<UIDrawCall>();
 
     /// <summary>Rebuilds the draw calls; with nothing drawn there is nothing to rebuild.</summary>
@@ -73,7 +73,7 @@ public class UISlider : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public float momentumAmount = 35f;
+    public float momentumAmount;
 
     public void MoveRelative(Vector3 relative)
     {

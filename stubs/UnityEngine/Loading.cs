@@ -1,8 +1,7 @@
 // Stand-in for Unity's asynchronous loading: AsyncOperation, WWW and AssetBundle. A WWW reads file:// and
-// local paths from disk and http(s) through HttpClient; an AssetBundle holds the objects the download gave.
+// local paths from disk; an AssetBundle holds the objects the download gave.
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -35,7 +34,6 @@ namespace UnityEngine
 
     public class WWW
     {
-        private static readonly HttpClient http = new HttpClient();
         private readonly Task<byte[]> fetch;
 
         public WWW(string url)
@@ -46,7 +44,6 @@ namespace UnityEngine
 
         private static Task<byte[]> Fetch(string url)
         {
-            if (url.StartsWith("http://") || url.StartsWith("https://")) return http.GetByteArrayAsync(url);
             string path = url.StartsWith("file://") ? new Uri(url).LocalPath : url;
             return Task.Run(() => File.ReadAllBytes(path));
         }

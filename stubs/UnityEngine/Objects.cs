@@ -7,20 +7,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-    public enum Space { World = 0, Self = 1 }
+    public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
     public class Object
     {
-        private static int nextId = 1;
-        private readonly int instanceId = nextId++;
         private string objectName = "";
         internal bool destroyed;
 
@@ -29,8 +24,6 @@ namespace UnityEngine
             get { return objectName; }
             set { objectName = value; }
         }
-
-        public int GetInstanceID() { return instanceId; }
 
         private static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
@@ -47,7 +40,7 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 
-        public override int GetHashCode() { return instanceId; }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
@@ -62,8 +55,6 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original) { return Prefabs.Clone(original); }
-
-        public static T Instantiate<T>(T original) where T : Object { return (T)Prefabs.Clone(original); }
     }
 
     public sealed class GameObject : Object
@@ -131,12 +122,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-
-        public Component GetComponent(string typeName)
-        {
-            foreach (Component c in components) if (!c.destroyed && c.GetType().Name == typeName) return c;
             return null;
         }
 
@@ -255,8 +240,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.methodName == methodName); }
-
-        public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.Runs(routine)); }
 
         public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
 

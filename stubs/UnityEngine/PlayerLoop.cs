@@ -283,8 +283,6 @@ namespace UnityEngine
             return c;
         }
 
-        internal bool Runs(IEnumerator routine) { return stack.Contains(routine); }
-
         internal static void Stop(MonoBehaviour owner, Func<Coroutine, bool> which)
         {
             foreach (Coroutine c in running.Where(c => c.owner == (object)owner && which(c)).ToList())

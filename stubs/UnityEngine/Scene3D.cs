@@ -60,11 +60,6 @@ namespace UnityEngine
             return transform.position + transform.rotation * local;
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
-        }
-
         public Ray ScreenPointToRay(Vector3 s)
         {
             float x = s.x / Screen.width * 2 - 1, y = s.y / Screen.height * 2 - 1;
@@ -87,7 +82,7 @@ namespace UnityEngine
         public Shader shader;
         public Texture mainTexture;
         public Color color = Color.white;
-        public int renderQueue = 2000;
+        public int renderQueue;
 
         public Material(Shader shader) { this.shader = shader; }
 
@@ -106,8 +101,6 @@ namespace UnityEngine
     {
         [SerializeField] private Material shared = new Material(Shader.Find("Diffuse"));
         public bool enabled = true;
-
-        public Material sharedMaterial { get { return shared; } set { shared = value; } }
 
         public Material material { get { return shared; } set { shared = value; } }
     }
@@ -128,7 +121,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Vector3 center;
 
         protected virtual Vector3 LocalSize { get { return Vector3.one; } }
@@ -212,7 +204,7 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(new Ray(origin, direction), out hit); }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Once, Loop }
 
     public class AnimationClip : Object
     {
@@ -285,17 +277,14 @@ namespace UnityEngine
     /// <summary>Walks straight to the destination across the ground plane at its speed, turning toward its way.</summary>
     public class NavMeshAgent : Behaviour, IEngineUpdate
     {
-        public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
-        public float radius = 0.5f;
+        public float speed;
+        public float angularSpeed;
+        public float radius;
         public float stoppingDistance;
         private Vector3 target;
         private bool hasPath, stopped;
 
         public bool pathPending { get { return false; } }
-
-        public Vector3 destination { get { return target; } set { SetDestination(value); } }
 
         public bool SetDestination(Vector3 position)
         {
@@ -318,8 +307,6 @@ namespace UnityEngine
         }
 
         public void Stop() { stopped = true; }
-
-        public void Resume() { stopped = false; }
 
         void IEngineUpdate.EngineUpdate()
         {
@@ -344,11 +331,10 @@ namespace UnityEngine
         public float length = 1f;
     }
 
-    /// <summary>Keeps what is playing and at what volume; there is no sound output.</summary>
+    /// <summary>Keeps what is playing; there is no sound output.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop;
         public bool mute;
         private float startedAt = -1f;

@@ -30,10 +30,7 @@ namespace UnityEngine
         public static int height { get { return 640; } }
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
-    }
+    public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
 
     public static class Application
     {
@@ -42,15 +39,7 @@ namespace UnityEngine
         /// <summary>The save folder; the host sets it before any game type is touched.</summary>
         public static string persistentDataPath
         {
-            get
-            {
-                if (dataPath == null)
-                {
-                    dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-saves");
-                    Directory.CreateDirectory(dataPath);
-                }
-                return dataPath;
-            }
+            get { return dataPath; }
             set
             {
                 dataPath = Path.GetFullPath(value);
@@ -102,9 +91,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random rng = new System.Random();
-
-        public static int seed { set { rng = new System.Random(value); } }
+        private static readonly System.Random rng = new System.Random();
 
         /// <summary>An int in [min, max); max itself when the range is empty.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
@@ -126,26 +113,17 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, End = 279,
-        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
-    }
+    public enum KeyCode { Return, Escape, Space, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow, Home, Mouse0 }
 
     /// <summary>Keys, mouse and touches as the host feeds them: each fed press lasts one frame, its release the next.</summary>
     public static class Input
@@ -181,7 +159,7 @@ namespace UnityEngine
 
         private static void SetTouch(Vector2 point, Vector2 delta, TouchPhase phase, bool pressed)
         {
-            currentTouches = new[] { new Touch { position = point, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = Time.deltaTime } };
+            currentTouches = new[] { new Touch { position = point, deltaPosition = delta, phase = phase, deltaTime = Time.deltaTime } };
             mousePosition = point;
             if (pressed) { down.Add(KeyCode.Mouse0); held.Add(KeyCode.Mouse0); }
             else { held.Remove(KeyCode.Mouse0); up.Add(KeyCode.Mouse0); }
@@ -198,7 +176,7 @@ namespace UnityEngine
         }
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5 }
+    public enum EventType { MouseDown }
 
     /// <summary>IMGUI event: there is no IMGUI pass here, so there is never a current event.</summary>
     public sealed class Event
