@@ -91,23 +91,6 @@ namespace Game.Tests
 
         /// <summary>Chapter 1 cut to the tutorial and chapter 2 shut: the next-level button leaves the level (ResultUIView.ExitGame).</summary>
         [Fact]
-        public void WithNoLevelLeftToGoOnToTheResultsLeaveForTheChapterListWithTheTopBarsFacebookButton()
-        {
-            ChapterMessageData chapters = SaveFolder.NewChapters();
-            chapters.chapterDataArray[0].levelDataArray = chapters.chapterDataArray[0].levelDataArray.Take(1).ToArray();
-            PlayerRun run = PlayerRun.Run(SaveFolder.With(chapters, SaveFolder.Me(0, 0, 5, TimeSpan.Zero)), Enter(0).Concat(new[] {
-                "click " + UI + "NewbieUIPanel/AnchorCenter/Offset/TipsItem/ConfirmButton", "wait 0.5",
-                "tap Prop_L102", "wait 4", ClosePopup, "wait 0.5", "click " + Bar + "0", "wait 0.5",
-                "tap Prop_L104", "wait 7", "click " + Results + "NextLevelButton", "wait 3", "show" }).ToArray());
-            var shown = run.Each()[0];
-
-            Assert.Contains(shown, l => l.StartsWith("SelectChapterUIPanel"));
-            Assert.DoesNotContain(shown, l => l.StartsWith("MainUIPanel") || l.StartsWith("ResultUIPanel"));
-            Assert.Contains("CommanUIPanel/AnchorTopRight/Offset/Buttons/FaceBook [FaceBook]", shown);
-            Assert.DoesNotContain(shown, l => l.StartsWith("CommanUIPanel/AnchorTopRight/Offset/Buttons/ReturnButton"));
-        }
-
-        [Fact]
         public void EachLevelAfterTheStudyIsFinishedAndTheResultsLeadToTheNext()
         {
             string data = SaveFolder.With(SaveFolder.Passed(3), SaveFolder.Me(0, 0, 5, TimeSpan.Zero));
@@ -125,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheHiddenLevelAndChapterTwosLevelsAreFinishedOneAfterTheOther()
+        public void TheHiddenLevelAndChapterTwosLevelsAreFinishedOneAfterTheOtherAndTheLastLeavesForTheChapterList()
         {
             ChapterMessageData chapters = SaveFolder.Passed(7);
             chapters.chapterDataArray[1].isOpen = true;
@@ -137,9 +120,15 @@ namespace Game.Tests
                 "tap Prop_L801", "wait 7", next, "wait 3",
                 "tap Prop_L211", "wait 7", next, "wait 3",
                 "tap Prop_L221", "wait 7", next, "wait 3",
-                "tap Prop_L231", "wait 7", "show " + Results + "Stars");
+                "tap Prop_L231", "wait 7", "show " + Results + "Stars", next, "wait 3", "show");
+            var shows = run.Each();
 
-            Assert.Contains(run.Shown(), l => l.EndsWith("Stars/StarItem0/Star [Star]"));
+            Assert.Contains(shows[0], l => l.EndsWith("Stars/StarItem0/Star [Star]"));
+            // no level left: the results leave for the chapter list, and the top bar shows Facebook rather than Return
+            Assert.Contains(shows[1], l => l.StartsWith("SelectChapterUIPanel"));
+            Assert.DoesNotContain(shows[1], l => l.StartsWith("MainUIPanel") || l.StartsWith("ResultUIPanel"));
+            Assert.Contains("CommanUIPanel/AnchorTopRight/Offset/Buttons/FaceBook [FaceBook]", shows[1]);
+            Assert.DoesNotContain(shows[1], l => l.StartsWith("CommanUIPanel/AnchorTopRight/Offset/Buttons/ReturnButton"));
             var saved = SaveFolder.Read<ChapterMessageData>(data).chapterDataArray;
             Assert.True(saved[0].levelDataArray[7].isPass);
             Assert.All(saved[1].levelDataArray, l => Assert.True(l.isPass));
