@@ -38,12 +38,12 @@ namespace Scripts.Com.Game.IO.DataSave
             MeVo.instance.power = baseMessageData.power;
         }
 
+        /// <summary>
+        /// 升级时保存刚读出的数据，MeVo在Load之后才更新
+        /// </summary>
         public override void UpdateData()
         {
-            MeVo.instance.money = baseMessageData.money;
-            MeVo.instance.gold = baseMessageData.gold;
-            MeVo.instance.power = baseMessageData.power;
-            base.UpdateData();
+            base.Save();
         }
 
         public override bool Save()
