@@ -46,6 +46,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALostSaveKeyStartsFreshSavesThatLoadAgain()
+        {
+            GameData.Load("1.0", "lost-key", game);
+            Setting.music = false;
+            GameData.Save<SettingDataHandle>();
+            File.WriteAllBytes(Path.Combine(TestSetup.DataPath, "record.dataaa"), new byte[20]);
+
+            GameData.Load("1.0", "lost-key", game);
+            Assert.True(Setting.music);
+            Setting.music = false;
+            GameData.Save<SettingDataHandle>();
+            GameData.Load("1.0", "lost-key", game);
+            Assert.False(Setting.music);
+        }
+
+        [Fact]
         public void OnlyAChangedVersionRewritesTheSaves()
         {
             GameData.Load("1.0", "update", game);

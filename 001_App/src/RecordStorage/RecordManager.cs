@@ -67,6 +67,7 @@ namespace RecordStorage
             MD5 MD5 = new MD5CryptoServiceProvider();
             byte[] MD5HashCode = MD5.ComputeHash(data);
             FileStream fileStream = File.Open(clFilePath, FileMode.OpenOrCreate);
+            fileStream.SetLength(0);
             fileStream.Write(MD5HashCode, 0, MD5HashCode.Length);
             fileStream.Flush();
             fileStream.Dispose();
@@ -99,13 +100,24 @@ namespace RecordStorage
 
 
             TripleDesCipher rijndael = new TripleDesCipher();
-            BinaryReading.ObjectDeserializer binaryReader =
-                new BinaryReading.ObjectDeserializer(rijndael.DecryptStreamWithKey(fileStream, key1, key2));
-            recordData = (RecordModels.RecordData)binaryReader.ReadObject(recordData);
+            try
+            {
+                BinaryReading.ObjectDeserializer binaryReader =
+                    new BinaryReading.ObjectDeserializer(rijndael.DecryptStreamWithKey(fileStream, key1, key2));
+                recordData = (RecordModels.RecordData)binaryReader.ReadObject(recordData);
+            }
+            catch (Exception)
+            {
+                // 密钥无法恢复时记录不可读，重新建立记录
+                recordData = null;
+            }
+            finally
+            {
+                fileStream.Flush();
+                fileStream.Dispose();
+                fileStream.Close();
+            }
             if (recordData == null) recordData = new RecordModels.RecordData();
-            fileStream.Flush();
-            fileStream.Dispose();
-            fileStream.Close();
         }
 
 
@@ -132,6 +144,7 @@ namespace RecordStorage
             if (String.IsNullOrEmpty(recoveredKey))
             {
                 Debug.LogError("RSA 解密失败！");
+                return null;
             }
 
             File.SetAttributes(clFilePath, FileAttributes.Hidden | FileAttributes.System);

@@ -49,13 +49,15 @@ namespace TripleDesStreams
 
         public System.IO.Stream DecryptStreamWithKey(System.IO.Stream Input, byte[] key, byte[] IV)
         {
-            CryptoStream DecryptStream = new CryptoStream(Input,
-                new TripleDESCryptoServiceProvider().CreateDecryptor(key, IV), CryptoStreamMode.Read);
-            byte[] msArray = new byte[Input.Length];
-            int total = 0, read;
-            while (total < msArray.Length && (read = DecryptStream.Read(msArray, total, msArray.Length - total)) > 0)
-                total += read;
-            return new System.IO.MemoryStream(msArray, 0, total);
+            using (ICryptoTransform decryptor = new TripleDESCryptoServiceProvider().CreateDecryptor(key, IV))
+            using (CryptoStream DecryptStream = new CryptoStream(Input, decryptor, CryptoStreamMode.Read, true))
+            {
+                byte[] msArray = new byte[Input.Length];
+                int total = 0, read;
+                while (total < msArray.Length && (read = DecryptStream.Read(msArray, total, msArray.Length - total)) > 0)
+                    total += read;
+                return new System.IO.MemoryStream(msArray, 0, total);
+            }
         }
 
 
