@@ -2,10 +2,16 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
+using SaveDataTools;
 using Scripts.Com.Game;
+using Scripts.Com.Game.IO.DataSave;
+using Scripts.Com.Game.Module.Events;
 using Scripts.Com.Game.Module.Events.Vo;
+using Scripts.Com.Game.Module.HonourUI;
 using Scripts.Com.Game.Module.MainUI;
+using Scripts.Com.Game.Module.Plot;
 using Scripts.Com.Game.Module.ResultUI;
 using Scripts.Com.Game.Vo;
 using UnityEngine;
@@ -141,6 +147,96 @@ namespace Game.Tests
                 main.CloseView();
                 main.ClearData();
                 InProcessGame.Frames(30);
+            }
+        }
+
+        [Fact]
+        public void AnEventOrPlotIdWithoutDataIsSkippedAndTheRestStillRun()
+        {
+            AppMap.instance.EnterCard("10002", false);
+            try
+            {
+                InProcessGame.Frames(30);
+                new EventsMgr().PushEvents(",E202");
+                Assert.True(AppMap.instance.getDisplay("L204").getVo().isActive);
+
+                bool ended = false;
+                PlotMgr plots = new PlotMgr();
+                plots.Start("5402|", () => ended = true);
+                RunFor(1.5);
+                Assert.True(ended);
+                Assert.False(plots.isGo);
+            }
+            finally
+            {
+                AppMap.instance.ExitCard();
+                AppFacde.instance.GetControler<MainUIControler>().ClearData();
+                RunFor(1);
+            }
+        }
+
+        [Fact]
+        public void TwoGuardsKilledByOneEventWithoutAClosingPlotEndTheLevelOnce()
+        {
+            Scripts.Com.Game.Module.SelectLevelUI.SelectLevelUIControler.currentSelectedChapter = 1;
+            BaseDataMgr.instance.EventsData()["T701"] = new StaticEventsVo { id = "T701", action = "L702|idle|1;L703|idle|1", hpCuts = "L702|100;L703|100" };
+            BaseDataMgr.instance.GetCardVo("10007").closePlot = "";
+            var honours = Honours().ToDictionary(h => h.baseAttributeID, h => (h.completeTimes, h.state));
+            AppMap.instance.EnterCard("10007", false);
+            MainUIControler main = AppFacde.instance.GetControler<MainUIControler>();
+            main.OpenView();
+            try
+            {
+                InProcessGame.Frames(30);
+                int finished = Umeng.Analytics.events.Count(e => e.StartsWith("FinishLevel(level id= 10007"));
+                new EventsMgr().PushEvents("T701");
+                RunFor(3.5);
+                Assert.Equal(finished + 1, Umeng.Analytics.events.Count(e => e.StartsWith("FinishLevel(level id= 10007")));
+            }
+            finally
+            {
+                BaseDataMgr.instance.EventsData().Remove("T701");
+                BaseDataMgr.instance.GetCardVo("10007").closePlot = "5402";
+                foreach (HonourData h in Honours()) (h.completeTimes, h.state) = honours[h.baseAttributeID];
+                AppMap.instance.ExitCard();
+                if (main.baseView != null) main.CloseView();
+                main.ClearData();
+                if (AppFacde.instance.GetControler<ResultUIControler>().baseView != null) AppFacde.instance.GetControler<ResultUIControler>().CloseView();
+                InProcessGame.Frames(30);
+            }
+        }
+
+        [Fact]
+        public void GoldStillFlyingWhenANightIsLeftIsPaidWhenTheLevelScreenGoes()
+        {
+            Scripts.Com.Game.Module.SelectLevelUI.SelectLevelUIControler.currentSelectedChapter = 1;
+            AppMap.instance.EnterCard("10001", true);
+            MainUIControler main = AppFacde.instance.GetControler<MainUIControler>();
+            main.OpenView();
+            InProcessGame.Frames(30);
+            int gold = MeVo.instance.gold;
+            main.StartGetGoldAniamtion(Vector3.zero, 10);
+            AppMap.instance.ExitCard();
+            main.CloseView();
+            main.ClearData();
+            InProcessGame.Frames(30);
+            Assert.Null(main.baseView);
+            Assert.Equal(gold + 10, MeVo.instance.gold);
+        }
+
+        private static HonourData[] Honours()
+        {
+            return GameData.GetDataHandle<HonourDataHandle>().baseMessageData.honourDataArray;
+        }
+
+        /// <summary>Runs frames in real time, for the game's timers that count real milliseconds.</summary>
+        private static void RunFor(double seconds)
+        {
+            Stopwatch run = Stopwatch.StartNew();
+            while (run.Elapsed.TotalSeconds < seconds)
+            {
+                Thread.Sleep(30);
+                PlayerLoop.RunFrame();
             }
         }
     }

@@ -532,7 +532,7 @@ namespace Scripts.Com.Game.Module.Battle {
             if(myVo.isNight) {
                 AppMap.instance.removeDisplay(display);
             }
-            else {
+            else if (!MeVo.instance.star1) {
                 for (int i = 0; i < AppMap.instance.monsterList.Count; i++)
                 {
                     if (!(AppMap.instance.monsterList[i].getVo() as MonsterVo).isDeath)

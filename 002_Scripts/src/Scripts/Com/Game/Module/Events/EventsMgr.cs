@@ -185,10 +185,11 @@ namespace Scripts.Com.Game.Module.Events
             }
 
             //一关结束
-            if (isAllDeath)
+            if (isAllDeath && !MeVo.instance.star1)
             {
                 // Clearing all monsters earns the first star; the level's closing plot, if it has
-                // one, runs first and calls GameOver when it finishes.
+                // one, runs first and calls GameOver when it finishes. The star is set by the
+                // first death to find all dead, so a later one does not end the level again.
                 MeVo.instance.star1 = true;
                 AppFacde.instance.GetControler<MainUIControler>().LightUpStar(1);
 
@@ -303,6 +304,7 @@ namespace Scripts.Com.Game.Module.Events
             StaticEventsVo vo = BaseDataMgr.instance.GetEventsVo(listEventIds[0]);
             if (vo == null)
             {
+                NextEvent();
                 return;
             }
 

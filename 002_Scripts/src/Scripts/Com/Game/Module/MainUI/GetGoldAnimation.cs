@@ -107,7 +107,10 @@ namespace Scripts.Com.Game.Module.MainUI
             base.Update();
         }
 
-        ~GetGoldAnimation()
+        /// <summary>
+        /// 界面销毁时调用：停止飞行中的金币并结算其金币
+        /// </summary>
+        public void Release()
         {
             count = getAniamtionList.Count;
             index = 0;

@@ -245,5 +245,10 @@ namespace Scripts.Com.Game.Module.MainUI
             killNum.Update();
             base.Update();
         }
+
+        void OnDestroy()
+        {
+            getGoldAnimation.Release();
+        }
     }
 }

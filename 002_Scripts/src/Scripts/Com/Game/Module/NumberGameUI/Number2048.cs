@@ -64,7 +64,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                             {
                                 matrixData[i, n] += matrixData[i, n];
                                 matrixData[i, j] = 0;
-                                first = false;
                                 moved = true;
 
                                 nextZeroIndex = n + 1;
@@ -107,7 +106,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                             {
                                 matrixData[i, n] += matrixData[i, n];
                                 matrixData[i, j] = 0;
-                                first = false;
                                 moved = true;
                                 nextZeroIndex = n - 1;
                                 break;
@@ -150,7 +148,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                             {
                                 matrixData[n, i] += matrixData[n, i];
                                 matrixData[j, i] = 0;
-                                first = false;
                                 moved = true;
                                 nextZeroIndex = n + 1;
                                 break;
@@ -192,7 +189,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                             {
                                 matrixData[n, i] += matrixData[n, i];
                                 matrixData[j, i] = 0;
-                                first = false;
                                 moved = true;
                                 nextZeroIndex = n - 1;
                                 break;

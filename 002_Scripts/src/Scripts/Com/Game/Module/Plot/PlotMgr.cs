@@ -102,7 +102,10 @@ namespace Scripts.Com.Game.Module.Plot
 			StaticPlotVo stpvo=BaseDataMgr.instance.GetPlotVo(listPlotIds[0]);
 
 			if (stpvo==null)
+			{
+				NextPlot ();
 				return;
+			}
 			
 			if (!StringUtils.isEmpty (stpvo.dialog))
 			{
