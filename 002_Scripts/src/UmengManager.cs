@@ -1,6 +1,6 @@
 /*
  * Keeps one object alive across scene loads to report analytics sessions: a session start on wake,
- * then each pause callback alternately reports pause and resume by flipping a flag, and quit
+ * then each pause callback reports pause or resume as the state it is given, and quit
  * reports process end.
  */
 using UnityEngine;
@@ -13,8 +13,9 @@ public class UmengManager : MonoBehaviour
         DontDestroyOnLoad(transform.gameObject);
         Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
     }
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
+        isPause = pauseStatus;
         if (isPause)
         {
             Umeng.Analytics.onPause();
@@ -23,7 +24,6 @@ public class UmengManager : MonoBehaviour
         {
             Umeng.Analytics.onResume(Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
         }
-        isPause = !isPause;
     }
     void OnApplicationQuit()
     {

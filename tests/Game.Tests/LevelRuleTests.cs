@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Com.Game.StaticVo.Manager;
@@ -141,6 +142,31 @@ namespace Game.Tests
                 main.CloseView();
                 main.ClearData();
                 InProcessGame.Frames(30);
+            }
+        }
+
+        [Fact]
+        public void AGuardWalksToThePathPointWrittenWithADotOnADeviceThatWritesDecimalsWithAComma()
+        {
+            AppMap.instance.EnterCard("10007", false);
+            while (AppMap.instance.getDisplay("L702") == null) PlayerLoop.RunFrame();
+            ((MonsterVo)AppMap.instance.getDisplay("L702").getVo()).pathInfoList = new[] { "1.5,0,9|0.5" };
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+                comma.NumberFormat.NumberDecimalSeparator = ",";
+                comma.NumberFormat.NumberGroupSeparator = ".";
+                CultureInfo.CurrentCulture = comma;
+                InProcessGame.Frames(6 * 30);
+                Assert.Equal(1.5f, AppMap.instance.getDisplay("L702").pos.x, 0.2f);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                AppMap.instance.ExitCard();
+                AppFacde.instance.GetControler<MainUIControler>().ClearData();
+                PlayerLoop.RunFrame();
             }
         }
     }

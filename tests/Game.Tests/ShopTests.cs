@@ -87,5 +87,17 @@ namespace Game.Tests
             umeng.SendMessage("OnApplicationQuit");
             Assert.Equal("onKillProcess()", Umeng.Analytics.events.Last());
         }
+
+        [Fact]
+        public void EachPauseCallbackReportsTheStateItGivesFromTheNotPausedCallAtStartup()
+        {
+            InProcessGame.Boot();
+            GameObject umeng = GameObject.Find("UmengManager");
+            umeng.SendMessage("OnApplicationPause", false);
+            Assert.Equal("onResume(, )", Umeng.Analytics.events.Last());
+            umeng.SendMessage("OnApplicationPause", true);
+            umeng.SendMessage("OnApplicationPause", true);
+            Assert.Equal("onPause()", Umeng.Analytics.events.Last());
+        }
     }
 }

@@ -260,6 +260,7 @@ namespace Scripts.Com.Game
         { 
             // Once remainTimes reaches 0, later ticks are ignored, though the timer keeps firing
             // until disposed.
+            lock (this)
             if (remainTimes > 0)
             {
                 called = true;
@@ -271,6 +272,9 @@ namespace Scripts.Com.Game
         //只在主线程中执行，保证对Unity的访问
         public void MainThreadCall()
         {
+            // A worker tick waits for this pass, so no call is counted between the loop and the
+            // last-call check below.
+            lock (this)
             if (called)
             {
                 called = !called;

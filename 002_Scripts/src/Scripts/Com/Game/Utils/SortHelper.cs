@@ -51,7 +51,7 @@ public class SortHelper
     /// <typeparam name="Template"></typeparam>
     /// <param name="templateA"></param>
     /// <param name="templateB"></param>
-    public static void Swap<Template>(Template templateA, Template templateB)
+    public static void Swap<Template>(ref Template templateA, ref Template templateB)
 	{
 		Template t = templateA;
 		templateA = templateB;

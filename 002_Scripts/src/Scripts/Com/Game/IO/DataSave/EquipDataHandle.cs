@@ -146,6 +146,8 @@ namespace Scripts.Com.Game.IO.DataSave
                 WholeOneTypeWeaponData wholeOneTypeWeaponData = FindWeaponInDataList(baseMessageData.equipDataList[i].baseAttribute, wholeOneTypeWeaponDataList);
                 if (wholeOneTypeWeaponData != null)
                 {
+                    if (i == baseMessageData.selectIndex)
+                        baseMessageData.selectIndex = equipCount;
                     equipDataList.Add(baseMessageData.equipDataList[i]);
                     wholeOneTypeWeaponDataList.Remove(wholeOneTypeWeaponData);
                     equipCount += 1;

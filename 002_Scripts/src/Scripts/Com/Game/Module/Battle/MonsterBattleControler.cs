@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityLoader.Com.Loader;
@@ -255,7 +256,7 @@ namespace Scripts.Com.Game.Module.Battle
 
             string[] arr = myVo.pathInfoList[count].Split('|');
             string[] item = arr[0].Split(',');
-            myControler.MoveToAndPlay(new Vector3(float.Parse(item[0]), float.Parse(item[1]), float.Parse(item[2])), myVo.defaultMoveState, 0.1f, 0, pathMoveEndCallback, QueueType.LAYER);
+            myControler.MoveToAndPlay(new Vector3(float.Parse(item[0], CultureInfo.InvariantCulture), float.Parse(item[1], CultureInfo.InvariantCulture), float.Parse(item[2], CultureInfo.InvariantCulture)), myVo.defaultMoveState, 0.1f, 0, pathMoveEndCallback, QueueType.LAYER);
         }
 
         private void pathMoveEndCallback(BaseDisplay triggerDisplay, bool isArrive)
@@ -274,8 +275,12 @@ namespace Scripts.Com.Game.Module.Battle
         IEnumerator pathMoveTimeOver()
         {
             string[] tempArray = myVo.pathInfoList[count].Split('|');
-            yield return new WaitForSeconds(float.Parse(tempArray[1]));
+            int waitIndex = count;
+            yield return new WaitForSeconds(float.Parse(tempArray[1], CultureInfo.InvariantCulture));
 
+            // an attack during the wait lets the monster re-arrive here and wait again; only the first wait advances
+            if (waitIndex != count)
+                yield break;
             ++count;
 
             if (count >= myVo.pathInfoList.Count)

@@ -60,10 +60,10 @@ namespace Scripts.Com.Game.Module.PluzzleUI
 							for (int i=0; i<cnt; ++i) {
 									GameObject go = lines.transform.FindChild ("Line/Line").gameObject;
 									go.SetActive (false);
-									GameObject.Destroy (go);
+									GameObject.DestroyImmediate (go);
 									go = lines.transform.FindChild ("LineH/LineH").gameObject;
 									go.SetActive (false);
-									GameObject.Destroy (go);
+									GameObject.DestroyImmediate (go);
 							}
 
 					} else {

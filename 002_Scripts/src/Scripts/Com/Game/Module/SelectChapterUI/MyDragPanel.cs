@@ -129,6 +129,7 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
                 }
                 isDrag = false;
                 dragDelta = Vector2.zero;
+                maxMoveAmount = 0f;
             }
         }
         public void Update()

@@ -189,6 +189,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
                 }
                 isDrag = false;
                 dragDelta = Vector2.zero;
+                maxMoveAmount = 0;
                 
             }
         }
