@@ -42,6 +42,7 @@ namespace UnityLoader.Com.Loader
 						listLoading[i].LoadErrorCall();
 						listLoading[i].Dispose();
 						listLoading.RemoveAt(i);
+						i--;
 					}
 				}
 			}
@@ -49,7 +50,7 @@ namespace UnityLoader.Com.Loader
 		
 		private IEnumerator LoadFromHttp(BinItem item)
 		{
-			item.www = WWW.LoadFromCacheOrDownload(item.url, 1);
+			item.www = WWW.LoadFromCacheOrDownload(item.url, item.version);
 			item.loadBeginTime = Time.time;
 			yield return item.www;
 			
@@ -113,6 +114,7 @@ namespace UnityLoader.Com.Loader
 			BinItem binItem = new BinItem();
 			binItem.url = item.url;
 			binItem.priority = (int)item.priority;
+			binItem.version = item.version;
 			binItem.listItem.Add(item);
 			   
 			for(int i = 0; i < listWait.Count; i++)

@@ -90,6 +90,7 @@ namespace UnityLoader.Com.Loader
 		{
 			if(url == null || url.Length <= 0) return;
 			
+			int version = _verMgr.GetVersion(url);
 			url = _verMgr.GetNoVersionUrl(url);
 			if(_resPool.HasBundle(url))
 			{
@@ -100,6 +101,7 @@ namespace UnityLoader.Com.Loader
 				LoadItem item = new LoadItem();
 				item.url = url;
 				item.priority = priority;
+				item.version = version;
 				item.loadSuccess = loadSuccess;
 				item.loadProgress = loadProgress;
 				item.loadError = loadError;
@@ -162,8 +164,6 @@ namespace UnityLoader.Com.Loader
 		/// </summary>
 		public UnityEngine.Object Load(AssetBundle data, string url)
 		{
-			if(url == null || url.Length <= 0) return null;
-			
 			string key = _resPool.GetBundleKey(data);
 			if(key == null || key.Length <= 0)
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -8,6 +9,8 @@ using Scripts.Com.Game.Module.Events.Vo;
 using Scripts.Com.Game.Module.MainUI;
 using Scripts.Com.Game.Module.ResultUI;
 using Scripts.Com.Game.Vo;
+using UnityBase.Com.Base;
+using UnityBase.Com.Base.Display;
 using UnityEngine;
 using Xunit;
 
@@ -141,6 +144,93 @@ namespace Game.Tests
                 main.CloseView();
                 main.ClearData();
                 InProcessGame.Frames(30);
+            }
+        }
+
+        private static BaseDisplay Npc(string modelUrl, Vector3 pos, Vector3 angle)
+        {
+            BaseDisplay display = new BaseDisplay();
+            display.map = new BaseMap();
+            display.setVo(new BaseDisplayVo { id = "Test", type = DisplayType.Npc, modelUrl = modelUrl, pos = pos, angle = angle });
+            return display;
+        }
+
+        [Fact]
+        public void AChangedModelKeepsTheWeaponAndTheBaseScale()
+        {
+            BaseDisplay display = new BaseDisplay();
+            display.map = new BaseMap();
+            display.setVo(new BaseDisplayVo { id = "Test", type = DisplayType.Npc, modelUrl = "Models/Hero/Hero", rightWeaponUrl = "Models/Key/Key", scale = new Vector3(2, 2, 2) });
+            try
+            {
+                display.changeModel("Models/Girl/Girl");
+                PlayerLoop.RunFrame();
+                Assert.Equal(Vector3.one, display.goModel.transform.localScale);
+                Transform hand = display.goModel.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/WeaponR");
+                Assert.True(display.goRightWeapon != null);
+                Assert.Same(hand, display.goRightWeapon.transform.parent);
+            }
+            finally
+            {
+                display.dispose();
+                PlayerLoop.RunFrame();
+            }
+        }
+
+        [Fact]
+        public void AWalkWithoutPathfindingEndsOnItsTargetAndAtTheOrigin()
+        {
+            BaseDisplay display = Npc("Models/Key/Key", new Vector3(0, 0, 5), Vector3.zero);
+            var ends = new List<bool>();
+            try
+            {
+                display.getControler().MoveTo(new Vector3(0, 0, 3.97f), 0, 2, (d, normal) => ends.Add(normal));
+                display.getControler().MoveTo(Vector3.zero, 0.1f, 2, (d, normal) => ends.Add(normal), QueueType.Order);
+                InProcessGame.Frames(4 * 30);
+                Assert.Equal(new[] { true, true }, ends);
+            }
+            finally
+            {
+                display.dispose();
+                PlayerLoop.RunFrame();
+            }
+        }
+
+        [Fact]
+        public void AWalkGivenUpAfterThreeStillSecondsLetsTheNextOneRun()
+        {
+            BaseDisplay display = Npc("Models/Key/Key", new Vector3(0, 0, 5), Vector3.zero);
+            display.getVo().defaultSpeed = 0;
+            var ends = new List<bool>();
+            try
+            {
+                display.getControler().MoveTo(new Vector3(0, 0, 4), 0.1f, 0, (d, normal) => ends.Add(normal));
+                display.getControler().MoveTo(new Vector3(0, 0, 4), 0.1f, 2, (d, normal) => ends.Add(normal), QueueType.Order);
+                InProcessGame.Frames(4 * 30);
+                Assert.Equal(new[] { false, true }, ends);
+            }
+            finally
+            {
+                display.dispose();
+                PlayerLoop.RunFrame();
+            }
+        }
+
+        [Fact]
+        public void ATurnThatCrossesNorthEnds()
+        {
+            BaseDisplay display = Npc("Models/Key/Key", new Vector3(0, 0, 5), new Vector3(0, 340, 0));
+            int ends = 0;
+            try
+            {
+                display.getControler().TurnTo(Vector3.forward, 5, d => ends++);
+                InProcessGame.Frames(2 * 30);
+                Assert.Equal(1, ends);
+            }
+            finally
+            {
+                display.dispose();
+                PlayerLoop.RunFrame();
             }
         }
     }

@@ -178,6 +178,7 @@ namespace UnityBase.Com.Base.Display
 			}
 			catch (Exception ex)
 			{
+				UnityEngine.Object.Destroy(this.goModel);
 				this.goModel = new GameObject();
 				this.goModel.transform.parent = this.goBase.transform;
 				this.goModel.transform.localPosition = Vector3.zero;
@@ -201,11 +202,7 @@ namespace UnityBase.Com.Base.Display
 			}
 			this.vo.modelUrl = url;
 			UnityEngine.Object.Destroy(this.goModel);
-			GameObject @object = (GameObject)ResMgr.instance.LocalLoad(url);
-			this.goModel = (UnityEngine.Object.Instantiate(@object) as GameObject);
-			this.goModel.transform.parent = this.goBase.transform;
-			this.goModel.transform.localPosition = Vector3.zero;
-			@object = null;
+			this.createModel();
 		}
 
 		public void changeModelTexture(string url)

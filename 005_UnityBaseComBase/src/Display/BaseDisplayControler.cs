@@ -26,6 +26,7 @@ namespace UnityBase.Com.Base.Display
         public Vector3 curTarget;//当前移动的目标
         protected IList<MoveItem> listMove;
         private bool hasSetTarget = false;//目标是否已设置
+        private bool hasTarget = false;//是否有当前目标（目标可为原点）
         private Vector3 beforePos = Vector3.zero;//上一次控制时的位置
         private float stopTime = 0f;//已经停止的时间
 
@@ -40,6 +41,7 @@ namespace UnityBase.Com.Base.Display
             curMoveAction = null;
             if (listMove != null) listMove.Clear();
             curTarget = Vector3.zero;
+            hasTarget = false;
             if (listDir != null) listDir.Clear();
             curDir = Vector3.zero;
         }
@@ -203,13 +205,14 @@ namespace UnityBase.Com.Base.Display
         #region 移动
         private void MoveControler()
         {
-            if (curTarget == Vector3.zero)
+            if (!hasTarget)
             {
                 if (listMove != null && listMove.Count > 0)
                 {
                     curTarget = listMove[0].target;
                     curMoveAction = listMove[0].action;
                     hasSetTarget = false;
+                    hasTarget = true;
                 }
             }
             else//有目标 并 不是目标点
@@ -219,6 +222,7 @@ namespace UnityBase.Com.Base.Display
                     stopTime += Time.fixedDeltaTime;
                     if (stopTime >= 3)
                     {
+                        stopTime = 0;
                         if (_display.map.pathfindingType == PathfindingType.NavMesh && nav != null)
                         {
                             nav.Stop();
@@ -240,11 +244,13 @@ namespace UnityBase.Com.Base.Display
                             else
                             {
                                 curTarget = Vector3.zero;
+                                hasTarget = false;
                             }
                         }
                         else
                         {
                             curTarget = Vector3.zero;
+                            hasTarget = false;
                         }
                         hasSetTarget = false;
                         return;
@@ -290,12 +296,14 @@ namespace UnityBase.Com.Base.Display
                                         else
                                         {
                                             curTarget = Vector3.zero;
+                                            hasTarget = false;
                                         }
                                     }
                                 }
                                 else
                                 {
                                     curTarget = Vector3.zero;
+                                    hasTarget = false;
                                 }
                                 hasSetTarget = false;
                             }
@@ -322,14 +330,18 @@ namespace UnityBase.Com.Base.Display
                                 else
                                 {
                                     curTarget = Vector3.zero;
+                                    hasTarget = false;
                                 }
                             }
                         }
                         else
                         {
                             curTarget = Vector3.zero;
+                            hasTarget = false;
                         }
                     }
+                    else if (offset.magnitude <= listMove[0].speed * Time.fixedDeltaTime)
+                        tr.position = curTarget;
                     else
                         tr.Translate(offset.normalized * listMove[0].speed * Time.fixedDeltaTime, Space.World);
                 }
@@ -348,7 +360,8 @@ namespace UnityBase.Com.Base.Display
             {
                 Quaternion bq = tr.rotation;
                 Quaternion tq = Quaternion.LookRotation(curDir);
-                if (Mathf.Abs(bq.eulerAngles.y - tq.eulerAngles.y) < 1)
+                float dy = Mathf.Abs(bq.eulerAngles.y - tq.eulerAngles.y);
+                if (dy < 1 || dy > 359)
                 {
                     if (listDir != null && listDir.Count > 0)
                     {
@@ -619,6 +632,7 @@ namespace UnityBase.Com.Base.Display
             }
             if (nav != null && nav.enabled) nav.Stop();
             curTarget = Vector3.zero;
+            hasTarget = false;
             curMoveAction = null;
             if (listMove != null) listMove.Clear();
             hasSetTarget = false;

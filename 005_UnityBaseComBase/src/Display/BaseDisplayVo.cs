@@ -71,7 +71,7 @@ namespace UnityBase.Com.Base.Display {
         /// <summary>
         /// 角度
         /// </summary>
-        public Vector3 angle = Vector3.one;
+        public Vector3 angle = Vector3.zero;
         /// <summary>
         /// 左手武器位置
         /// </summary>
@@ -83,7 +83,7 @@ namespace UnityBase.Com.Base.Display {
         /// <summary>
         /// 左手武器角度
         /// </summary>
-        public Vector3 angleL = Vector3.one;
+        public Vector3 angleL = Vector3.zero;
         /// <summary>
         /// 右手武器位置
         /// </summary>
@@ -95,7 +95,7 @@ namespace UnityBase.Com.Base.Display {
         /// <summary>
         /// 右手武器角度
         /// </summary>
-        public Vector3 angleR = Vector3.one;
+        public Vector3 angleR = Vector3.zero;
         /// <summary>
         /// 默认拐弯速度
         /// </summary>

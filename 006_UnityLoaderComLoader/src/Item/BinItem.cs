@@ -8,6 +8,7 @@ namespace UnityLoader.Com.Loader.Item
 	{
 		internal string url;
 		internal int priority;
+		internal int version;
 		internal IList<LoadItem> listItem = new List<LoadItem>();
 		internal WWW www;
 		internal int numTry = 1;

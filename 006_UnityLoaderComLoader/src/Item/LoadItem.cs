@@ -4,6 +4,7 @@ namespace UnityLoader.Com.Loader.Item
 	{
 		internal string url;
 		internal Consts.ResPriorityType priority;
+		internal int version;
 		internal LoadFinishBack loadSuccess;
 		internal LoadFinishBack loadError;
 		internal LoadProgressBack loadProgress;
