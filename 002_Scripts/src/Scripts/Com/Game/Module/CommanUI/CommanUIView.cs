@@ -332,6 +332,7 @@ namespace Scripts.Com.Game.Module.CommanUI
                         selectControler = AppFacde.instance.GetControler<SettingUI.SettingUIControler>();
                         Setting.OnSelect();
                         Honour.OnLeave();
+                        Equip.OnLeave();
                     }
                     break;
                 case "FaceBook":
@@ -416,6 +417,7 @@ namespace Scripts.Com.Game.Module.CommanUI
                         selectControler = AppFacde.instance.GetControler<GoldUI.GoldUIControler>();
                         Setting.OnLeave();
                         Honour.OnLeave();
+                        Equip.OnLeave();
                     }
                     break;
                 case "Power":
@@ -436,6 +438,7 @@ namespace Scripts.Com.Game.Module.CommanUI
                         selectControler = AppFacde.instance.GetControler<PowerUI.PowerUIControler>();
                         Setting.OnLeave();
                         Honour.OnLeave();
+                        Equip.OnLeave();
                     }
                     break;
                 case "ReturnButton":
@@ -447,6 +450,7 @@ namespace Scripts.Com.Game.Module.CommanUI
                     selectControler.OpenView();
                     Setting.OnLeave();
                     Honour.OnLeave();
+                    Equip.OnLeave();
                     FaceBook.SetActive(true);
                     ReturnButton.SetActive(false);
                     break;

@@ -44,6 +44,12 @@ namespace Scripts.Com.Game.Module.HUD
 
         private void onClickHUD(Vector2 position)
         {
+            if (listPolt.Count > 0)
+            {
+                // The click shows the next line itself: the pending NextPlot and the old
+                // line's HidePlotDialog would skip or hide lines early.
+                StopAllCoroutines();
+            }
             ShowPlot();
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Scripts.Com.Game.IO.DataSave;
 using UnityLoader.Com.Loader;
@@ -73,9 +74,9 @@ namespace Scripts.Com.Game.Module.HonourUI
             a.GetComponent<UISprite>().spriteName = type == 0 ? "GoldNoLize" : "Diamond";
             a.GetComponent<UISprite>().MakePixelPerfect();
 
-            string data = startPoint.x.ToString() + "," + startPoint.y.ToString() + "," + startPoint.z.ToString();
+            string data = startPoint.x.ToString(CultureInfo.InvariantCulture) + "," + startPoint.y.ToString(CultureInfo.InvariantCulture) + "," + startPoint.z.ToString(CultureInfo.InvariantCulture);
             arr[0] = new TransformAniamtionData("0", data, string.Empty, string.Empty);
-            data = endPoint.x.ToString() + "," + endPoint.y.ToString() + "," + endPoint.z.ToString();
+            data = endPoint.x.ToString(CultureInfo.InvariantCulture) + "," + endPoint.y.ToString(CultureInfo.InvariantCulture) + "," + endPoint.z.ToString(CultureInfo.InvariantCulture);
 
             arr[1] = new TransformAniamtionData("0.6", data, string.Empty, string.Empty);
 

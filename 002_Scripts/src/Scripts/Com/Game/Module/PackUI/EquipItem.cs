@@ -319,7 +319,7 @@ namespace Scripts.Com.Game.Module.PackUI
             pieceStarArray = new Transform[num];
             UIComman.Clear(parent.transform, true);
 
-            startPosition = -((num - 1) / 2) * offset;
+            startPosition = -((num - 1) / 2f) * offset;
 
             for (int i = 0; i < num; i++)
             {

@@ -60,12 +60,16 @@ namespace Scripts.Com.Game.Module.PackUI
         {
             base.CloseView();
             baseView.onAnimationComplete += RelaseResource;
-            RelaseResource();
         }
 
         private void RelaseResource()
         {
             baseView.onAnimationComplete -= RelaseResource;
+            // A view shown again before its hide animation ended is kept.
+            if (baseView.currentAnimationState != BaseView.MyAnimationState.Hided)
+            {
+                return;
+            }
             UnityEngine.GameObject.Destroy(baseView.gameObject);
             baseView = null;
             TimeMgr.instance.InvokeFunction(1, 0, 0, Relase);

@@ -1,7 +1,7 @@
 /*
  * Controls the stamina shop panel. Loading the view registers this controller with the back-key
- * handler at priority 3. Closing destroys the view object and then unloads its prefab through a
- * TimeMgr call.
+ * handler at priority 3. Closing destroys the view object once its hide animation has ended, and
+ * then unloads its prefab through a TimeMgr call.
  */
 namespace Scripts.Com.Game.Module.PowerUI
 {
@@ -43,14 +43,16 @@ namespace Scripts.Com.Game.Module.PowerUI
 		{
 			base.CloseView();
 			baseView.onAnimationComplete += this.RelaseResource;
-			// RelaseResource runs at once and removes the subscription made just above, so the
-			// view is destroyed here without waiting for its animation.
-			RelaseResource ();
 		}
 		
 		private void RelaseResource()
 		{
 			baseView.onAnimationComplete -= this.RelaseResource;
+			// A view shown again before its hide animation ended is kept.
+			if (baseView.currentAnimationState != BaseView.MyAnimationState.Hided)
+			{
+				return;
+			}
 			UnityEngine.Object.Destroy (baseView.gameObject);
 			baseView = null;
 			// The prefab is unloaded through TimeMgr with a zero delay, after the view object has

@@ -85,12 +85,16 @@ namespace Scripts.Com.Game.Module.ResultUI
 		{
 			base.CloseView ();
             baseView.onAnimationComplete += RelaseResource;
-            RelaseResource();
 		}
 
         void RelaseResource()
         {
             baseView.onAnimationComplete -= RelaseResource;
+            // A view shown again before its hide animation ended is kept.
+            if (baseView.currentAnimationState != BaseView.MyAnimationState.Hided)
+            {
+                return;
+            }
             GameObject.Destroy(baseView.gameObject);
             baseView = null;
             

@@ -88,9 +88,9 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
                 if (showTime > 0.5f)
                 {
                     showTime = 0f;
-                    ArrowLeftSP.color = new Color(155f + showTime * 200, 155f + showTime * 200, 155f + showTime * 200);
-                    ArrowRightSP.color = new Color(155f + showTime * 200, 155f + showTime * 200, 155f + showTime * 200);
                 }
+                ArrowLeftSP.color = new Color((155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f);
+                ArrowRightSP.color = new Color((155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f);
             }
 
         }

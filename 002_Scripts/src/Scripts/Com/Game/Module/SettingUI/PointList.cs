@@ -42,6 +42,7 @@ namespace Scripts.Com.Game.Module.SettingUI
                 pointList[i].OnLeave();
             }
             pointList[selectIndex].OnSelect();
+            currentSelectIndex = selectIndex;
         }
 
         void OnClick(GameObject go)
