@@ -46,7 +46,14 @@ namespace Scripts.Com.Game.IO
                     this.dragDelta += vector - this.mousePosition;
                     this.mousePosition = vector;
                 }
-                MyInput.instance.SendMessage("OnAndroidTouchStationary", vector);
+                else
+                {
+                    MyInput.instance.SendMessage("OnAndroidTouchStationary", vector);
+                    if (this.rundownTime >= 0.5f)
+                    {
+                        MyInput.instance.SendMessage("OnLongDownEvent", vector);
+                    }
+                }
             }
         }
     }

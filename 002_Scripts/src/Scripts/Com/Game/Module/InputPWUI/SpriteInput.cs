@@ -50,6 +50,7 @@ namespace Scripts.Com.Game.Module.InputPWUI
             if (!string.IsNullOrEmpty(InputLabel.text))
             {
                 InputLabel.text = InputLabel.text.Substring(0, InputLabel.text.Length - 1);
+                currentPassWord = InputLabel.text;
             }
 
             SoundsMgr.instance.ClickPlay();

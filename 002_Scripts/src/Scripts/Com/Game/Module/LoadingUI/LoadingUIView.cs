@@ -58,7 +58,7 @@ namespace Scripts.Com.Game.Module.LoadingUI
         public override void Hide()
         {
             base.Hide();
-            StopCoroutine("UpdateLoading");
+            StopAllCoroutines();
             AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>().OnLoadingClose();
         }
     }

@@ -180,6 +180,13 @@ namespace Scripts.Com.Game.Module.NewbieUI
                 currentUse.SetActive(false);
                 currentUse = null;
             }
+            MainUIView mainUIView = AppFacde.instance.GetControler<MainUIControler>().baseView;
+            if (mainUIView != null)
+            {
+                mainUIView.propList.usePropEvent -= PropOnDoubleClick;
+                mainUIView.propList.clickSelectEvent -= PropOnClick;
+                mainUIView.propList.combinePropEvent -= CombineProp;
+            }
         }
 
         private void PropOnClick(PropData propData)

@@ -106,9 +106,10 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
             if (currentAnimationState == MyAnimationState.Showed)
             {
                 selectChapterList.ShowAll();
-                // Enables the first role's sprite, not currentSelectedRole's, which Show and Hide
-                // turned off.
+                // Enables currentSelectedRole's sprite, which Show and Hide turned off, and the first
+                // role's, which may have been turned off while it was the selected one.
                 selectChapterList.roleArray[0].sprite.enabled = true;
+                selectChapterList.currentSelectedRole.sprite.enabled = true;
                 // Hides the shared role background owned by the common UI view while chapters are
                 // shown.
                 AppFacde.instance.GetControler<CommanUIControler>().baseView.RoleBackground.enabled = false;
