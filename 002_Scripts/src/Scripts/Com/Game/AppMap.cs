@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
 using Scripts.Com.Game.IO;
@@ -78,7 +79,7 @@ namespace Scripts.Com.Game
         private static Vector3 ParseVector(string value)
         {
             string[] xyz = value.Split(',');
-            return new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
+            return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
         }
 
         /// <summary>

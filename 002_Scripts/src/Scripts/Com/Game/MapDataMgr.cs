@@ -11,6 +11,7 @@ using UnityBase.Com.Base.Display.Character;
 using UnityEngine;
 using System.Collections;
 using System.Linq;
+using System.Globalization;
 /// <summary>
 /// 地图数据管理器
 /// </summary>
@@ -133,7 +134,7 @@ namespace Scripts.Com.Game
 						string[] infos = list [i].Split ('|');
 						string[] monsters = infos [0].Split (',');
 						string[] temp = infos [1].Split (',');
-						Vector3 key = new Vector3 (float.Parse(temp[0]),float.Parse(temp[1]),float.Parse(temp[2]));
+						Vector3 key = new Vector3 (float.Parse(temp[0], CultureInfo.InvariantCulture),float.Parse(temp[1], CultureInfo.InvariantCulture),float.Parse(temp[2], CultureInfo.InvariantCulture));
 						dicNight.Add (key, monsters);
 						for (int j = 0; j < monsters.Length; j++) {
 							StaticMonsterVo staticMonsterVo = BaseDataMgr.instance.GetMonsterVo (monsters [j]);
@@ -181,10 +182,10 @@ namespace Scripts.Com.Game
 							}
 							monsterVo.modelUrl = UrlUtils.ModelUrl (staticMonsterVo.modelUrl);
 							monsterVo.modelTextureUrl = UrlUtils.ModelTextureUrl (staticMonsterVo.modelUrl, staticMonsterVo.textureUrl);
-							monsterVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0]),float.Parse(staticLayoutVo.pos.Split(',')[1]),float.Parse(staticLayoutVo.pos.Split(',')[2]));
-							monsterVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0]),float.Parse(staticLayoutVo.angle.Split(',')[1]),float.Parse(staticLayoutVo.angle.Split(',')[2]));
+							monsterVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[2], CultureInfo.InvariantCulture));
+							monsterVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[2], CultureInfo.InvariantCulture));
 							if (!staticLayoutVo.scale.isEmpty()) {
-								monsterVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0]),float.Parse(staticLayoutVo.scale.Split(',')[1]),float.Parse(staticLayoutVo.scale.Split(',')[2]));
+								monsterVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[2], CultureInfo.InvariantCulture));
 							}
 							monsterVo.isActive = staticLayoutVo.isActive;
 							if (!staticLayoutVo.action.isEmpty()) {
@@ -240,10 +241,10 @@ namespace Scripts.Com.Game
 							propVo.type = DisplayType.Prop;
 							propVo.modelUrl = UrlUtils.ModelUrl (staticPropVo.modelUrl);
 							propVo.modelTextureUrl = UrlUtils.ModelTextureUrl (staticPropVo.modelUrl, staticPropVo.textureUrl);
-							propVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0]),float.Parse(staticLayoutVo.pos.Split(',')[1]),float.Parse(staticLayoutVo.pos.Split(',')[2]));
-							propVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0]),float.Parse(staticLayoutVo.angle.Split(',')[1]),float.Parse(staticLayoutVo.angle.Split(',')[2]));
+							propVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[2], CultureInfo.InvariantCulture));
+							propVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[2], CultureInfo.InvariantCulture));
 							if (!staticLayoutVo.scale.isEmpty()) {
-								propVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0]),float.Parse(staticLayoutVo.scale.Split(',')[1]),float.Parse(staticLayoutVo.scale.Split(',')[2]));
+								propVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[2], CultureInfo.InvariantCulture));
 							}
 							propVo.isActive = staticLayoutVo.isActive;
 							if (!staticLayoutVo.action.isEmpty()) {
@@ -293,10 +294,10 @@ namespace Scripts.Com.Game
 							npcVo.type = DisplayType.Npc;
 							npcVo.modelUrl = UrlUtils.ModelUrl (staticNpcVo.modelUrl);
 							npcVo.modelTextureUrl = UrlUtils.ModelTextureUrl (staticNpcVo.modelUrl, staticNpcVo.textureUrl);
-							npcVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0]),float.Parse(staticLayoutVo.pos.Split(',')[1]),float.Parse(staticLayoutVo.pos.Split(',')[2]));
-							npcVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0]),float.Parse(staticLayoutVo.angle.Split(',')[1]),float.Parse(staticLayoutVo.angle.Split(',')[2]));
+							npcVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[2], CultureInfo.InvariantCulture));
+							npcVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[2], CultureInfo.InvariantCulture));
 							if (!staticLayoutVo.scale.isEmpty()) {
-								npcVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0]),float.Parse(staticLayoutVo.scale.Split(',')[1]),float.Parse(staticLayoutVo.scale.Split(',')[2]));
+								npcVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[2], CultureInfo.InvariantCulture));
 							}
 							npcVo.isActive = staticLayoutVo.isActive;
 							if (!staticLayoutVo.action.isEmpty()) {
@@ -340,10 +341,10 @@ namespace Scripts.Com.Game
 							effectVo.type = DisplayType.Gdye;
 							effectVo.modelUrl = UrlUtils.ModelUrl (staticEffectVo.modelUrl);
 							effectVo.modelTextureUrl = UrlUtils.ModelTextureUrl (staticEffectVo.modelUrl, staticEffectVo.textureUrl);
-							effectVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0]),float.Parse(staticLayoutVo.pos.Split(',')[1]),float.Parse(staticLayoutVo.pos.Split(',')[2]));
-							effectVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0]),float.Parse(staticLayoutVo.angle.Split(',')[1]),float.Parse(staticLayoutVo.angle.Split(',')[2]));
+							effectVo.pos = new Vector3(float.Parse(staticLayoutVo.pos.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.pos.Split(',')[2], CultureInfo.InvariantCulture));
+							effectVo.angle = new Vector3(float.Parse(staticLayoutVo.angle.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.angle.Split(',')[2], CultureInfo.InvariantCulture));
 							if (!staticLayoutVo.scale.isEmpty()) {
-								effectVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0]),float.Parse(staticLayoutVo.scale.Split(',')[1]),float.Parse(staticLayoutVo.scale.Split(',')[2]));
+								effectVo.scale = new Vector3(float.Parse(staticLayoutVo.scale.Split(',')[0], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[1], CultureInfo.InvariantCulture),float.Parse(staticLayoutVo.scale.Split(',')[2], CultureInfo.InvariantCulture));
 							}
 							effectVo.isActive = staticLayoutVo.isActive;
 							if (!staticLayoutVo.action.isEmpty()) {

@@ -4,6 +4,7 @@
  * StaticPlayerVo. At night it also hands the pack's selected weapon to the main UI as a prop.
  * Money, gold, power and the mode flags are left alone by Init and Clear.
  */
+using System.Globalization;
 using Com.Game.StaticVo;
 using Com.Game.StaticVo.Manager;
 using UnityEngine;
@@ -92,11 +93,11 @@ namespace Scripts.Com.Game.Vo {
                     // (1,1,1); fewer than three groups or three numbers throws.
                     string[] dataArr = vo.nightPlayerInit.Split('|');
                     string[] tempArr = (dataArr[0] as string).Split(',');
-                    pos = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    pos = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                     tempArr = (dataArr[1] as string).Split(',');
-                    angle = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    angle = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                     tempArr = (dataArr[2] as string).Split(',');
-                    scale = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    scale = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
 
                 }
                 //设置背包默认武器
@@ -133,11 +134,11 @@ namespace Scripts.Com.Game.Vo {
                 {
                     string[] dataArr = vo.playerInit.Split('|');
                     string[] tempArr = (dataArr[0] as string).Split(',');
-                    pos = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    pos = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                     tempArr = (dataArr[1] as string).Split(',');
-                    angle = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    angle = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                     tempArr = (dataArr[2] as string).Split(',');
-                    scale = new Vector3(float.Parse(tempArr[0]), float.Parse(tempArr[1]), float.Parse(tempArr[2]));
+                    scale = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                 }
             }
 		}

@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Com.Game.StaticVo.Manager;
 using UnityLoader.Com.Loader;
@@ -349,7 +350,7 @@ namespace Scripts.Com.Game.Module.Events
                     if (display != null)
                     {
                             string[] arr = arr1[1].Split(',');
-                            display.getControler().MoveToAndPlay(new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2])), arr1[3], 0.2f, float.Parse(arr1[2]), MoveEnd);
+                            display.getControler().MoveToAndPlay(new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture)), arr1[3], 0.2f, float.Parse(arr1[2], CultureInfo.InvariantCulture), MoveEnd);
                             // Follow-up ids are stored on the vo so MoveEnd can queue them once
                             // the move finishes; the display stays flagged isInEvents until then.
                             if (arr1.Length >= 5 && !StringUtils.isEmpty(arr1[4]))
@@ -367,7 +368,7 @@ namespace Scripts.Com.Game.Module.Events
                         if (gameDisplayVo != null)
                         {
                                 string[] arr = arr1[1].Split(',');
-                                gameDisplayVo.pos = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+                                gameDisplayVo.pos = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
                         }
 
                         if (arr1.Length >= 5 && !StringUtils.isEmpty(arr1[4]))
@@ -390,7 +391,7 @@ namespace Scripts.Com.Game.Module.Events
                     if (display != null)
                     {
                             string[] arr = arr1[1].Split(',');
-                            display.getControler().TurnTo(new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2])), 0, null);
+                            display.getControler().TurnTo(new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture)), 0, null);
                     }
                     else
                     {
@@ -398,7 +399,7 @@ namespace Scripts.Com.Game.Module.Events
                         if (gameDisplayVo != null)
                         {
                                 string[] arr = arr1[1].Split(',');
-                                gameDisplayVo.angle = new Vector3(float.Parse(arr[0]), float.Parse(arr[1]), float.Parse(arr[2]));
+                                gameDisplayVo.angle = new Vector3(float.Parse(arr[0], CultureInfo.InvariantCulture), float.Parse(arr[1], CultureInfo.InvariantCulture), float.Parse(arr[2], CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -471,8 +472,8 @@ namespace Scripts.Com.Game.Module.Events
                 string[] arr1 = arr0[0].Split(',');
                 string[] arr2 = arr0[1].Split(',');
 
-                CameraMgr.instance.EnterTwoCamera(new Vector3(float.Parse(arr1[0]), float.Parse(arr1[1]), float.Parse(arr1[2])),
-                    new Vector3(float.Parse(arr2[0]), float.Parse(arr2[1]), float.Parse(arr2[2])));
+                CameraMgr.instance.EnterTwoCamera(new Vector3(float.Parse(arr1[0], CultureInfo.InvariantCulture), float.Parse(arr1[1], CultureInfo.InvariantCulture), float.Parse(arr1[2], CultureInfo.InvariantCulture)),
+                    new Vector3(float.Parse(arr2[0], CultureInfo.InvariantCulture), float.Parse(arr2[1], CultureInfo.InvariantCulture), float.Parse(arr2[2], CultureInfo.InvariantCulture)));
             }
             else if (!StringUtils.isEmpty(vo.cameraPlot))
             {
@@ -484,14 +485,14 @@ namespace Scripts.Com.Game.Module.Events
                 {
                     string[] arr1 = arr0[1].Split(',');
                     string[] arr2 = arr0[2].Split(',');
-                    CameraMgr.instance.SetPos(new Vector3(float.Parse(arr1[0]), float.Parse(arr1[1]), float.Parse(arr1[2])));
-                    CameraMgr.instance.SetAngle(new Vector3(float.Parse(arr2[0]), float.Parse(arr2[1]), float.Parse(arr2[2])));
+                    CameraMgr.instance.SetPos(new Vector3(float.Parse(arr1[0], CultureInfo.InvariantCulture), float.Parse(arr1[1], CultureInfo.InvariantCulture), float.Parse(arr1[2], CultureInfo.InvariantCulture)));
+                    CameraMgr.instance.SetAngle(new Vector3(float.Parse(arr2[0], CultureInfo.InvariantCulture), float.Parse(arr2[1], CultureInfo.InvariantCulture), float.Parse(arr2[2], CultureInfo.InvariantCulture)));
                     hasSetCamera = true;
                 }
                 else
                 {
                     string[] arr1 = arr0[1].Split(',');
-                    CameraMgr.instance.SetPos(new Vector3(float.Parse(arr1[0]), float.Parse(arr1[1]), float.Parse(arr1[2])));
+                    CameraMgr.instance.SetPos(new Vector3(float.Parse(arr1[0], CultureInfo.InvariantCulture), float.Parse(arr1[1], CultureInfo.InvariantCulture), float.Parse(arr1[2], CultureInfo.InvariantCulture)));
 
                     BaseDisplay display = AppMap.instance.getDisplay(arr0[2]);
                     if (display != null)

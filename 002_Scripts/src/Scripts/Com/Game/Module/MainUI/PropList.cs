@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityLoader.Com.Loader;
 using Scripts.Com.Game.Utils;
@@ -474,13 +475,13 @@ namespace Scripts.Com.Game.Module.MainUI
                     {
                         string[] lineSplit = curentSelect.leftPutInfo.Split('|');
                         string[] v3Str = lineSplit[0].Split(',');
-                        Vector3 position = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 position = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         v3Str = lineSplit[1].Split(',');
-                        Vector3 rotation = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 rotation = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         v3Str = lineSplit[2].Split(',');
-                        Vector3 scale = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 scale = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         AppMap.instance.me.changeLeftWeapon(UrlUtils.ModelUrl(curentSelect.modelUrl),
                             position,
@@ -492,13 +493,13 @@ namespace Scripts.Com.Game.Module.MainUI
                     {
                         string[] lineSplit = curentSelect.rightPutInfo.Split('|');
                         string[] v3Str = lineSplit[0].Split(',');
-                        Vector3 position = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 position = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         v3Str = lineSplit[1].Split(',');
-                        Vector3 rotation = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 rotation = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         v3Str = lineSplit[2].Split(',');
-                        Vector3 scale = new Vector3(float.Parse(v3Str[0]), float.Parse(v3Str[1]), float.Parse(v3Str[2]));
+                        Vector3 scale = new Vector3(float.Parse(v3Str[0], CultureInfo.InvariantCulture), float.Parse(v3Str[1], CultureInfo.InvariantCulture), float.Parse(v3Str[2], CultureInfo.InvariantCulture));
 
                         AppMap.instance.me.changeRightWeapon(UrlUtils.ModelUrl(curentSelect.modelUrl),
                             position,

@@ -9,6 +9,7 @@
 namespace Scripts.Com.Game.Module.Plot
 {
 	using System.Collections.Generic;
+	using System.Globalization;
 	using Com.Game.IO;
 	using Com.Game.Module.HUD;
 	using global::Com.Game.StaticVo;
@@ -140,7 +141,7 @@ namespace Scripts.Com.Game.Module.Plot
 					{
 						_v=_t [1].Split(',');
 
-						_dpy.getControler().MoveToAndPlay(new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2])),_t[3],0.1f, float.Parse(_t[2]), MoveEnd);
+						_dpy.getControler().MoveToAndPlay(new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture)),_t[3],0.1f, float.Parse(_t[2], CultureInfo.InvariantCulture), MoveEnd);
 					}
 					else
 					{
@@ -152,7 +153,7 @@ namespace Scripts.Com.Game.Module.Plot
 						{
 							_v=_t [1].Split(',');
 							
-							vo.pos=new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2]));
+							vo.pos=new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture));
 						}
 						
 					}
@@ -173,7 +174,7 @@ namespace Scripts.Com.Game.Module.Plot
 					{
 						_v=_t [1].Split(',');
 						
-						_dpy.getControler().TurnTo(new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2])));
+						_dpy.getControler().TurnTo(new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture)));
 					}
 					else
 					{
@@ -183,7 +184,7 @@ namespace Scripts.Com.Game.Module.Plot
 						{
 							_v=_t [1].Split(',');
 							
-							vo.angle=new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2]));
+							vo.angle=new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture));
 						}
 						
 					}
@@ -271,16 +272,16 @@ namespace Scripts.Com.Game.Module.Plot
 				if (_moves[0]=="1")
 				{
 					_v=_moves[1].Split(',');
-					CameraMgr.instance.SetPos(new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2])));
+					CameraMgr.instance.SetPos(new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture)));
 					
 					_v=_moves[2].Split(',');
-					CameraMgr.instance.SetAngle(new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2])));
+					CameraMgr.instance.SetAngle(new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture)));
 					this.hasSetCamera = true;
 				}
 				else
 				{
 					_v=_moves[1].Split(',');
-					CameraMgr.instance.SetPos(new Vector3(float.Parse(_v[0]),float.Parse(_v[1]),float.Parse(_v[2])));
+					CameraMgr.instance.SetPos(new Vector3(float.Parse(_v[0], CultureInfo.InvariantCulture),float.Parse(_v[1], CultureInfo.InvariantCulture),float.Parse(_v[2], CultureInfo.InvariantCulture)));
 					
 					BaseDisplay _dpy = AppMap.instance.getDisplay(_moves[2]);
 					

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MiniJSON;
 using Scripts.Com.Game.Module.PluzzleUI;
 using Scripts.Com.Game.Module.StepUI;
@@ -166,9 +167,9 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
                 puzzleMatrix.type = int.Parse((string)dictionary["Type"]);
 
-                puzzleMatrix.distance=new Vector2( float.Parse((string)dictionary["DistanceX"]),float.Parse((string)dictionary["DistanceY"]));
+                puzzleMatrix.distance=new Vector2( float.Parse((string)dictionary["DistanceX"], CultureInfo.InvariantCulture),float.Parse((string)dictionary["DistanceY"], CultureInfo.InvariantCulture));
 
-                puzzleMatrix.offset = new Vector2(float.Parse((string)dictionary["OffsetX"]), float.Parse((string)dictionary["OffsetY"]));
+                puzzleMatrix.offset = new Vector2(float.Parse((string)dictionary["OffsetX"], CultureInfo.InvariantCulture), float.Parse((string)dictionary["OffsetY"], CultureInfo.InvariantCulture));
 
                 array.Add(puzzleMatrix);
 
@@ -309,7 +310,7 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
                     rotatePWLayer.col = int.Parse((string)rowDic["Col"]);
 
-                    rotatePWLayer.distance =new Vector2( float.Parse((string)rowDic["DistanceX"]),float.Parse((string)rowDic["DistanceY"]));
+                    rotatePWLayer.distance =new Vector2( float.Parse((string)rowDic["DistanceX"], CultureInfo.InvariantCulture),float.Parse((string)rowDic["DistanceY"], CultureInfo.InvariantCulture));
 
                     rotatePWLayer.layerGridArray = new RotatePWGrid[rotatePWLayer.row, rotatePWLayer.col];
 
@@ -343,7 +344,7 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
                             rotatePWGrid.spriteName = array2[1];
 
-                            rotatePWGrid.numOffset = new Vector2(float.Parse(array2[2].Split('|')[0]), float.Parse(array2[2].Split('|')[1]));
+                            rotatePWGrid.numOffset = new Vector2(float.Parse(array2[2].Split('|')[0], CultureInfo.InvariantCulture), float.Parse(array2[2].Split('|')[1], CultureInfo.InvariantCulture));
 
                             rotatePWLayer.layerGridArray[count, r] = rotatePWGrid;
 
