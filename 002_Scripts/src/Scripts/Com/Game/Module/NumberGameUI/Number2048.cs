@@ -41,7 +41,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public void MoveLeft()
         {
             int nextZeroIndex = 0;
-            bool first = true;
             moved = false;
 
             for (int i = 0; i < row; i++)
@@ -60,7 +59,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                                 moved = true;
                                 break;
                             }
-                            else if (matrixData[i, n] == matrixData[i, j] && first == true)
+                            else if (matrixData[i, n] == matrixData[i, j])
                             {
                                 matrixData[i, n] += matrixData[i, n];
                                 matrixData[i, j] = 0;
@@ -76,7 +75,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                         }
                     }
                 }
-                first = true;
                 nextZeroIndex = 0;
             }
             RandomSet();
@@ -84,7 +82,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public void MoveRight()
         {
             int nextZeroIndex = col - 1;
-            bool first = true;
             moved = false;
             for (int i = 0; i < row; i++)
             {
@@ -102,7 +99,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                                 moved = true;
                                 break;
                             }
-                            else if (matrixData[i, n] == matrixData[i, j] && first == true)
+                            else if (matrixData[i, n] == matrixData[i, j])
                             {
                                 matrixData[i, n] += matrixData[i, n];
                                 matrixData[i, j] = 0;
@@ -117,7 +114,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                         }
                     }
                 }
-                first = true;
                 nextZeroIndex = col - 1;
             }
             RandomSet();
@@ -125,7 +121,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public void MoveUp()
         {
             int nextZeroIndex = 0;
-            bool first = true;
             moved = false;
 
             for (int i = 0; i < col; i++)
@@ -144,7 +139,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                                 moved = true;
                                 break;
                             }
-                            else if (matrixData[n, i] == matrixData[j, i] && first == true)
+                            else if (matrixData[n, i] == matrixData[j, i])
                             {
                                 matrixData[n, i] += matrixData[n, i];
                                 matrixData[j, i] = 0;
@@ -159,7 +154,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                         }
                     }
                 }
-                first = true;
                 nextZeroIndex = 0;
             }
             RandomSet();
@@ -167,7 +161,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
         public void MoveDown()
         {
             int nextZeroIndex = row - 1;
-            bool first = true;
             moved = false;
             for (int i = 0; i < col; i++)
             {
@@ -185,7 +178,7 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                                 moved = true;
                                 break;
                             }
-                            else if (matrixData[n, i] == matrixData[j, i] && first == true)
+                            else if (matrixData[n, i] == matrixData[j, i])
                             {
                                 matrixData[n, i] += matrixData[n, i];
                                 matrixData[j, i] = 0;
@@ -200,7 +193,6 @@ namespace Scripts.Com.Game.Module.NumberGameUI
                         }
                     }
                 }
-                first = true;
                 nextZeroIndex = row - 1;
             }
             RandomSet();

@@ -89,8 +89,9 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
                 {
                     showTime = 0f;
                 }
-                ArrowLeftSP.color = new Color((155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f);
-                ArrowRightSP.color = new Color((155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f, (155f + showTime * 200) / 255f);
+                float brightness = (155f + showTime * 200) / 255f;
+                ArrowLeftSP.color = new Color(brightness, brightness, brightness);
+                ArrowRightSP.color = ArrowLeftSP.color;
             }
 
         }
