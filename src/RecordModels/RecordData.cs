@@ -5,15 +5,6 @@
 using System;
 using System.Collections.Generic;
 
-namespace RecordIndex
-{
-    [Serializable]
-    class RecordEntry
-    {
-        public KeyModels.RsaKeyBundle KeyBundle;
-        public string Name;
-    }
-}
 namespace RecordModels
 {
     [Serializable]
@@ -25,18 +16,5 @@ namespace RecordModels
         public RecordData() {
             Entries = new List<RecordIndex.RecordEntry>();
         }
-    }
-}
-namespace KeyModels
-{
-    /// <summary>
-    /// RSA key pair and the 3DES key encrypted with its public part.
-    /// </summary>
-    [Serializable]
-    class RsaKeyBundle
-    {
-        public string EncryptedKey;
-        public string PublicKey;
-        public string PrivateKey;
     }
 }

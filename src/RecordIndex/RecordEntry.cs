@@ -1,0 +1,11 @@
+using System;
+
+namespace RecordIndex
+{
+    [Serializable]
+    class RecordEntry
+    {
+        public KeyModels.RsaKeyBundle KeyBundle;
+        public string Name;
+    }
+}
