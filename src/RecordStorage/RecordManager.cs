@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using RecordStorage;
 using TripleDesStreams;
 using ObjectSerialization;
 using UnityEngine;
@@ -13,7 +12,7 @@ namespace RecordStorage
 {
     internal class RecordManager
     {
-        public static RecordManager Instance = Instance == null ? new RecordManager() : Instance;
+        public static RecordManager Instance = new RecordManager();
         private RecordModels.RecordData recordData;
         private string storedKeyHash;
         private string recoveredKey;
@@ -36,15 +35,15 @@ namespace RecordStorage
         /// <summary>
         /// 存储数据到文件
         /// </summary>
-        public void SaveRecord(string f)
+        public void SaveRecord(string path)
         {
-            FileStream fileStream = File.Open(f, FileMode.OpenOrCreate);
+            FileStream fileStream = File.Open(path, FileMode.OpenOrCreate);
             fileStream.SetLength(0);
             fileStream.Position = 0;
 
 
             byte[] key = Encoding.UTF8.GetBytes(RemoveRandomChars(GetDeviceSeed()));
-            WriteKeyHash(key, f + "aa");
+            WriteKeyHash(key, path + "aa");
 
 
             byte[] key1 = new byte[24];
@@ -62,11 +61,11 @@ namespace RecordStorage
             fileStream.Close();
         }
 
-        private void WriteKeyHash(byte[] data, string clFilePath)
+        private void WriteKeyHash(byte[] data, string hashPath)
         {
-            MD5 MD5 = new MD5CryptoServiceProvider();
-            byte[] MD5HashCode = MD5.ComputeHash(data);
-            FileStream fileStream = File.Open(clFilePath, FileMode.OpenOrCreate);
+            MD5 md5 = new MD5CryptoServiceProvider();
+            byte[] MD5HashCode = md5.ComputeHash(data);
+            FileStream fileStream = File.Open(hashPath, FileMode.OpenOrCreate);
             fileStream.SetLength(0);
             fileStream.Write(MD5HashCode, 0, MD5HashCode.Length);
             fileStream.Flush();
@@ -78,12 +77,12 @@ namespace RecordStorage
         /// <summary>
         /// 读取数据
         /// </summary>
-        public void LoadRecord(string f)
+        public void LoadRecord(string path)
         {
-            FileStream fileStream = File.Open(f, FileMode.OpenOrCreate);
+            FileStream fileStream = File.Open(path, FileMode.OpenOrCreate);
 
 
-            byte[] key = ReadKeyFromHash(f + "aa");
+            byte[] key = ReadKeyFromHash(path + "aa");
             recoveredKey = null;
 
             byte[] key1 = new byte[]
@@ -99,11 +98,11 @@ namespace RecordStorage
             }
 
 
-            TripleDesCipher rijndael = new TripleDesCipher();
+            TripleDesCipher cipher = new TripleDesCipher();
             try
             {
                 BinaryReading.ObjectDeserializer binaryReader =
-                    new BinaryReading.ObjectDeserializer(rijndael.DecryptStreamWithKey(fileStream, key1, key2));
+                    new BinaryReading.ObjectDeserializer(cipher.DecryptStreamWithKey(fileStream, key1, key2));
                 recordData = (RecordModels.RecordData)binaryReader.ReadObject(recordData);
             }
             catch (Exception)
@@ -121,9 +120,9 @@ namespace RecordStorage
         }
 
 
-        private byte[] ReadKeyFromHash(string clFilePath)
+        private byte[] ReadKeyFromHash(string hashPath)
         {
-            FileStream fileStream = File.Open(clFilePath, FileMode.OpenOrCreate);
+            FileStream fileStream = File.Open(hashPath, FileMode.OpenOrCreate);
             if (fileStream.Length == 0)
             {
                 fileStream.Dispose();
@@ -147,20 +146,20 @@ namespace RecordStorage
                 return null;
             }
 
-            File.SetAttributes(clFilePath, FileAttributes.Hidden | FileAttributes.System);
+            File.SetAttributes(hashPath, FileAttributes.Hidden | FileAttributes.System);
             return Encoding.UTF8.GetBytes(recoveredKey);
         }
 
         /// <summary>
         ///  模拟全排列的MD5 加密后的字符串匹配原文
         /// </summary>
-        private void MatchPermutation(int iLevel, string str, string strMid)
+        private void MatchPermutation(int removeCount, string str, string removed)
         {
             if (keyFound) return;
-            if (iLevel == 0)
+            if (removeCount == 0)
             {
-                MD5 MD5 = new MD5CryptoServiceProvider();
-                byte[] MD5HashCode = MD5.ComputeHash(Encoding.UTF8.GetBytes(str));
+                MD5 md5 = new MD5CryptoServiceProvider();
+                byte[] MD5HashCode = md5.ComputeHash(Encoding.UTF8.GetBytes(str));
 
                 if (storedKeyHash == Encoding.UTF8.GetString(MD5HashCode))
                 {
@@ -170,14 +169,14 @@ namespace RecordStorage
             }
             else
             {
-                string sTemSpace;
-                string strMidT;
+                string remaining;
+                string removedNow;
                 for (var i = 0; i < str.Length; i++)
                 {
-                    strMidT = strMid;
-                    strMidT += str[i];
-                    sTemSpace = str.Remove(i, 1);
-                    MatchPermutation(iLevel - 1, sTemSpace, strMidT);
+                    removedNow = removed;
+                    removedNow += str[i];
+                    remaining = str.Remove(i, 1);
+                    MatchPermutation(removeCount - 1, remaining, removedNow);
                 }
             }
         }
@@ -186,10 +185,10 @@ namespace RecordStorage
         /// <summary>
         /// 添加数据
         /// </summary>
-        public void AddEntry(RecordIndex.RecordEntry f)
+        public void AddEntry(RecordIndex.RecordEntry entry)
         {
-            if (FindEntry(f.Name) == null)
-                recordData.Entries.Add(f);
+            if (FindEntry(entry.Name) == null)
+                recordData.Entries.Add(entry);
 
             SaveRecord(GetRecordPath());
         }
@@ -198,12 +197,12 @@ namespace RecordStorage
         /// <summary>
         /// 根据名字读取数据
         /// </summary>
-        public KeyModels.RsaKeyBundle FindEntry(string f)
+        public KeyModels.RsaKeyBundle FindEntry(string name)
         {
             List<RecordIndex.RecordEntry> list = recordData.Entries;
             foreach (RecordIndex.RecordEntry entry in list)
             {
-                if (entry.Name == f)
+                if (entry.Name == name)
                 {
                     return entry.KeyBundle;
                 }
