@@ -25,43 +25,43 @@ namespace TripleDesStreams
         public CryptoStream CreateEncryptStream(System.IO.Stream stream, byte[] key, byte[] IV)
         {
             stream.SetLength(0);
-            CryptoStream binWriter = new CryptoStream(stream,
+            CryptoStream encryptStream = new CryptoStream(stream,
                 new TripleDESCryptoServiceProvider().CreateEncryptor(key, IV),
                 CryptoStreamMode.Write);
-            return binWriter;
+            return encryptStream;
         }
 
 
         public CryptoStream CreateEncryptStreamWithKey(System.IO.Stream stream)
         {
             stream.SetLength(0);
-            CryptoStream binWriter = new CryptoStream(stream,
+            CryptoStream encryptStream = new CryptoStream(stream,
                 new TripleDESCryptoServiceProvider().CreateEncryptor(tripleDes.Key, tripleDes.IV),
                 CryptoStreamMode.Write);
-            return binWriter;
+            return encryptStream;
         }
 
-        public System.IO.Stream DecryptStream(System.IO.Stream Input)
+        public System.IO.Stream DecryptStream(System.IO.Stream input)
         {
-            return DecryptStreamWithKey(Input, tripleDes.Key, tripleDes.IV);
+            return DecryptStreamWithKey(input, tripleDes.Key, tripleDes.IV);
         }
 
 
-        public System.IO.Stream DecryptStreamWithKey(System.IO.Stream Input, byte[] key, byte[] IV)
+        public System.IO.Stream DecryptStreamWithKey(System.IO.Stream input, byte[] key, byte[] IV)
         {
             using (ICryptoTransform decryptor = new TripleDESCryptoServiceProvider().CreateDecryptor(key, IV))
-            using (CryptoStream DecryptStream = new CryptoStream(Input, decryptor, CryptoStreamMode.Read, true))
+            using (CryptoStream decryptStream = new CryptoStream(input, decryptor, CryptoStreamMode.Read, true))
             {
-                byte[] msArray = new byte[Input.Length];
+                byte[] msArray = new byte[input.Length];
                 int total = 0, read;
-                while (total < msArray.Length && (read = DecryptStream.Read(msArray, total, msArray.Length - total)) > 0)
+                while (total < msArray.Length && (read = decryptStream.Read(msArray, total, msArray.Length - total)) > 0)
                     total += read;
                 return new System.IO.MemoryStream(msArray, 0, total);
             }
         }
 
 
-        private void CreateEntry(String clType)
+        private void CreateEntry(String keyName)
         {
             string keyBase64 = GetKeyBase64();
             KeyModels.RsaKeyBundle keyBundle =
@@ -70,14 +70,14 @@ namespace TripleDesStreams
             RecordIndex.RecordEntry entry =
                 new RecordIndex.RecordEntry();
             entry.KeyBundle = keyBundle;
-            entry.Name = clType;
+            entry.Name = keyName;
             // 添加数据
             RecordStorage.RecordManager.Instance.LoadRecord(
                 RecordStorage.RecordManager.Instance.GetRecordPath());
             RecordManager.Instance.AddEntry(entry);
         }
 
-        public void InitializeKey(String clType, bool whetherNew)
+        public void InitializeKey(String keyName, bool whetherNew)
         {
             if (whetherNew)
             {
@@ -90,11 +90,11 @@ namespace TripleDesStreams
 
             RecordManager.Instance.LoadRecord(RecordManager.Instance.GetRecordPath());
             KeyModels.RsaKeyBundle keyBundle =
-                RecordManager.Instance.FindEntry(clType);
+                RecordManager.Instance.FindEntry(keyName);
             if (keyBundle == null)
             {
-                CreateEntry(clType);
-                keyBundle = RecordManager.Instance.FindEntry(clType);
+                CreateEntry(keyName);
+                keyBundle = RecordManager.Instance.FindEntry(keyName);
             }
 
             String keyText = DecryptWithPrivateKey(keyBundle.EncryptedKey,
@@ -109,39 +109,37 @@ namespace TripleDesStreams
         }
 
 
-        public String ConcatToBase64(byte[] headerIdentifyBy, byte[] bodyLengthBy)
+        public String ConcatToBase64(byte[] key, byte[] IV)
         {
-            byte[] totalBy = new byte[headerIdentifyBy.Length +
-                                      bodyLengthBy.Length];
-            Array.Copy(headerIdentifyBy, totalBy, headerIdentifyBy.Length);
-            Array.Copy(bodyLengthBy, 0, totalBy, headerIdentifyBy.Length,
-                bodyLengthBy.Length);
-            return Convert.ToBase64String(totalBy);
+            byte[] keyAndIV = new byte[key.Length +
+                                      IV.Length];
+            Array.Copy(key, keyAndIV, key.Length);
+            Array.Copy(IV, 0, keyAndIV, key.Length,
+                IV.Length);
+            return Convert.ToBase64String(keyAndIV);
         }
 
 
-        private String GetKeyBase64(
-        )
+        private String GetKeyBase64()
         {
             return ConcatToBase64(tripleDes.Key, tripleDes.IV);
         }
 
-        private void SplitKey(string ned, ref byte[] key1, ref byte[] key2)
+        private void SplitKey(string keyText, ref byte[] key1, ref byte[] key2)
         {
-            byte[] frd = Convert.FromBase64String(ned);
+            byte[] keyAndIV = Convert.FromBase64String(keyText);
 
-            Array.Copy(frd, key1, key1.Length);
-            Array.Copy(frd, key1.Length, key2, 0, key2.Length);
+            Array.Copy(keyAndIV, key1, key1.Length);
+            Array.Copy(keyAndIV, key1.Length, key2, 0, key2.Length);
         }
 
-        private KeyModels.RsaKeyBundle
-        CreateKeyBundle(string kgIncth)
+        private KeyModels.RsaKeyBundle CreateKeyBundle(string keyText)
         {
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
             String PublicKey = rsa.ToXmlString(false); //公钥
             String PrivateKey = rsa.ToXmlString(true); //私钥
             rsa.Clear();
-            byte[] needEncryptData = System.Text.Encoding.UTF8.GetBytes(kgIncth);
+            byte[] needEncryptData = System.Text.Encoding.UTF8.GetBytes(keyText);
             RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
             rsaProvider.FromXmlString(PublicKey);
             byte[] encryptedData = rsaProvider.Encrypt(needEncryptData, false);
@@ -152,13 +150,12 @@ namespace TripleDesStreams
             return keyBundle;
         }
 
-        private String DecryptWithPrivateKey
-            (string gVacS16923, string ooGnRuK10)
+        private String DecryptWithPrivateKey(string encryptedKey, string privateKey)
         {
             //base64位字符串解密
-            byte[] encryptedData = Convert.FromBase64String(gVacS16923);
+            byte[] encryptedData = Convert.FromBase64String(encryptedKey);
             RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
-            rsaProvider.FromXmlString(ooGnRuK10);
+            rsaProvider.FromXmlString(privateKey);
             byte[] decryptedData = rsaProvider.Decrypt(encryptedData, false);
             string decrypString = System.Text.Encoding.UTF8.GetString(decryptedData);
             return decrypString;
