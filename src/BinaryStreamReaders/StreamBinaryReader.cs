@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 
 
 namespace BinaryStreamReaders
@@ -15,7 +14,6 @@ namespace BinaryStreamReaders
 		//临时数组
 		protected byte[] ReadBuffer;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public StreamBinaryReader(Stream stream)
 		{
 			if (stream == null) throw new Exception("文件流不能为空");
@@ -23,7 +21,6 @@ namespace BinaryStreamReaders
 			BaseStream = stream;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected bool ReadBoolean()
 		{
 			ReadBuffer = new byte[1];
@@ -31,7 +28,6 @@ namespace BinaryStreamReaders
 			return BitConverter.ToBoolean(ReadBuffer, 0);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected int ReadInt32()
 		{
 			ReadBuffer = new byte[4];
@@ -39,7 +35,6 @@ namespace BinaryStreamReaders
 			return BitConverter.ToInt32(ReadBuffer, 0);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected long ReadInt64()
 		{
 			ReadBuffer = new byte[8];
@@ -47,7 +42,6 @@ namespace BinaryStreamReaders
 			return BitConverter.ToInt64(ReadBuffer, 0);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected float ReadSingle()
 		{
 			ReadBuffer = new byte[4];
@@ -55,7 +49,6 @@ namespace BinaryStreamReaders
 			return BitConverter.ToSingle(ReadBuffer, 0);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected string ReadString()
 		{
 			ReadBuffer = new byte[4];
@@ -71,7 +64,6 @@ namespace BinaryStreamReaders
 			return System.Text.Encoding.Default.GetString(ReadBuffer);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected byte ReadByte()
 		{
 			byte[] buffer = new byte[1];
@@ -79,7 +71,6 @@ namespace BinaryStreamReaders
 			return buffer[0];
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Close()
         {
 			ReadBuffer = null;

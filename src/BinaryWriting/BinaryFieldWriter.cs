@@ -48,10 +48,9 @@ namespace BinaryWriting
 
         protected void WriteString(String data)
         {
-            String tempStr = data;
-            buffer = BitConverter.GetBytes(tempStr == null ? 0 : (stringBytes = Encoding.Default.GetBytes(tempStr)).Length);
+            buffer = BitConverter.GetBytes(data == null ? 0 : (stringBytes = Encoding.Default.GetBytes(data)).Length);
             baseStream.Write(buffer, 0, buffer.Length);
-            if (tempStr == null) return;
+            if (data == null) return;
             baseStream.Write(stringBytes, 0, stringBytes.Length);
         }
 

@@ -23,8 +23,8 @@ namespace ObjectSerialization
         /// <param name="data"></param>
         public void WriteObject(Object data)
         {
-            var isClass = BitConverter.GetBytes(data != null);
-            baseStream.Write(isClass, 0, isClass.Length);
+            var notNull = BitConverter.GetBytes(data != null);
+            baseStream.Write(notNull, 0, notNull.Length);
             if (data == null)
             {
                 return;
@@ -138,8 +138,8 @@ namespace ObjectSerialization
             //array的长度如果为-1则表示它为null
             if (tempData == null) return;
             var tempCount = tempData.Count;
-            var typename = ((Array)tempData).GetType().ToString().Substring(0,
-	            ((Array)tempData).GetType().ToString().Length - 2);
+            var typename = tempData.GetType().ToString().Substring(0,
+	            tempData.GetType().ToString().Length - 2);
             for (var i = 0; i < tempCount; i++)
             {
                 if (IsPrimitiveType(typename))
