@@ -145,9 +145,9 @@ namespace SaveDataTools
         /// <summary>
         /// 加载数据
         /// </summary>
-        public static void Load(string value,string ReInitializeVersion,Assembly curentAssembly)
+        public static void Load(string maxVersion,string ReInitializeVersion,Assembly curentAssembly)
         {
-            version = value;
+            version = maxVersion;
             versionExist = true;
             try
             {
@@ -183,7 +183,7 @@ namespace SaveDataTools
             try
             {
                 VerSionData data = new VerSionData();
-                data.version = value;
+                data.version = maxVersion;
                 data.ReInitializeVersion = ReInitializeVersion;
                 BinarySaveTools.SaveDataControler.instance.Serialize(data, versionPath);
                 Debug.Log("保存版本成功！");
