@@ -26,31 +26,31 @@ public class Main : MonoBehaviour
 
         XmlDocument document = new XmlDocument();
         document.XmlResolver = null;
-        TextAsset bytes = Resources.Load("Config") as TextAsset;
-        document.LoadXml(bytes.text);
+        TextAsset configAsset = Resources.Load("Config") as TextAsset;
+        document.LoadXml(configAsset.text);
 
         XmlNode node = document.SelectSingleNode("config").SelectSingleNode("res");
         XmlElement element = (XmlElement)node;
-        string attribute = element.GetAttribute("type");
-        string str3 = element.GetAttribute("basePath");
+        element.GetAttribute("type");
+        string basePath = element.GetAttribute("basePath");
         string lang = element.GetAttribute("language");
         string MaxVersion = element.GetAttribute("maxVersion");
         string ReInitializeVersion = element.GetAttribute("ReInitializeVersion");
-        int num = int.Parse(element.GetAttribute("threadNum"));                 
-        int num2 = int.Parse(element.GetAttribute("tryNum"));
+        int threadNum = int.Parse(element.GetAttribute("threadNum"));                 
+        int tryNum = int.Parse(element.GetAttribute("tryNum"));
 
         // 加载报名分包
         BinLoadControler controler = base.gameObject.AddComponent<BinLoadControler>();
-        ResMgr.instance.InitBin(controler, num, num2);
+        ResMgr.instance.InitBin(controler, threadNum, tryNum);
 
         // 加载assetbundle
-        ResMgr.instance.InitVer(str3, lang);
+        ResMgr.instance.InitVer(basePath, lang);
 
-        MyInput input = base.gameObject.AddComponent<MyInput>();     // 用户输入接口
-        TimeMgr mgr = gameObject.AddComponent<TimeMgr>();            // 时间管理工具
-        SoundsMgr mgr2 = gameObject.AddComponent<SoundsMgr>();       // 音频管理工具
+        base.gameObject.AddComponent<MyInput>();     // 用户输入接口
+        gameObject.AddComponent<TimeMgr>();            // 时间管理工具
+        gameObject.AddComponent<SoundsMgr>();       // 音频管理工具
 
-        MapDataMgr mgr3 = this.gameObject.AddComponent<MapDataMgr>();   // Map地图的数据管理类 
+        this.gameObject.AddComponent<MapDataMgr>();   // Map地图的数据管理类 
         Camera.main.transform.gameObject.AddComponent<CameraMgr>();     // 主摄像机
         // Initialized the baseDataMgr.
         TextAsset textBinary = (TextAsset)ResMgr.instance.LocalLoad("Datas/BinaryData");
@@ -87,8 +87,8 @@ public class Main : MonoBehaviour
         staticInfo.viewName = "TurnOverUIControler";
         staticInfo.staticViewVo.turnOverPic = "TurnOverAtlas";
         staticInfo.mapIndex = 2;
-        IMiniGameControler mainViewTurnOverUIControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
-        mainViewTurnOverUIControler.OpenView(staticInfo);
+        IMiniGameControler miniGameControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
+        miniGameControler.OpenView(staticInfo);
     }
 
     public void Test1()
@@ -102,8 +102,8 @@ public class Main : MonoBehaviour
         staticInfo.viewName = "WaterDropUIControler";
         staticInfo.staticViewVo.turnOverPic = "TurnOverAtlas";
         staticInfo.mapIndex = 0;
-        IMiniGameControler mainViewTurnOverUIControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
-        mainViewTurnOverUIControler.OpenView(staticInfo);
+        IMiniGameControler miniGameControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
+        miniGameControler.OpenView(staticInfo);
     }
 
     public void Test2()
@@ -117,8 +117,8 @@ public class Main : MonoBehaviour
         staticInfo.viewName = "PluzzleUIControler";
         staticInfo.staticViewVo.pluzzlePic = "PuzzleGameAtlasGun";
         staticInfo.mapIndex = 1;
-        IMiniGameControler mainViewTurnOverUIControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
-        mainViewTurnOverUIControler.OpenView(staticInfo);
+        IMiniGameControler miniGameControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
+        miniGameControler.OpenView(staticInfo);
     }
 
     public void TestSudo()
@@ -131,8 +131,8 @@ public class Main : MonoBehaviour
         ViewData staticInfo = new ViewData(resData);
         staticInfo.viewName = "SudokuUIControler";
         staticInfo.mapIndex = 1;
-        IMiniGameControler mainViewTurnOverUIControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
-        mainViewTurnOverUIControler.OpenView(staticInfo);
+        IMiniGameControler miniGameControler = (IMiniGameControler)AppFacde.instance.GetControler(staticInfo.viewName);
+        miniGameControler.OpenView(staticInfo);
     }
     #endregion
 
