@@ -79,12 +79,12 @@ namespace Scripts.Com.Game.Vo {
             defaultMoveState = "run";
 			// vo.playerId must name a player row: an empty or unknown id returns null, and the
 			// next line throws.
-			StaticPlayerVo formStatic = BaseDataMgr.instance.GetPlayerVo(vo.playerId);
+			StaticPlayerVo playerVo = BaseDataMgr.instance.GetPlayerVo(vo.playerId);
 			
-			modelUrl = UrlUtils.ModelUrl( formStatic.modelUrl );
+			modelUrl = UrlUtils.ModelUrl( playerVo.modelUrl );
 			// The model name doubles as the texture folder: modelUrl "p1" and textureUrl "t1" give
 			// "Models/p1/p1" and "Models/p1/Textures/t1".
-			modelTextureUrl = UrlUtils.ModelTextureUrl( formStatic.modelUrl, formStatic.textureUrl );
+			modelTextureUrl = UrlUtils.ModelTextureUrl( playerVo.modelUrl, playerVo.textureUrl );
             if (isNight)
             {
                 if (!StringUtils.isEmpty(vo.nightPlayerInit))
@@ -92,11 +92,11 @@ namespace Scripts.Com.Game.Vo {
                     // Example: "1,0,2|0,90,0|1,1,1" gives pos (1,0,2), angle (0,90,0) and scale
                     // (1,1,1); fewer than three groups or three numbers throws.
                     string[] dataArr = vo.nightPlayerInit.Split('|');
-                    string[] tempArr = (dataArr[0] as string).Split(',');
+                    string[] tempArr = dataArr[0].Split(',');
                     pos = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
-                    tempArr = (dataArr[1] as string).Split(',');
+                    tempArr = dataArr[1].Split(',');
                     angle = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
-                    tempArr = (dataArr[2] as string).Split(',');
+                    tempArr = dataArr[2].Split(',');
                     scale = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
 
                 }
@@ -105,26 +105,26 @@ namespace Scripts.Com.Game.Vo {
                 // The weapon is copied field by field into a prop with id "0" and type 1, with its
                 // icon reused as descPic. It is then added to the main UI and selection is set to
                 // index 0.
-                StaticPropVo PropVo = new StaticPropVo();//转换
+                StaticPropVo propVo = new StaticPropVo();//转换
                 //对象
-                PropVo.id = "0";
-                PropVo.modelUrl = weaponVo.modelUrl;
-                PropVo.textureUrl = weaponVo.textureUrl;
-                PropVo.name = weaponVo.name;
-                PropVo.type = 1;
-                PropVo.icon = weaponVo.icon;
-                PropVo.descInfo = weaponVo.desc;
-                PropVo.descPic = weaponVo.icon;
-                PropVo.useTimes = weaponVo.useTimes;
-                PropVo.attack = weaponVo.attack;
-                PropVo.attackRadius = weaponVo.attackRadius;
-                PropVo.atackAction = weaponVo.atackAction;
-                PropVo.sounds = weaponVo.sounds;
-                PropVo.injuredEffect = weaponVo.injuredEffect;
-                PropVo.injuredRadius = weaponVo.injuredRadius;
-                PropVo.leftPutInfo = weaponVo.leftPutInfo;
-                PropVo.rightPutInfo = weaponVo.rightPutInfo;
-                AppFacde.instance.GetControler<MainUIControler>().AddProp(PropVo);
+                propVo.id = "0";
+                propVo.modelUrl = weaponVo.modelUrl;
+                propVo.textureUrl = weaponVo.textureUrl;
+                propVo.name = weaponVo.name;
+                propVo.type = 1;
+                propVo.icon = weaponVo.icon;
+                propVo.descInfo = weaponVo.desc;
+                propVo.descPic = weaponVo.icon;
+                propVo.useTimes = weaponVo.useTimes;
+                propVo.attack = weaponVo.attack;
+                propVo.attackRadius = weaponVo.attackRadius;
+                propVo.atackAction = weaponVo.atackAction;
+                propVo.sounds = weaponVo.sounds;
+                propVo.injuredEffect = weaponVo.injuredEffect;
+                propVo.injuredRadius = weaponVo.injuredRadius;
+                propVo.leftPutInfo = weaponVo.leftPutInfo;
+                propVo.rightPutInfo = weaponVo.rightPutInfo;
+                AppFacde.instance.GetControler<MainUIControler>().AddProp(propVo);
                 AppFacde.instance.GetControler<MainUIControler>().selectIndex = 0;
             }
             else
@@ -133,11 +133,11 @@ namespace Scripts.Com.Game.Vo {
                 if (!StringUtils.isEmpty(vo.playerInit))
                 {
                     string[] dataArr = vo.playerInit.Split('|');
-                    string[] tempArr = (dataArr[0] as string).Split(',');
+                    string[] tempArr = dataArr[0].Split(',');
                     pos = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
-                    tempArr = (dataArr[1] as string).Split(',');
+                    tempArr = dataArr[1].Split(',');
                     angle = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
-                    tempArr = (dataArr[2] as string).Split(',');
+                    tempArr = dataArr[2].Split(',');
                     scale = new Vector3(float.Parse(tempArr[0], CultureInfo.InvariantCulture), float.Parse(tempArr[1], CultureInfo.InvariantCulture), float.Parse(tempArr[2], CultureInfo.InvariantCulture));
                 }
             }
