@@ -55,11 +55,11 @@ public class ShakeListener
     private float GetTotalChanges()
     {
         int count = this.changes.Count;
-        float num2 = 0f;
+        float total = 0f;
         for (int i = 0; i < count; i++)
         {
-            num2 += this.changes[i];
+            total += this.changes[i];
         }
-        return num2;
+        return total;
     }
 }

@@ -13,20 +13,20 @@ namespace Scripts.Com.Game.IO
 
         public void Update()
         {
-            Vector2 vector = new Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
+            Vector2 currentPosition = new Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
             if (UnityEngine.Input.GetMouseButtonDown(0))
             {
                 this.rundownTime = 0f;
-                this.mousePosition = vector;
-                MyInput.instance.SendMessage("OnAndroidTouchBegan", vector);
+                this.mousePosition = currentPosition;
+                MyInput.instance.SendMessage("OnAndroidTouchBegan", currentPosition);
                 this.dragDelta = Vector2.zero;
             }
             else if (UnityEngine.Input.GetMouseButtonUp(0))
             {
-                MyInput.instance.SendMessage("OnAndroidTouchEnded", vector);
+                MyInput.instance.SendMessage("OnAndroidTouchEnded", currentPosition);
                 if ((this.mousePosition != outer) && (this.dragDelta.magnitude < MyInput.thresholdValue))
                 {
-                    MyInput.instance.SendMessage("OnNoMoveOnClickEvent", vector);
+                    MyInput.instance.SendMessage("OnNoMoveOnClickEvent", currentPosition);
                 }
                 this.currentState = InputState.Ended;
                 this.mousePosition = outer;
@@ -35,23 +35,23 @@ namespace Scripts.Com.Game.IO
             else if (UnityEngine.Input.GetMouseButton(0))
             {
                 this.rundownTime += Time.deltaTime;
-                if (this.mousePosition != vector)
+                if (this.mousePosition != currentPosition)
                 {
                     this.currentState = InputState.Moved;
-                    MyInput.instance.SendMessage("OnAndroidTouchMoved", new Vector4(vector.x, vector.y, (vector - this.mousePosition).x, (vector - this.mousePosition).y));
+                    MyInput.instance.SendMessage("OnAndroidTouchMoved", new Vector4(currentPosition.x, currentPosition.y, (currentPosition - this.mousePosition).x, (currentPosition - this.mousePosition).y));
                     if (this.rundownTime >= 0.5f)
                     {
-                        MyInput.instance.SendMessage("OnLongDownEvent", vector);
+                        MyInput.instance.SendMessage("OnLongDownEvent", currentPosition);
                     }
-                    this.dragDelta += vector - this.mousePosition;
-                    this.mousePosition = vector;
+                    this.dragDelta += currentPosition - this.mousePosition;
+                    this.mousePosition = currentPosition;
                 }
                 else
                 {
-                    MyInput.instance.SendMessage("OnAndroidTouchStationary", vector);
+                    MyInput.instance.SendMessage("OnAndroidTouchStationary", currentPosition);
                     if (this.rundownTime >= 0.5f)
                     {
-                        MyInput.instance.SendMessage("OnLongDownEvent", vector);
+                        MyInput.instance.SendMessage("OnLongDownEvent", currentPosition);
                     }
                 }
             }
