@@ -126,11 +126,11 @@ namespace Scripts.Com.Game.IO.DataSave
                 }
             }
 
-            int num = tmpList.Count;
+            int levelCount = tmpList.Count;
 
-            LevelData[] levelDataArray = new LevelData[num];
+            LevelData[] levelDataArray = new LevelData[levelCount];
 
-            for (int i = 1; i <= num; ++i)
+            for (int i = 1; i <= levelCount; ++i)
             {
                 LevelData levelData = new LevelData();
 

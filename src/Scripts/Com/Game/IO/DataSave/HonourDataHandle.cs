@@ -124,7 +124,6 @@ namespace Scripts.Com.Game.IO.DataSave
         public HonourData ContiansHonourData(string id)
         {
             int count = baseMessageData.honourDataArray.Length;
-            HonourData[] honourDataArray = new HonourData[count];
             for (int i = 0; i < count; i++)
             {
                 if (baseMessageData.honourDataArray[i].baseAttributeID == id)
@@ -150,16 +149,16 @@ namespace Scripts.Com.Game.IO.DataSave
 
         public int GetAvailAbleNum()
         {
-            int num = 0;
+            int availableNum = 0;
             int count = baseMessageData.honourDataArray.Length;
             for(int i=0;i<count;i++)
             {
                 if(baseMessageData.honourDataArray[i].state==(int)TaskState.PASS)
                 {
-                    num++;
+                    availableNum++;
                 }
             }
-            return num;
+            return availableNum;
         }
 
     }
