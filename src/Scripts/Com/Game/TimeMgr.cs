@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
-using Scripts.Com.Game;
 
 namespace Scripts.Com.Game
 {
@@ -165,21 +164,19 @@ namespace Scripts.Com.Game
             // only whole half hours count: 3,700 seconds gives 3700 / 1800 = 2.
             long t = DateTime.Now.Ticks - lastGetTicks;
 
-            long second = t / 10000000L;
+            long second = t / TimeSpan.TicksPerSecond;
             //经过了多少个二分之一个小时
-            int numHalf = (int)(second / 1800L);
-
-            return numHalf;
+            return (int)(second / 1800L);
         }
 
         public static long TicksToSecond(long ticks)
         {
-            return ticks / 10000000L;
+            return ticks / TimeSpan.TicksPerSecond;
         }
 
         public static long SecondToTicks(long second)
         {
-            return second * 10000000L;
+            return second * TimeSpan.TicksPerSecond;
         }
 
         /// <summary>
