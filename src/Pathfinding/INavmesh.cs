@@ -1,7 +1,6 @@
 /*
  * Contract for navmesh graphs that expose an integer vertex array and a bounding-box tree.
  */
-using Pathfinding;
 using UnityEngine;
 
 namespace Pathfinding {
