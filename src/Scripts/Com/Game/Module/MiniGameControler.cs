@@ -12,7 +12,7 @@ namespace Scripts.Com.Game.Module
         {
             get
             {
-                return (IMiniGameView)baseView;
+                return baseView;
             }
             set
             {
@@ -56,11 +56,11 @@ namespace Scripts.Com.Game.Module
         }
         public IMiniGameView<Template2> GetMiniGameView()
         {
-            return (IMiniGameView<Template2>)baseView;
+            return baseView;
         }
         public MiniGame GetCurrentMiniGame()
         {
-            return (MiniGame)baseView.curentSelect;
+            return baseView.curentSelect;
         }
     }
 }

@@ -119,7 +119,7 @@ namespace Scripts.Com.Game.Module.Battle {
         private float calDistance(Vector3 myPos, Vector3 target) {
             float x = target.x - myPos.x;
             float z = target.z - myPos.z;
-            return (float)(Mathf.Sqrt(x*x+z*z));
+            return Mathf.Sqrt(x*x+z*z);
         }
 
         /// <summary>
