@@ -324,7 +324,7 @@ namespace Scripts.Com.Game.Module.Battle {
         /// </summary>
         private void hitCallback(BaseDisplay target) {
             BaseDisplayVo targetVo = target.getVo();
-            BaseDisplayControler targetControler = target.getControler();
+            target.getControler();
 
             if (myVo.isNight)
             {

@@ -267,7 +267,7 @@ namespace Scripts.Com.Game.Module.Battle
                 return;
             }
 
-            string[] arr = myVo.pathInfoList[count].Split('|');
+            myVo.pathInfoList[count].Split('|');
 
             StartCoroutine(pathMoveTimeOver());
         }
