@@ -151,13 +151,13 @@ namespace Scripts.Com.Game.Module.Battle {
                         aHit[i].collider.gameObject != myDisplay.goRightWeapon && aHit[i].collider.gameObject != myDisplay.goLeftWeapon)
                     {
                         if(myVo.isNight) {
-                            BaseDisplay display1 = AppMap.instance.getDisplayByCollider(aHit[i].collider.gameObject);
-                            if(display1 != null) {
+                            BaseDisplay display = AppMap.instance.getDisplayByCollider(aHit[i].collider.gameObject);
+                            if(display != null) {
                                 myControler.StopMove();
-                                Vector3 dirr = display1.pos - myDisplay.pos;
+                                Vector3 dirr = display.pos - myDisplay.pos;
                                 dirr.y = 0;
                                 transform.forward = dirr;
-                                hitCallback(display1);
+                                hitCallback(display);
                             }
                             return;
                         }
@@ -368,8 +368,8 @@ namespace Scripts.Com.Game.Module.Battle {
                 return;
             }
 
-            bool flag = EventsMgr.instance.CheckOnClick(target);
-            bool flag1 = false;
+            bool isEventTriggered = EventsMgr.instance.CheckOnClick(target);
+            bool isHandled = false;
             switch (targetVo.type)
             {
                 case DisplayType.MONSTER:
@@ -403,7 +403,7 @@ namespace Scripts.Com.Game.Module.Battle {
 
                                     GetMainC().baseView.propList.enabled = false;
                                     myControler.PlayOn((StringUtils.isEmpty(GetMainC().currentSelected.atackAction) ? "attack" : GetMainC().currentSelected.atackAction), 1, AttackPlayEnd, QueueType.CHANGE);
-                                    flag1 = true;
+                                    isHandled = true;
                                 }
                                 else
                                 {
@@ -418,7 +418,7 @@ namespace Scripts.Com.Game.Module.Battle {
                     }
                     else
                     {
-                        flag1 = true;
+                        isHandled = true;
                     }
                     break;
                 case DisplayType.PROP:
@@ -429,7 +429,7 @@ namespace Scripts.Com.Game.Module.Battle {
                             AppMap.instance.ClearGuide();
                         }
                         AppMap.instance.removeDisplay(target);
-                        flag1 = true;
+                        isHandled = true;
                     }
                     break;
                 case DisplayType.NPC:
@@ -437,8 +437,8 @@ namespace Scripts.Com.Game.Module.Battle {
                 default:
                     break;
             }
-            if(!flag) {
-                if (!flag1) {
+            if(!isEventTriggered) {
+                if (!isHandled) {
                     myControler.PlayOn("no", 1, null, QueueType.CHANGE);
                 }
                 else

@@ -23,7 +23,7 @@ namespace Scripts.Com.Game.Module.Battle
         private MonsterDisplay myDisplay;
 
         private bool hasInit = false;
-        private int count = 0;
+        private int pathIndex = 0;
         private bool isAppear = false;
         
 
@@ -254,7 +254,7 @@ namespace Scripts.Com.Game.Module.Battle
 
             canPathMove = false;
 
-            string[] arr = myVo.pathInfoList[count].Split('|');
+            string[] arr = myVo.pathInfoList[pathIndex].Split('|');
             string[] item = arr[0].Split(',');
             myControler.MoveToAndPlay(new Vector3(float.Parse(item[0], CultureInfo.InvariantCulture), float.Parse(item[1], CultureInfo.InvariantCulture), float.Parse(item[2], CultureInfo.InvariantCulture)), myVo.defaultMoveState, 0.1f, 0, pathMoveEndCallback, QueueType.LAYER);
         }
@@ -267,25 +267,25 @@ namespace Scripts.Com.Game.Module.Battle
                 return;
             }
 
-            myVo.pathInfoList[count].Split('|');
+            myVo.pathInfoList[pathIndex].Split('|');
 
             StartCoroutine(pathMoveTimeOver());
         }
 
         IEnumerator pathMoveTimeOver()
         {
-            string[] tempArray = myVo.pathInfoList[count].Split('|');
-            int waitIndex = count;
+            string[] tempArray = myVo.pathInfoList[pathIndex].Split('|');
+            int waitIndex = pathIndex;
             yield return new WaitForSeconds(float.Parse(tempArray[1], CultureInfo.InvariantCulture));
 
             // an attack during the wait lets the monster re-arrive here and wait again; only the first wait advances
-            if (waitIndex != count)
+            if (waitIndex != pathIndex)
                 yield break;
-            ++count;
+            ++pathIndex;
 
-            if (count >= myVo.pathInfoList.Count)
+            if (pathIndex >= myVo.pathInfoList.Count)
             {
-                count = 0;
+                pathIndex = 0;
             }
 
             canPathMove = true;

@@ -329,8 +329,8 @@ namespace Scripts.Com.Game.Module.Events
                 {
                     string[] arr1 = arr0[i].Split('|');
                     string id = arr1[0];
-                    int num = int.Parse(arr1[1]);
-                    for (int j = 0; j < num; j++)
+                    int count = int.Parse(arr1[1]);
+                    for (int j = 0; j < count; j++)
                     {
                         GetMainC().AddProp(id);
                     }
