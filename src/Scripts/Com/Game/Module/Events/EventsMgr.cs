@@ -632,14 +632,14 @@ namespace Scripts.Com.Game.Module.Events
             }
             else
             {
-                TimeMgr.instance.InvokeFunction(1, 500, 0, NextGuide);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 500, 0, NextGuide);
             }
 
             // time is scaled by 1000 and truncated: 1.5 becomes 1500. With no delay NextEvent runs
             // at once, so zero-time events chain through recursion inside this call.
             if (vo.time > 0)
             {
-                TimeMgr.instance.InvokeFunction(1, (int)(vo.time * 1000), 0, NextEvent);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, (int)(vo.time * 1000), 0, NextEvent);
             }
             else
             {

@@ -16,7 +16,7 @@ namespace Scripts.Com.Game.Module.LoadingUI
             base.CloseView();
             GameObject.Destroy(baseView.gameObject);
             baseView = null;
-            TimeMgr.instance.InvokeFunction(1, 0, 0, RelaseResource);
+            TimeMgr.instance.InvokeFunction(UnityLoader.Com.Loader.UIInvokeType.Initialize, 0, 0, RelaseResource);
         }
 
         public void RelaseResource()

@@ -311,7 +311,7 @@ namespace Scripts.Com.Game.Module.Plot
 			else
 			{
 				// time is in seconds and is converted to milliseconds, so 1.5 gives 1500.
-				TimeMgr.instance.InvokeFunction(1,(int)(stpvo.time*1000),0,this.NextPlot);
+				TimeMgr.instance.InvokeFunction(UnityLoader.Com.Loader.UIInvokeType.Initialize,(int)(stpvo.time*1000),0,this.NextPlot);
 			}
 		}
 		
