@@ -54,7 +54,7 @@ namespace Scripts.Com.Game.Module.HonourUI
         {
             count = honourDataArray.Length;
             //重新排序
-            HonourData[] heroVos = new HonourData[count];
+            HonourData[] sortedArray = new HonourData[count];
             int index = 0;
             int endIndex = count - 1;
             System.Collections.Generic.List<HonourData> tempList = new System.Collections.Generic.List<HonourData>();
@@ -63,13 +63,13 @@ namespace Scripts.Com.Game.Module.HonourUI
                 if (honourDataArray[i].state == 1)
                 {
                     //可以完成的任务
-                    heroVos[index] = honourDataArray[i];
+                    sortedArray[index] = honourDataArray[i];
                     index++;
                 }
                 else if (honourDataArray[i].state == 2)
                 {
                     //领取的任务
-                    heroVos[endIndex] = honourDataArray[i];
+                    sortedArray[endIndex] = honourDataArray[i];
                     endIndex--;
                 }
                 else
@@ -82,12 +82,12 @@ namespace Scripts.Com.Game.Module.HonourUI
             count = tempList.Count;
             for (int i = 0; i < count; i++)
             {
-                heroVos[index] = tempList[i];
+                sortedArray[index] = tempList[i];
                 index++;
             }
 
-            honourDataArray = heroVos;
-            SaveDataTools.GameData.GetDataHandle<HonourDataHandle>().baseMessageData.honourDataArray = heroVos;
+            honourDataArray = sortedArray;
+            SaveDataTools.GameData.GetDataHandle<HonourDataHandle>().baseMessageData.honourDataArray = sortedArray;
             SaveDataTools.GameData.Save<HonourDataHandle>();
         }
     }

@@ -162,16 +162,16 @@ namespace Scripts.Com.Game.Module.HonourUI
             backgroundList.Clear();
             count = honourDataArray.Length;
             honourItemArray = new HonourItem[count];
-            HonourItem temp;
+            HonourItem honourItem;
             GameObject backGroundTemp;
             for (int i = 0; i < count; i++)
             {
-                temp = new HonourItem(NGUITools.AddChild(this.parent, prefabs).transform);
-                temp.parent.name = i.ToString();
-                temp.localPosition = new Vector3(distance.x * (i / row) + offset.x, distance.y * (row - 1 - i % row) + offset.y, 0);
-                honourItemArray[i] = temp;
-                UIEventListener.Get(temp.ComplateButton).onClick += ComplateOnClick;
-                temp.Update(honourDataArray[i]);
+                honourItem = new HonourItem(NGUITools.AddChild(this.parent, prefabs).transform);
+                honourItem.parent.name = i.ToString();
+                honourItem.localPosition = new Vector3(distance.x * (i / row) + offset.x, distance.y * (row - 1 - i % row) + offset.y, 0);
+                honourItemArray[i] = honourItem;
+                UIEventListener.Get(honourItem.ComplateButton).onClick += ComplateOnClick;
+                honourItem.Update(honourDataArray[i]);
                 if (i % row == 0)
                 {
                     backGroundTemp = NGUITools.AddChild(this.parent, Background);

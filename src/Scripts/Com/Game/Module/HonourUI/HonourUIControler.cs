@@ -24,11 +24,11 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public void CloseCallBack(object ob)
         {
-            GameObject callBack = new GameObject("ReturnButton");
-            AppFacde.instance.GetControler<CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", callBack);
+            GameObject tempGo = new GameObject("ReturnButton");
+            AppFacde.instance.GetControler<CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", tempGo);
             AppFacde.instance.GetControler<CommanUIControler>().OnSetOpenPanel(AppFacde.instance.GetControler<SelectChapterUIControler>());
 
-            UnityEngine.Object.Destroy(callBack);
+            UnityEngine.Object.Destroy(tempGo);
         }
 
         public void AddProgress(string id, int num)

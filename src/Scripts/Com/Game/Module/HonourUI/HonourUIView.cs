@@ -28,9 +28,9 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public override void Hide()
         {
-            Vector3 a = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Honour.position);
-            a = new Vector3(a.x - (Screen.width >> 1), a.y - (Screen.height >> 1), 0);
-            hideTransformAniamtion = new TransformAniamtion(hideTextAsset, this.transform, Vector3.zero, a);
+            Vector3 position = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Honour.position);
+            position = new Vector3(position.x - (Screen.width >> 1), position.y - (Screen.height >> 1), 0);
+            hideTransformAniamtion = new TransformAniamtion(hideTextAsset, this.transform, Vector3.zero, position);
             base.Hide();
             honourItemList.HideNoneSelected();
 
@@ -39,9 +39,9 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public override void Show()
         {
-            Vector3 a = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Honour.position);
-            a = new Vector3(a.x - (Screen.width >> 1), a.y - (Screen.height >> 1), 0);
-            showTransformAniamtion = new TransformAniamtion(showTextAsset, this.transform, a, Vector3.zero);
+            Vector3 position = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Honour.position);
+            position = new Vector3(position.x - (Screen.width >> 1), position.y - (Screen.height >> 1), 0);
+            showTransformAniamtion = new TransformAniamtion(showTextAsset, this.transform, position, Vector3.zero);
             base.Show();
             honourItemList.HideNoneSelected();
             honourItemList.ArrowLeftSP.enabled = false;
@@ -68,19 +68,19 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public void PlayGetAwardAnimation(int type, Vector3 startPoint, Vector3 endPoint, int rewardCount)
         {
-            GameObject a = NGUITools.AddChild(gameObject, HonourEffectPrefab);
-            TransformAniamtionData[] arr = new TransformAniamtionData[2];
+            GameObject effect = NGUITools.AddChild(gameObject, HonourEffectPrefab);
+            TransformAniamtionData[] animationData = new TransformAniamtionData[2];
 
-            a.GetComponent<UISprite>().spriteName = type == 0 ? "GoldNoLize" : "Diamond";
-            a.GetComponent<UISprite>().MakePixelPerfect();
+            effect.GetComponent<UISprite>().spriteName = type == 0 ? "GoldNoLize" : "Diamond";
+            effect.GetComponent<UISprite>().MakePixelPerfect();
 
             string data = startPoint.x.ToString(CultureInfo.InvariantCulture) + "," + startPoint.y.ToString(CultureInfo.InvariantCulture) + "," + startPoint.z.ToString(CultureInfo.InvariantCulture);
-            arr[0] = new TransformAniamtionData("0", data, string.Empty, string.Empty);
+            animationData[0] = new TransformAniamtionData("0", data, string.Empty, string.Empty);
             data = endPoint.x.ToString(CultureInfo.InvariantCulture) + "," + endPoint.y.ToString(CultureInfo.InvariantCulture) + "," + endPoint.z.ToString(CultureInfo.InvariantCulture);
 
-            arr[1] = new TransformAniamtionData("0.6", data, string.Empty, string.Empty);
+            animationData[1] = new TransformAniamtionData("0.6", data, string.Empty, string.Empty);
 
-            TransformAniamtion ani = new TransformAniamtion(a.transform, arr);
+            TransformAniamtion ani = new TransformAniamtion(effect.transform, animationData);
             ani.Play();
             ani.onComplete += OnAwardAnimationComplete;
 

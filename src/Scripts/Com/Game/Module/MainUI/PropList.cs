@@ -376,10 +376,10 @@ namespace Scripts.Com.Game.Module.MainUI
                 selectIndex--;
             }
             propDataList.RemoveAt(index);
-            PropItem tmpPropList = propItemList[index];
+            PropItem removedItem = propItemList[index];
             propItemList.RemoveAt(index);
 
-            GameObject.Destroy(tmpPropList.parent);
+            GameObject.Destroy(removedItem.parent);
             ResetItemPosition();
             if (propDataList.Count == 0)
             {

@@ -293,7 +293,7 @@ namespace Scripts.Com.Game.Module.PackUI
         /// </summary>
         public GameObject prefabs;
 
-        private int num = 2;
+        private int pieceStarCount = 2;
 
         public PieceCollect(Transform parent)
             : base(parent)
@@ -315,13 +315,13 @@ namespace Scripts.Com.Game.Module.PackUI
                 return;
             }
             isInitialized = true;
-            num = needPieceNum;
-            pieceStarArray = new Transform[num];
+            pieceStarCount = needPieceNum;
+            pieceStarArray = new Transform[pieceStarCount];
             UIComman.Clear(parent.transform, true);
 
-            startPosition = -((num - 1) / 2f) * offset;
+            startPosition = -((pieceStarCount - 1) / 2f) * offset;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < pieceStarCount; i++)
             {
                 pieceStarArray[i] = NGUITools.AddChild(parent.gameObject, prefabs).transform;
                 pieceStarArray[i].name = "PieceStar" + i;
@@ -346,7 +346,7 @@ namespace Scripts.Com.Game.Module.PackUI
             }
             int pieceNum = equipData.GotPieceNum;
             
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < pieceStarCount; i++)
             {
                 SetSingleStar(pieceStarArray[i], pieceNum > i ? 1 : 0);
             }

@@ -25,18 +25,18 @@ namespace Scripts.Com.Game.Module.PowerUI
 		/// </summary>
 		public void CloseCallBack(object ob)
 		{
-			UnityEngine.GameObject _go = new UnityEngine.GameObject("ReturnButton");
+			UnityEngine.GameObject tempGo = new UnityEngine.GameObject("ReturnButton");
 			if (!isMainUI)
 			{
-				AppFacde.instance.GetControler<Com.Game.Module.CommanUI.CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", _go);
+				AppFacde.instance.GetControler<Com.Game.Module.CommanUI.CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", tempGo);
 				AppFacde.instance.GetControler<Scripts.Com.Game.Module.CommanUI.CommanUIControler>().OnSetOpenPanel(AppFacde.instance.GetControler<Scripts.Com.Game.Module.SelectChapterUI.SelectChapterUIControler>());
 			}
 			else
 			{
-				baseView.gameObject.SendMessage("ReturnButtonOnClick", _go); 
+				baseView.gameObject.SendMessage("ReturnButtonOnClick", tempGo); 
 			}
 			
-			UnityEngine.Object.Destroy(_go);
+			UnityEngine.Object.Destroy(tempGo);
 		}
 
 		public override void CloseView()

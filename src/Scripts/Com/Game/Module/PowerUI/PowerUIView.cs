@@ -57,21 +57,21 @@ namespace Scripts.Com.Game.Module.PowerUI
 		public override  void Show()
 		{
 			
-			Vector3 _vec = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Power.Button.position);
+			Vector3 position = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Power.Button.position);
 			// This turns a screen point into an offset from the screen center; on a 1280x720
 			// screen, (1000,600) becomes (360,240,0).
-			_vec = new Vector3(_vec.x - (Screen.width >> 1), _vec.y - (Screen.height >> 1), 0);
+			position = new Vector3(position.x - (Screen.width >> 1), position.y - (Screen.height >> 1), 0);
 			
-			showTransformAniamtion = new TransformAniamtion(showTextAsset, transform, _vec, Vector3.zero);
+			showTransformAniamtion = new TransformAniamtion(showTextAsset, transform, position, Vector3.zero);
 			
 			base.Show();
 		}
 		
 		public override void Hide()
 		{
-			Vector3 _vec = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Diamond.Button.position);
-			_vec = new Vector3(_vec.x - (Screen.width >> 1), _vec.y - (Screen.height >> 1), 0);
-			hideTransformAniamtion = new TransformAniamtion(hideTextAsset, transform, Vector3.zero,_vec);
+			Vector3 position = UICamera.currentCamera.WorldToScreenPoint(AppFacde.instance.GetControler<CommanUIControler>().baseView.Diamond.Button.position);
+			position = new Vector3(position.x - (Screen.width >> 1), position.y - (Screen.height >> 1), 0);
+			hideTransformAniamtion = new TransformAniamtion(hideTextAsset, transform, Vector3.zero,position);
 			base.Hide();
 		}
 
@@ -98,25 +98,25 @@ namespace Scripts.Com.Game.Module.PowerUI
 		
 		public void BuyButtonOnClick(GameObject go)
 		{
-			int _index=int.Parse(go.transform.parent.name);
+			int index=int.Parse(go.transform.parent.name);
 			
-			Debug.Log("index "+_index+" Clicked");
+			Debug.Log("index "+index+" Clicked");
 			
 			// With money 50 and price 30, power goes up by num and money drops to 20. The data is
 			// saved before the UI refreshes.
-			if (MeVo.instance.money>=buyDataArray[_index].price)
+			if (MeVo.instance.money>=buyDataArray[index].price)
 			{
-				MeVo.instance.power+=buyDataArray[_index].num;
-				MeVo.instance.money-=buyDataArray[_index].price;
+				MeVo.instance.power+=buyDataArray[index].num;
+				MeVo.instance.money-=buyDataArray[index].price;
 				
 				
 				GameData.Save<MeVoDataHandle>();
 
 				AppFacde.instance.GetControler<CommanUIControler>().UpdateUI();
 				
-				hudText.Add(UIConst.BuySuccess+" "+UIConst.Power+" + "+buyDataArray[_index].num, Color.red, 0f);
+				hudText.Add(UIConst.BuySuccess+" "+UIConst.Power+" + "+buyDataArray[index].num, Color.red, 0f);
 				
-				GameCenterManager.instance.Buy("购买体力", buyDataArray[_index].num, buyDataArray[_index].price);
+				GameCenterManager.instance.Buy("购买体力", buyDataArray[index].num, buyDataArray[index].price);
 				
 				// When type is not -1, a successful buy also closes the panel through CloseInGame
 				// and opens the result view.

@@ -22,11 +22,11 @@ namespace Scripts.Com.Game.Module.PropUI
 
 		public void CloseCallBack(object ob)
 		{
-			GameObject _go = new GameObject("ReturnButton");
+			GameObject tempGo = new GameObject("ReturnButton");
 			// SendMessage reaches the view's private OnClick, which shows the next queued item or
 			// closes the popup.
-			baseView.gameObject.SendMessage("OnClick",_go); 
-			Object.Destroy(_go);
+			baseView.gameObject.SendMessage("OnClick",tempGo); 
+			Object.Destroy(tempGo);
 		}
 
 		public void ShowProp(MainUI.PropData propData)

@@ -212,8 +212,8 @@ namespace Scripts.Com.Game.Module.ResultUI
         /// </summary>
         public void DelayRestart()
         {
-            SelectLevelUI.SelectLevelUIControler server = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
-            if (Vo.MeVo.instance.power >= server.selectLevelData.staticCardVo.powerCost)
+            SelectLevelUI.SelectLevelUIControler levelControler = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
+            if (Vo.MeVo.instance.power >= levelControler.selectLevelData.staticCardVo.powerCost)
             {
                 EnterLevel();
             }
@@ -228,12 +228,12 @@ namespace Scripts.Com.Game.Module.ResultUI
         /// </summary>
         public void DelayNextLevel()
         {
-            SelectLevelUI.SelectLevelUIControler server = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
-            if (Vo.MeVo.instance.power >= server.selectLevelData.staticCardVo.powerCost)
+            SelectLevelUI.SelectLevelUIControler levelControler = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
+            if (Vo.MeVo.instance.power >= levelControler.selectLevelData.staticCardVo.powerCost)
             {
-                if (server.selectIndex < server.selectLevelUIData.levelDataArray.Length - 1)
+                if (levelControler.selectIndex < levelControler.selectLevelUIData.levelDataArray.Length - 1)
                 {
-                    server.selectIndex++;
+                    levelControler.selectIndex++;
                     EnterLevel();
                 }
                 else
@@ -244,8 +244,8 @@ namespace Scripts.Com.Game.Module.ResultUI
                         {
                             SelectLevelUI.SelectLevelUIControler.currentSelectedChapter++;
                             AppFacde.instance.GetControler<SelectChapterUI.SelectChapterUIControler>().SetSelectChapter(SelectLevelUI.SelectLevelUIControler.currentSelectedChapter);
-                            server.selectIndex = 0;
-                            if (server.curentSelectedCard != null)
+                            levelControler.selectIndex = 0;
+                            if (levelControler.curentSelectedCard != null)
                             {
                                 EnterLevel();
                             }
@@ -283,9 +283,9 @@ namespace Scripts.Com.Game.Module.ResultUI
         private void EnterLevel()
         {
             ResultUIControler.continuousTimes = 0;
-            SelectLevelUI.SelectLevelUIControler server = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
+            SelectLevelUI.SelectLevelUIControler levelControler = AppFacde.instance.GetControler<SelectLevelUI.SelectLevelUIControler>();
 
-            if (server.selectLevelData.isLock)
+            if (levelControler.selectLevelData.isLock)
             {
                 Debug.LogError("当前关卡尚未开启！，退出游戏");
                 ExitGame();
@@ -294,10 +294,10 @@ namespace Scripts.Com.Game.Module.ResultUI
 
             AppMap.instance.ClearCardData();
             AppFacde.instance.GetControler<MainUI.MainUIControler>().ClearData();
-            AppMap.instance.EnterCard(server.selectLevelData.staticCardVo.id, Vo.MeVo.instance.isNight);
+            AppMap.instance.EnterCard(levelControler.selectLevelData.staticCardVo.id, Vo.MeVo.instance.isNight);
             AppFacde.instance.GetControler<MainUI.MainUIControler>().OpenView();
             MainUI.MainUIControler.EnterLevel();
-            GameCenter.GameCenterManager.instance.StartLevel("level id= " +server.selectLevelData.staticCardVo.id+" isNight= "+Vo.MeVo.instance.isNight.ToString());
+            GameCenter.GameCenterManager.instance.StartLevel("level id= " +levelControler.selectLevelData.staticCardVo.id+" isNight= "+Vo.MeVo.instance.isNight.ToString());
 
         }
 

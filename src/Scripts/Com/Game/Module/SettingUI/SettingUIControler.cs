@@ -19,10 +19,10 @@ namespace Scripts.Com.Game.Module.SettingUI
 
         public void CloseCallBack(object ob)
         {
-            GameObject callBack = new GameObject("ReturnButton");
-            AppFacde.instance.GetControler<CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", callBack);
+            GameObject tempGo = new GameObject("ReturnButton");
+            AppFacde.instance.GetControler<CommanUIControler>().baseView.gameObject.SendMessage("CommanButtonOnClick", tempGo);
             AppFacde.instance.GetControler<CommanUIControler>().OnSetOpenPanel(AppFacde.instance.GetControler<SelectChapterUIControler>());
-            Object.Destroy(callBack);
+            Object.Destroy(tempGo);
         }
     }
 }

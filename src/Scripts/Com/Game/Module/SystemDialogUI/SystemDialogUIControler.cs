@@ -25,9 +25,9 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
             CloseView();
             if (current != null)
             {
-                System.Reflection.MethodInfo m = current.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                System.Reflection.MethodInfo onClickMethod = current.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
                 GameObject go= new GameObject("CancleButton");
-                m.Invoke(current, new object[] {go});
+                onClickMethod.Invoke(current, new object[] {go});
                 GameObject.Destroy(go);
             }           
         }

@@ -77,10 +77,10 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
         private void SetVale(string message)
         {
             string[] messages = message.Split('|');
-            int t = int.Parse(messages[0]);
-            if (t != 3)
+            int conditionType = int.Parse(messages[0]);
+            if (conditionType != 3)
             {
-                type = t;
+                type = conditionType;
                 costNum[0] = int.Parse(messages[1]);
                 DiamondCostBackground.spriteName = type == 1 ? "ResultSmallDiamond" : "ResultSmallGold";
                 DiamondCostBackground.MakePixelPerfect();
