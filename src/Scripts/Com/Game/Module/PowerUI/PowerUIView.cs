@@ -20,7 +20,7 @@ namespace Scripts.Com.Game.Module.PowerUI
 	public class PowerUIView : BuyBaseView
 	{
 		
-		public BuyItem[] buyGoldItemArray;
+		public BuyItem[] buyPowerItemArray;
 		private HUDText hudText;
 		/// <summary>
 		/// There are three rows, filled from buyDataArray entries 0 to 2.
@@ -37,18 +37,18 @@ namespace Scripts.Com.Game.Module.PowerUI
 			(base.transform.FindChild("AnchorCenter/Offset/Label").GetComponent<UILabel>()).text=UIConst.BuyPowerTitle;
 			
 			
-			buyGoldItemArray = new BuyItem[count];
+			buyPowerItemArray = new BuyItem[count];
 			
 			for (int i=0;i<count;++i)
 			{
-				buyGoldItemArray[i]=new BuyItem(base.transform.FindChild("AnchorCenter/Offset/BuyList/BuyPowerItem"+i));
+				buyPowerItemArray[i]=new BuyItem(base.transform.FindChild("AnchorCenter/Offset/BuyList/BuyPowerItem"+i));
 				
-				UIEventListener.Get( buyGoldItemArray[i].Button).onClick +=this.BuyButtonOnClick;
-				buyGoldItemArray[i].Got.text=buyDataArray[i].num.ToString();
-				buyGoldItemArray[i].CostLabel.text=buyDataArray[i].price.ToString();
+				UIEventListener.Get( buyPowerItemArray[i].Button).onClick +=this.BuyButtonOnClick;
+				buyPowerItemArray[i].Got.text=buyDataArray[i].num.ToString();
+				buyPowerItemArray[i].CostLabel.text=buyDataArray[i].price.ToString();
 				// The parent is renamed to its row index, so BuyButtonOnClick can get the index
 				// back with int.Parse.
-				buyGoldItemArray[i].parent.name=i.ToString();
+				buyPowerItemArray[i].parent.name=i.ToString();
 			}
 			
 			hudText=(base.transform.FindChild("AnchorCenter/Offset/Hud").GetComponent<HUDText>());
@@ -82,7 +82,7 @@ namespace Scripts.Com.Game.Module.PowerUI
 		
 		private void RelaseTexture()
 		{
-			Resources.UnloadAsset(buyGoldItemArray[0].Icon.atlas.texture);
+			Resources.UnloadAsset(buyPowerItemArray[0].Icon.atlas.texture);
 		}
 		
 		protected override void OnAnimationComplete() {
