@@ -229,12 +229,6 @@ namespace Scripts.Com.Game.Module.CommanUI
         /// </summary>
         public override void UpdateUI()
         {
-            DateTime now = DateTime.Now;
-            long ticks = now.Ticks;
-            long seconds = TimeMgr.TicksToSecond(ticks);
-            long lastSeonds =
-                TimeMgr.TicksToSecond(
-                    SaveDataTools.GameData.GetDataHandle<MeVoDataHandle>().baseMessageData.lastCheckTime);
             Power.Label.text = MeVo.instance.power.ToString();
             Diamond.Label.text = MeVo.instance.money.ToString();
             Gold.Label.text = MeVo.instance.gold.ToString();

@@ -694,7 +694,6 @@ namespace Scripts.Com.Game.Module.MainUI
             {
                 hasDraged = false;
                 int tmpIndex = GetIndex(go.transform.localPosition);
-                int offset = (int)(dragDelta.x / myUIGrid.offset.x);
 
                 go.transform.localPosition = new Vector3(index * distanceX + this.offset.x, this.offset.y, 0);
                 if (tmpIndex == index)
