@@ -60,7 +60,7 @@ namespace Scripts.Com.Game.Module.HonourUI
             System.Collections.Generic.List<HonourData> tempList = new System.Collections.Generic.List<HonourData>();
             for (int i = 0; i < count; i++)
             {
-                if (honourDataArray[i].state == 1)
+                if (honourDataArray[i].state == TaskState.PASS)
                 {
                     //可以完成的任务
                     sortedArray[index] = honourDataArray[i];

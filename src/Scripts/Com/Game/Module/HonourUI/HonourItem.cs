@@ -65,7 +65,7 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public void Update(HonourData honourData)
         {
-            if (honourData.state == 0)
+            if (honourData.state == TaskState.NoCompele)
             {
                 AwardIcon.spriteName = honourData.rewardIcon;
                 ComplateButton.SetActive(false);
@@ -73,7 +73,7 @@ namespace Scripts.Com.Game.Module.HonourUI
                 award.SetActive(true);
                 GetTips.gameObject.SetActive(false);
             }
-            else if (honourData.state == 1)
+            else if (honourData.state == TaskState.PASS)
             {
                 ComplateButton.SetActive(true);
                 progressBar.gameObject.SetActive(false);
@@ -230,7 +230,7 @@ namespace Scripts.Com.Game.Module.HonourUI
                 UnityEngine.Debug.LogError("指定id成就不存在！");
                 return;
             }
-            if (honourDataArray[index].state != 0)
+            if (honourDataArray[index].state != TaskState.NoCompele)
             {
                 return;
             }
@@ -238,7 +238,7 @@ namespace Scripts.Com.Game.Module.HonourUI
 
             if (honourDataArray[index].completeTimes >= honourDataArray[index].requireTimes)
             {
-                honourDataArray[index].state = 1;
+                honourDataArray[index].state = TaskState.PASS;
             }
 
             honourItemArray[index].Update(honourDataArray[index]);

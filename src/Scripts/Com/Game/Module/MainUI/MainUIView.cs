@@ -136,12 +136,12 @@ namespace Scripts.Com.Game.Module.MainUI
         {
             if (MeVo.instance.isNight)
             {
-                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenHelpDialog(0, UIConst.HelpTitle, UIConst.nightTips);
+                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenHelpDialog(ConsumeType.Other, UIConst.HelpTitle, UIConst.nightTips);
                 return;
             }
             if (AppFacde.instance.GetControler<SelectLevelUIControler>().selectLevelData.hasGetTips)
             {
-                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenHelpDialog(0, UIConst.HelpTitle, MeVo.instance.curCardVo.tipsContent);
+                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenHelpDialog(ConsumeType.Other, UIConst.HelpTitle, MeVo.instance.curCardVo.tipsContent);
             }
             else
             {

@@ -182,7 +182,7 @@ namespace Scripts.Com.Game.Module.PackUI
                     if (equipData.isOpen)
                     {
                         //如果是升级的钻石不够，直接弹出提示
-                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.diamondError);
+                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.diamondError);
                     }
                     else
                     {
@@ -216,7 +216,7 @@ namespace Scripts.Com.Game.Module.PackUI
                 }
                 else
                 {
-                    AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.goldError);
+                    AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.goldError);
                 }
 
             }

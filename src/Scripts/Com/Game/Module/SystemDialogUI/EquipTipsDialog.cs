@@ -56,7 +56,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
                     }
                     else
                     {
-                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.diamondError);
+                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.diamondError);
                     }
                 }
                 else
@@ -73,7 +73,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
                     }
                     else
                     {
-                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.goldError);
+                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.goldError);
                     }
                 }
                 SaveDataTools.GameData.Save<EquipDataHandle>();

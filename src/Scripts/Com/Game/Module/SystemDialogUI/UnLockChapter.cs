@@ -123,7 +123,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
                     }
                     else
                     {
-                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.diamondError);
+                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.diamondError);
                     }
                 }
                 else
@@ -148,7 +148,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
                     }
                     else
                     {
-                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(0, UIConst.tipsTitle, UIConst.goldError);
+                        AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(ConsumeType.Other, UIConst.tipsTitle, UIConst.goldError);
                     }
                 }
             }

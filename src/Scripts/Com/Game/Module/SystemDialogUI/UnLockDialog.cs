@@ -70,7 +70,7 @@ namespace Scripts.Com.Game.Module.SystemDialogUI
 
             this.openType = openType;
 
-            DiamondSprite.spriteName = costType == 0 ? "ResultSmallGold" : "ResultSmallDiamond";
+            DiamondSprite.spriteName = costType == UnLockType.Gold ? "ResultSmallGold" : "ResultSmallDiamond";
 
             DiamondSprite.MakePixelPerfect();
 
