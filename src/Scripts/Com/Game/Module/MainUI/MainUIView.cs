@@ -88,9 +88,9 @@ namespace Scripts.Com.Game.Module.MainUI
         {
             yield return new WaitForSeconds(time);
             stars.SetStar(MeVo.instance.star1, MeVo.instance.star2, MeVo.instance.star3);
-            Transform temp = NGUITools.AddChild(stars.parent, starEffect).transform;
-            temp.gameObject.layer = LayerMask.NameToLayer("UI");
-            temp.localPosition = stars.startArray[star - 1].transform.localPosition;
+            Transform effect = NGUITools.AddChild(stars.parent, starEffect).transform;
+            effect.gameObject.layer = LayerMask.NameToLayer("UI");
+            effect.localPosition = stars.startArray[star - 1].transform.localPosition;
         }
 
         public void SetReturnSprite(bool isInTwoCamera)

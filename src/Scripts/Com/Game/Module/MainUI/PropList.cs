@@ -560,13 +560,13 @@ namespace Scripts.Com.Game.Module.MainUI
                 RemoveIndex(index);
                 string[] targets = propData.baseAttribute.open.Split('|');
                 PropData tmpPropData;
-                StaticPropVo tmpRandomPropVo;
+                StaticPropVo targetPropVo;
                 foreach (string id in targets)
                 {
-                    tmpRandomPropVo = FindStaticPropById(id);
-                    if (tmpRandomPropVo != null)
+                    targetPropVo = FindStaticPropById(id);
+                    if (targetPropVo != null)
                     {
-                        tmpPropData = new PropData(tmpRandomPropVo);
+                        tmpPropData = new PropData(targetPropVo);
                         AppFacde.instance.GetControler<MainUIControler>().AddProp(tmpPropData.baseAttribute);
                         TargetMgr.instance.Excute(TargetConditionType.PropOpen, null, null, 1);
                     }
@@ -720,10 +720,10 @@ namespace Scripts.Com.Game.Module.MainUI
                             RemoveIndex(tmpIndex);
                             RemoveIndex(index);
                         }
-                        StaticPropVo tmpRandomPropVo = FindStaticPropById(targets[1]);
-                        if (tmpRandomPropVo != null)
+                        StaticPropVo targetPropVo = FindStaticPropById(targets[1]);
+                        if (targetPropVo != null)
                         {
-                            PropData tmpPropData = new PropData(tmpRandomPropVo);
+                            PropData tmpPropData = new PropData(targetPropVo);
                             AppFacde.instance.GetControler<MainUIControler>().AddProp(tmpPropData.baseAttribute);
                             TargetMgr.instance.Excute(TargetConditionType.PropMix, null, null, 1);
                         }
