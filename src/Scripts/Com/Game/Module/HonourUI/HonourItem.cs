@@ -65,7 +65,7 @@ namespace Scripts.Com.Game.Module.HonourUI
 
         public void Update(HonourData honourData)
         {
-            if (honourData.state == 0)
+            if (honourData.state == TaskState.NoCompele)
             {
                 AwardIcon.spriteName = honourData.rewardIcon;
                 ComplateButton.SetActive(false);
@@ -73,7 +73,7 @@ namespace Scripts.Com.Game.Module.HonourUI
                 award.SetActive(true);
                 GetTips.gameObject.SetActive(false);
             }
-            else if (honourData.state == 1)
+            else if (honourData.state == TaskState.PASS)
             {
                 ComplateButton.SetActive(true);
                 progressBar.gameObject.SetActive(false);
@@ -162,16 +162,16 @@ namespace Scripts.Com.Game.Module.HonourUI
             backgroundList.Clear();
             count = honourDataArray.Length;
             honourItemArray = new HonourItem[count];
-            HonourItem temp;
+            HonourItem honourItem;
             GameObject backGroundTemp;
             for (int i = 0; i < count; i++)
             {
-                temp = new HonourItem(NGUITools.AddChild(this.parent, prefabs).transform);
-                temp.parent.name = i.ToString();
-                temp.localPosition = new Vector3(distance.x * (i / row) + offset.x, distance.y * (row - 1 - i % row) + offset.y, 0);
-                honourItemArray[i] = temp;
-                UIEventListener.Get(temp.ComplateButton).onClick += ComplateOnClick;
-                temp.Update(honourDataArray[i]);
+                honourItem = new HonourItem(NGUITools.AddChild(this.parent, prefabs).transform);
+                honourItem.parent.name = i.ToString();
+                honourItem.localPosition = new Vector3(distance.x * (i / row) + offset.x, distance.y * (row - 1 - i % row) + offset.y, 0);
+                honourItemArray[i] = honourItem;
+                UIEventListener.Get(honourItem.ComplateButton).onClick += ComplateOnClick;
+                honourItem.Update(honourDataArray[i]);
                 if (i % row == 0)
                 {
                     backGroundTemp = NGUITools.AddChild(this.parent, Background);
@@ -230,7 +230,7 @@ namespace Scripts.Com.Game.Module.HonourUI
                 UnityEngine.Debug.LogError("指定id成就不存在！");
                 return;
             }
-            if (honourDataArray[index].state != 0)
+            if (honourDataArray[index].state != TaskState.NoCompele)
             {
                 return;
             }
@@ -238,7 +238,7 @@ namespace Scripts.Com.Game.Module.HonourUI
 
             if (honourDataArray[index].completeTimes >= honourDataArray[index].requireTimes)
             {
-                honourDataArray[index].state = 1;
+                honourDataArray[index].state = TaskState.PASS;
             }
 
             honourItemArray[index].Update(honourDataArray[index]);

@@ -376,10 +376,10 @@ namespace Scripts.Com.Game.Module.MainUI
                 selectIndex--;
             }
             propDataList.RemoveAt(index);
-            PropItem tmpPropList = propItemList[index];
+            PropItem removedItem = propItemList[index];
             propItemList.RemoveAt(index);
 
-            GameObject.Destroy(tmpPropList.parent);
+            GameObject.Destroy(removedItem.parent);
             ResetItemPosition();
             if (propDataList.Count == 0)
             {
@@ -560,13 +560,13 @@ namespace Scripts.Com.Game.Module.MainUI
                 RemoveIndex(index);
                 string[] targets = propData.baseAttribute.open.Split('|');
                 PropData tmpPropData;
-                StaticPropVo tmpRandomPropVo;
+                StaticPropVo targetPropVo;
                 foreach (string id in targets)
                 {
-                    tmpRandomPropVo = FindStaticPropById(id);
-                    if (tmpRandomPropVo != null)
+                    targetPropVo = FindStaticPropById(id);
+                    if (targetPropVo != null)
                     {
-                        tmpPropData = new PropData(tmpRandomPropVo);
+                        tmpPropData = new PropData(targetPropVo);
                         AppFacde.instance.GetControler<MainUIControler>().AddProp(tmpPropData.baseAttribute);
                         TargetMgr.instance.Excute(TargetConditionType.PropOpen, null, null, 1);
                     }
@@ -694,7 +694,6 @@ namespace Scripts.Com.Game.Module.MainUI
             {
                 hasDraged = false;
                 int tmpIndex = GetIndex(go.transform.localPosition);
-                int offset = (int)(dragDelta.x / myUIGrid.offset.x);
 
                 go.transform.localPosition = new Vector3(index * distanceX + this.offset.x, this.offset.y, 0);
                 if (tmpIndex == index)
@@ -721,10 +720,10 @@ namespace Scripts.Com.Game.Module.MainUI
                             RemoveIndex(tmpIndex);
                             RemoveIndex(index);
                         }
-                        StaticPropVo tmpRandomPropVo = FindStaticPropById(targets[1]);
-                        if (tmpRandomPropVo != null)
+                        StaticPropVo targetPropVo = FindStaticPropById(targets[1]);
+                        if (targetPropVo != null)
                         {
-                            PropData tmpPropData = new PropData(tmpRandomPropVo);
+                            PropData tmpPropData = new PropData(targetPropVo);
                             AppFacde.instance.GetControler<MainUIControler>().AddProp(tmpPropData.baseAttribute);
                             TargetMgr.instance.Excute(TargetConditionType.PropMix, null, null, 1);
                         }
