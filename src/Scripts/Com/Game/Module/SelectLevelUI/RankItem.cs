@@ -22,10 +22,10 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
 
         public void UpdateUI(List<RankData> rankDataList)
         {
-            int num=rankDataList.Count;
-            num = Mathf.Min(3, num);
+            int shownCount=rankDataList.Count;
+            shownCount = Mathf.Min(3, shownCount);
             int i = 0;
-            for (; i < num; i++)
+            for (; i < shownCount; i++)
             {
                 itemArray[i].Update(rankDataList[i]);
             }

@@ -396,9 +396,9 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
             SoundsMgr.instance.ClickPlay();
         }
 
-        private bool CheckOpenCondition(LevelData levelDataTe)
+        private bool CheckOpenCondition(LevelData levelData)
         {
-            string hideOpen = levelDataTe.staticCardVo.hideOpen;
+            string hideOpen = levelData.staticCardVo.hideOpen;
             if (string.IsNullOrEmpty(hideOpen))
             {
                 return true;

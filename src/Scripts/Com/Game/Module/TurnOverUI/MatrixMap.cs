@@ -276,7 +276,7 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
             string str;
 
-            string[] array2;
+            string[] gridFields;
 
             int length;
 
@@ -297,12 +297,12 @@ namespace Scripts.Com.Game.Module.TurnOverUI
 
                 list = (List<object>)dictionary["RotatePWGameData"];
 
-                foreach (var item2 in list)
+                foreach (var layerData in list)
                 {
 
                     rotatePWLayer = new RotatePWLayer();
 
-                    rowDic = (Dictionary<string, object>)item2;
+                    rowDic = (Dictionary<string, object>)layerData;
 
                     rotatePWLayer.depth = int.Parse((string)rowDic["Depth"]);
 
@@ -336,15 +336,15 @@ namespace Scripts.Com.Game.Module.TurnOverUI
                         for (int r = 0; r < length; r++)
                         {
 
-                            array2 = strArray[r].Split(',');
+                            gridFields = strArray[r].Split(',');
 
                             rotatePWGrid = new RotatePWGrid();
 
-                            rotatePWGrid.num = int.Parse(array2[0]);
+                            rotatePWGrid.num = int.Parse(gridFields[0]);
 
-                            rotatePWGrid.spriteName = array2[1];
+                            rotatePWGrid.spriteName = gridFields[1];
 
-                            rotatePWGrid.numOffset = new Vector2(float.Parse(array2[2].Split('|')[0], CultureInfo.InvariantCulture), float.Parse(array2[2].Split('|')[1], CultureInfo.InvariantCulture));
+                            rotatePWGrid.numOffset = new Vector2(float.Parse(gridFields[2].Split('|')[0], CultureInfo.InvariantCulture), float.Parse(gridFields[2].Split('|')[1], CultureInfo.InvariantCulture));
 
                             rotatePWLayer.layerGridArray[count, r] = rotatePWGrid;
 
