@@ -67,8 +67,8 @@ namespace Scripts.Com.Game.Module.PluzzleUI
 							}
 
 					} else {
-							var goline = (GameObject)lines.transform.FindChild ("Line/Line").gameObject;
-							var golineh = (GameObject)lines.transform.FindChild ("LineH/LineH").gameObject;
+							var goline = lines.transform.FindChild ("Line/Line").gameObject;
+							var golineh = lines.transform.FindChild ("LineH/LineH").gameObject;
 							cnt = num - line.childCount;
 							for (int i=0; i<cnt; ++i) {
 									GameObject go = NGUITools.AddChild (lines.transform.FindChild ("Line").gameObject, goline);

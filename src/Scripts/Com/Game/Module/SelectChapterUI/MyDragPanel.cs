@@ -116,7 +116,7 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
                     {
                         moveChapter = count - 1;
                     }
-                    SpringPanel spring = uiScrollView.GetComponent<SpringPanel>();
+                    uiScrollView.GetComponent<SpringPanel>();
 
                     isPlayPanelAniamtion = true;
                     panelAniamtiontemp = panelAniamtionVec;
@@ -141,7 +141,6 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
         {
             if (isPlayPanelAniamtion)
             {
-                float a = 60 * Time.deltaTime;
                 float b = 10 * Time.deltaTime;
 
                panelAniamtionVec = new Vector3(uiScrollView.transform.localPosition.x + distance * moveIndex, 0f, 0f);
