@@ -111,8 +111,8 @@ namespace Scripts.Com.Game.Module.InputPWUI
             InputTextLabel.color = Color.red;
             InputLabel.text = string.Empty;
             currentPassWord = string.Empty;
-            TimeMgr.instance.InvokeFunction(1, 1500, 0, Reset);
-            TimeMgr.instance.InvokeFunction(7, 200, 200, FloashAniamtion);
+            TimeMgr.instance.InvokeFunction(UnityLoader.Com.Loader.UIInvokeType.Initialize, 1500, 0, Reset);
+            TimeMgr.instance.InvokeFunction(UnityLoader.Com.Loader.UIInvokeType.FixedUpdate, 200, 200, FloashAniamtion);
 
             inputPWMiniGame.gameState = 2;
         }

@@ -387,7 +387,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
                 AppFacde.instance.GetControler<SelectLevelUIControler>().CloseViewImmediately();
                 AppFacde.instance.GetControler<NewbieUIControler>().OpenView();
                 AppFacde.instance.GetControler<CommanUIControler>().CloseViewImmediately();
-                TimeMgr.instance.InvokeFunction(1, 800, 0, DelayEnterLevel);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 800, 0, DelayEnterLevel);
             }
             else
             {
@@ -434,7 +434,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
                 AppFacde.instance.GetControler<SelectLevelUIControler>().CloseViewImmediately();
                 AppFacde.instance.GetControler<NewbieUIControler>().OpenView();
                 AppFacde.instance.GetControler<CommanUIControler>().CloseViewImmediately();
-                TimeMgr.instance.InvokeFunction(1, 800, 0, DelayEnterLevel);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 800, 0, DelayEnterLevel);
             }
             else
             {

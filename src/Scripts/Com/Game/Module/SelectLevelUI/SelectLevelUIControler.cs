@@ -108,7 +108,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
 			baseView.onAnimationComplete -= RelaseResource;
 			UnityEngine.Object.Destroy(baseView.gameObject);
 			baseView = null;
-            TimeMgr.instance.InvokeFunction(1, 0, 0, Relase);
+            TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 0, 0, Relase);
 		}
 
         private void Relase()
