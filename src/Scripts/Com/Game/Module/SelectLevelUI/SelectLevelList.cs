@@ -387,7 +387,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
                 AppFacde.instance.GetControler<SelectLevelUIControler>().CloseViewImmediately();
                 AppFacde.instance.GetControler<NewbieUIControler>().OpenView();
                 AppFacde.instance.GetControler<CommanUIControler>().CloseViewImmediately();
-                TimeMgr.instance.InvokeFunction(1, 800, 0, DelayEnterLevel);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 800, 0, DelayEnterLevel);
             }
             else
             {
@@ -396,9 +396,9 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
             SoundsMgr.instance.ClickPlay();
         }
 
-        private bool CheckOpenCondition(LevelData levelDataTe)
+        private bool CheckOpenCondition(LevelData levelData)
         {
-            string hideOpen = levelDataTe.staticCardVo.hideOpen;
+            string hideOpen = levelData.staticCardVo.hideOpen;
             if (string.IsNullOrEmpty(hideOpen))
             {
                 return true;
@@ -434,7 +434,7 @@ namespace Scripts.Com.Game.Module.SelectLevelUI
                 AppFacde.instance.GetControler<SelectLevelUIControler>().CloseViewImmediately();
                 AppFacde.instance.GetControler<NewbieUIControler>().OpenView();
                 AppFacde.instance.GetControler<CommanUIControler>().CloseViewImmediately();
-                TimeMgr.instance.InvokeFunction(1, 800, 0, DelayEnterLevel);
+                TimeMgr.instance.InvokeFunction(UIInvokeType.Initialize, 800, 0, DelayEnterLevel);
             }
             else
             {
