@@ -115,63 +115,60 @@ namespace UnityBase.Com.Base.Display
 		{
 			try
 			{
-				GameObject @object = (GameObject)ResMgr.instance.LocalLoad(this.vo.modelUrl);
-				this.goModel = (UnityEngine.Object.Instantiate(@object) as GameObject);
+				GameObject prefab = (GameObject)ResMgr.instance.LocalLoad(this.vo.modelUrl);
+				this.goModel = (UnityEngine.Object.Instantiate(prefab) as GameObject);
 				this.goModel.transform.parent = this.goBase.transform;
 				this.goModel.transform.localScale = Vector3.one;
 				this.goModel.transform.localEulerAngles = Vector3.zero;
 				this.goModel.transform.localPosition = Vector3.zero;
-				@object = null;
+				prefab = null;
 				if (this.vo.modelTextureUrl != null && this.vo.modelTextureUrl.Length > 0)
 				{
-					Renderer[] componentsInChildren = this.goModel.GetComponentsInChildren<Renderer>();
-					Texture2D texture2D = (Texture2D)ResMgr.instance.LocalLoad(this.vo.modelTextureUrl);
-					Renderer[] array = componentsInChildren;
-					for (int i = 0; i < array.Length; i++)
+					Renderer[] renderers = this.goModel.GetComponentsInChildren<Renderer>();
+					Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(this.vo.modelTextureUrl);
+					for (int i = 0; i < renderers.Length; i++)
 					{
-						Renderer renderer = array[i];
-						renderer.material.mainTexture = texture2D;
+						Renderer renderer = renderers[i];
+						renderer.material.mainTexture = texture;
 					}
 				}
 				if (this.vo.rightWeaponUrl != null && this.vo.rightWeaponUrl.Length > 0)
 				{
-					@object = (ResMgr.instance.LocalLoad(this.vo.rightWeaponUrl) as GameObject);
-					this.goRightWeapon = (UnityEngine.Object.Instantiate(@object) as GameObject);
+					prefab = (ResMgr.instance.LocalLoad(this.vo.rightWeaponUrl) as GameObject);
+					this.goRightWeapon = (UnityEngine.Object.Instantiate(prefab) as GameObject);
 					this.goRightWeapon.transform.parent = this.goModel.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/WeaponR");
 					this.goRightWeapon.transform.localScale = this.vo.scaleR;
 					this.goRightWeapon.transform.localEulerAngles = this.vo.angleR;
 					this.goRightWeapon.transform.localPosition = this.vo.posR;
-					@object = null;
+					prefab = null;
 					if (this.vo.rightWeaponTextureUrl != null && this.vo.rightWeaponTextureUrl.Length > 0)
 					{
-						Renderer[] componentsInChildren2 = this.goRightWeapon.GetComponentsInChildren<Renderer>();
-						Texture2D texture2D2 = (Texture2D)ResMgr.instance.LocalLoad(this.vo.rightWeaponTextureUrl);
-						Renderer[] array = componentsInChildren2;
-						for (int j = 0; j < array.Length; j++)
+						Renderer[] renderers = this.goRightWeapon.GetComponentsInChildren<Renderer>();
+						Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(this.vo.rightWeaponTextureUrl);
+						for (int j = 0; j < renderers.Length; j++)
 						{
-							Renderer renderer2 = array[j];
-							renderer2.material.mainTexture = texture2D2;
+							Renderer renderer = renderers[j];
+							renderer.material.mainTexture = texture;
 						}
 					}
 				}
 				if (this.vo.leftWeaponUrl != null && this.vo.leftWeaponUrl.Length > 0)
 				{
-					@object = (ResMgr.instance.LocalLoad(this.vo.leftWeaponUrl) as GameObject);
-					this.goLeftWeapon = (UnityEngine.Object.Instantiate(@object) as GameObject);
+					prefab = (ResMgr.instance.LocalLoad(this.vo.leftWeaponUrl) as GameObject);
+					this.goLeftWeapon = (UnityEngine.Object.Instantiate(prefab) as GameObject);
 					this.goLeftWeapon.transform.parent = this.goModel.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm/Bip001 L Hand/WeaponL");
 					this.goLeftWeapon.transform.localScale = this.vo.scaleL;
 					this.goLeftWeapon.transform.localEulerAngles = this.vo.angleL;
 					this.goLeftWeapon.transform.localPosition = this.vo.posL;
-					@object = null;
+					prefab = null;
 					if (this.vo.leftWeaponTextureUrl != null && this.vo.leftWeaponTextureUrl.Length > 0)
 					{
-						Renderer[] componentsInChildren3 = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
-						Texture2D texture2D3 = (Texture2D)ResMgr.instance.LocalLoad(this.vo.leftWeaponTextureUrl);
-						Renderer[] array = componentsInChildren3;
-						for (int k = 0; k < array.Length; k++)
+						Renderer[] renderers = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
+						Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(this.vo.leftWeaponTextureUrl);
+						for (int k = 0; k < renderers.Length; k++)
 						{
-							Renderer renderer3 = array[k];
-							renderer3.material.mainTexture = texture2D3;
+							Renderer renderer = renderers[k];
+							renderer.material.mainTexture = texture;
 						}
 					}
 				}
@@ -222,23 +219,21 @@ namespace UnityBase.Com.Base.Display
 			this.vo.modelTextureUrl = url;
 			if (url != null && url.Length > 0)
 			{
-				Renderer[] componentsInChildren = this.goModel.GetComponentsInChildren<Renderer>();
-				Texture2D texture2D = (Texture2D)ResMgr.instance.LocalLoad(url);
-				Renderer[] array = componentsInChildren;
-				for (int i = 0; i < array.Length; i++)
+				Renderer[] renderers = this.goModel.GetComponentsInChildren<Renderer>();
+				Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(url);
+				for (int i = 0; i < renderers.Length; i++)
 				{
-					Renderer renderer = array[i];
-					renderer.material.mainTexture = texture2D;
+					Renderer renderer = renderers[i];
+					renderer.material.mainTexture = texture;
 				}
 			}
 			else
 			{
-				Renderer[] componentsInChildren2 = this.goModel.GetComponentsInChildren<Renderer>();
-				Renderer[] array = componentsInChildren2;
-				for (int j = 0; j < array.Length; j++)
+				Renderer[] renderers = this.goModel.GetComponentsInChildren<Renderer>();
+				for (int j = 0; j < renderers.Length; j++)
 				{
-					Renderer renderer2 = array[j];
-					renderer2.material.mainTexture = null;
+					Renderer renderer = renderers[j];
+					renderer.material.mainTexture = null;
 				}
 			}
 		}
@@ -268,13 +263,13 @@ namespace UnityBase.Com.Base.Display
 			}
 			if (url != null && url.Length > 0)
 			{
-				GameObject @object = (GameObject)ResMgr.instance.LocalLoad(url);
-				this.goRightWeapon = (UnityEngine.Object.Instantiate(@object) as GameObject);
+				GameObject prefab = (GameObject)ResMgr.instance.LocalLoad(url);
+				this.goRightWeapon = (UnityEngine.Object.Instantiate(prefab) as GameObject);
 				this.goRightWeapon.transform.parent = this.goModel.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand/WeaponR");
 				this.goRightWeapon.transform.localScale = scaleR;
 				this.goRightWeapon.transform.localEulerAngles = angleR;
 				this.goRightWeapon.transform.localPosition = posR;
-				@object = null;
+				prefab = null;
 			}
 		}
 
@@ -295,23 +290,21 @@ namespace UnityBase.Com.Base.Display
 			this.vo.rightWeaponTextureUrl = url;
 			if (url != null && url.Length > 0)
 			{
-				Renderer[] componentsInChildren = this.goRightWeapon.GetComponentsInChildren<Renderer>();
-				Texture2D texture2D = (Texture2D)ResMgr.instance.LocalLoad(url);
-				Renderer[] array = componentsInChildren;
-				for (int i = 0; i < array.Length; i++)
+				Renderer[] renderers = this.goRightWeapon.GetComponentsInChildren<Renderer>();
+				Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(url);
+				for (int i = 0; i < renderers.Length; i++)
 				{
-					Renderer renderer = array[i];
-					renderer.material.mainTexture = texture2D;
+					Renderer renderer = renderers[i];
+					renderer.material.mainTexture = texture;
 				}
 			}
 			else
 			{
-				Renderer[] componentsInChildren2 = this.goRightWeapon.GetComponentsInChildren<Renderer>();
-				Renderer[] array = componentsInChildren2;
-				for (int j = 0; j < array.Length; j++)
+				Renderer[] renderers = this.goRightWeapon.GetComponentsInChildren<Renderer>();
+				for (int j = 0; j < renderers.Length; j++)
 				{
-					Renderer renderer2 = array[j];
-					renderer2.material.mainTexture = null;
+					Renderer renderer = renderers[j];
+					renderer.material.mainTexture = null;
 				}
 			}
 		}
@@ -341,13 +334,13 @@ namespace UnityBase.Com.Base.Display
 			}
 			if (url != null && url.Length > 0)
 			{
-				GameObject @object = (GameObject)ResMgr.instance.LocalLoad(url);
-				this.goLeftWeapon = (UnityEngine.Object.Instantiate(@object) as GameObject);
+				GameObject prefab = (GameObject)ResMgr.instance.LocalLoad(url);
+				this.goLeftWeapon = (UnityEngine.Object.Instantiate(prefab) as GameObject);
 				this.goLeftWeapon.transform.parent = this.goModel.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm/Bip001 L Hand/WeaponL");
 				this.goLeftWeapon.transform.localScale = scaleL;
 				this.goLeftWeapon.transform.localEulerAngles = angleL;
 				this.goLeftWeapon.transform.localPosition = posL;
-				@object = null;
+				prefab = null;
 			}
 		}
 
@@ -368,23 +361,21 @@ namespace UnityBase.Com.Base.Display
 			this.vo.leftWeaponTextureUrl = url;
 			if (url != null && url.Length > 0)
 			{
-				Renderer[] componentsInChildren = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
-				Texture2D texture2D = (Texture2D)ResMgr.instance.LocalLoad(url);
-				Renderer[] array = componentsInChildren;
-				for (int i = 0; i < array.Length; i++)
+				Renderer[] renderers = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
+				Texture2D texture = (Texture2D)ResMgr.instance.LocalLoad(url);
+				for (int i = 0; i < renderers.Length; i++)
 				{
-					Renderer renderer = array[i];
-					renderer.material.mainTexture = texture2D;
+					Renderer renderer = renderers[i];
+					renderer.material.mainTexture = texture;
 				}
 			}
 			else
 			{
-				Renderer[] componentsInChildren2 = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
-				Renderer[] array = componentsInChildren2;
-				for (int j = 0; j < array.Length; j++)
+				Renderer[] renderers = this.goLeftWeapon.GetComponentsInChildren<Renderer>();
+				for (int j = 0; j < renderers.Length; j++)
 				{
-					Renderer renderer2 = array[j];
-					renderer2.material.mainTexture = null;
+					Renderer renderer = renderers[j];
+					renderer.material.mainTexture = null;
 				}
 			}
 		}
