@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityLoader.Com.Loader.Item;
 
 namespace UnityLoader.Com.Loader.Item
 {
