@@ -20,12 +20,12 @@ namespace UnityLoader.Com.Loader
 			if(language == null || language.Length <= 0) return;
 			_language = language;
 			
-			string f = string.Empty;
+			string separator = string.Empty;
 			basePath = basePath.Replace('\\', '/');
 			int lastIndex = basePath.LastIndexOf("/");
-			if(lastIndex != basePath.Length - 1) f = "/";
+			if(lastIndex != basePath.Length - 1) separator = "/";
 			
-			_basePath = basePath + f + language + "/";
+			_basePath = basePath + separator + language + "/";
 		}
 		
 		internal int GetVersion(string url)
