@@ -31,7 +31,6 @@ public class Main : MonoBehaviour
 
         XmlNode node = document.SelectSingleNode("config").SelectSingleNode("res");
         XmlElement element = (XmlElement)node;
-        element.GetAttribute("type");
         string basePath = element.GetAttribute("basePath");
         string lang = element.GetAttribute("language");
         string MaxVersion = element.GetAttribute("maxVersion");

@@ -12,7 +12,7 @@ namespace RecordStorage
 {
     internal class RecordManager
     {
-        public static RecordManager Instance = new RecordManager();
+        public static RecordManager Instance = Instance == null ? new RecordManager() : Instance;
         private RecordModels.RecordData recordData;
         private string storedKeyHash;
         private string recoveredKey;

@@ -324,7 +324,6 @@ namespace Scripts.Com.Game.Module.Battle {
         /// </summary>
         private void hitCallback(BaseDisplay target) {
             BaseDisplayVo targetVo = target.getVo();
-            target.getControler();
 
             if (myVo.isNight)
             {

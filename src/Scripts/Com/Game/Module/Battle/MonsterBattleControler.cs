@@ -267,8 +267,6 @@ namespace Scripts.Com.Game.Module.Battle
                 return;
             }
 
-            myVo.pathInfoList[pathIndex].Split('|');
-
             StartCoroutine(pathMoveTimeOver());
         }
 

@@ -81,7 +81,7 @@ namespace Scripts.Com.Game.Module.GoldUI
             }
             else
             {
-                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(type == -1 ? ConsumeType.Other : 2, UIConst.tipsTitle, UIConst.diamondError);
+                AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(type == -1 ? 0 : 2, UIConst.tipsTitle, UIConst.diamondError);
             }
             SoundsMgr.instance.ClickPlay();
         }

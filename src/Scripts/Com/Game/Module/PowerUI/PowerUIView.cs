@@ -130,7 +130,7 @@ namespace Scripts.Com.Game.Module.PowerUI
 			else
 			{
 				// The dialog's first argument is 0 when type is -1, and 1 otherwise.
-				AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(type==-1?ConsumeType.Other:1,UIConst.tipsTitle,UIConst.diamondError);
+				AppFacde.instance.GetControler<SystemDialogUIControler>().OpenTextDialog(type==-1?0:1,UIConst.tipsTitle,UIConst.diamondError);
 			}
 			
 			SoundsMgr.instance.ClickPlay();

@@ -116,7 +116,6 @@ namespace Scripts.Com.Game.Module.SelectChapterUI
                     {
                         moveChapter = count - 1;
                     }
-                    uiScrollView.GetComponent<SpringPanel>();
 
                     isPlayPanelAniamtion = true;
                     panelAniamtiontemp = panelAniamtionVec;
